@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+using ValroVo.App.Models.Tv;
+
+namespace ValroVo.App.Controls.Simple
+{
+    public partial class ChannelManagerControl
+    {
+        /// <summary>
+        /// Builds the XAML content; named elements exist only after this call.
+        /// </summary>
+        public ChannelManagerControl()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace ValroVo.App.Controls.Simple
+{
+    public partial class ProgramInformationControl : UserControl
+    {
+        /// <summary>
+        /// Only loads the XAML layout; this class adds no state or handlers.
+        /// </summary>
+        public ProgramInformationControl()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using ValroVo.App.Resources;
+using ValroVo.App.ViewModels;
+using ValroVo.IvyCore.Abstract;
+using ValroVo.IvyCore.Managers;
+
+namespace ValroVo.App.Controls
+{
+    /// <summary>
+    /// Interaction logic for TextInputControl.xaml
+    /// </summary>
+    public partial class TextInputControl : UserControl
+    {
+        private IKeyboardInputBehavior keyboardService;
+        private System.Windows.Threading.Dispatcher MainDispatcher;
+
+
+        public TextInputControl(IKeyboardInputBehavior _keyboardService)
+        {
+            MainDispatcher = this.Dispatcher;
+
+            this.keyboardService = _keyboardService;
+
+
+            this.InitializeComponent();
+            // The box starts with the service's current message, so text typed before the popup
+            // opened is kept.
+            this.text.Text = keyboardService.Message;
+            keyboardService.KeyboardTextChanged += new ValroVo.IvyCore.Helpers.DeviceEvent(k_KeyboardTextChanged);
+            keyboardService.KeyboardTypeChanged += new ValroVo.IvyCore.Helpers.DeviceEvent(k_KeyboardTypeChanged);
+            keyboardService.KeyboardStyleChanged += new ValroVo.IvyCore.Helpers.DeviceEvent(k_KeyboardStyleChanged);
+            keyboardService.KeyboardInputEnded += new ValroVo.IvyCore.Helpers.DeviceEvent(k_KeyboardInputEnded);
+
+        }
+
+        private void k_KeyboardInputEnded()
+        {
+
+        }
+
+        private void k_KeyboardStyleChanged()
+        {
+
+        }
+
+        private void k_KeyboardTypeChanged()
+        {
+
+        }
+
+        private void k_KeyboardTextChanged()
+        {
+            // Invoke runs the update on this control's dispatcher and blocks the raising thread
+            // until it finishes, so device events may come from any thread.
+            this.Dispatcher.Invoke(new Action(() =>
+            {
+                bool previousLenghtGraterstanCurrent = false;
+
+                
+                // The caret moves to the end only when the message did not grow, e.g. box "abc",
+                // message "ab" gives caret index 2.
+                previousLenghtGraterstanCurrent = keyboardService.Message.Length <= text.Text.Length;
+                text.Text = keyboardService.Message;
+
+                if (previousLenghtGraterstanCurrent)
+                {
+                    text.CaretIndex = text.Text.Length; 
+                }
+            }
+            ));
+        }
+
+        /// <summary>
+        /// Every change of the box text goes back to the service, so the remote keyboard sees local
+        /// edits.
+        /// </summary>
+        private void TextBox_TextChanged_1(object sender, System.Windows.Controls.TextChangedEventArgs e)
+        {
+            keyboardService.KeyboardStringSend(text.Text);
+        }
+
+        private void OnClose(object sender, RoutedEventArgs e)
+        {
+            MainViewModel.Instance.ClosePopup(this);
+        }
+
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            text.Focus();
+        }
+    }
+}

@@ -1,0 +1,104 @@
+using ValroVo.App.Controls;
+using ValroVo.App.Controls.MessageDialog;
+using ValroVo.App.Helpers;
+using ValroVo.App.Properties;
+using ValroVo.IvyCore.Managers;
+using System.Net.NetworkInformation;
+using System.Windows.Input;
+
+namespace ValroVo.App.ViewModels
+{
+    /// <summary>
+    /// View model for the start-up screen; it offers the device list and warns when no network is
+    /// available.
+    /// </summary>
+    public class StartUpViewModel : BaseViewModel
+    {
+        #region Private Fields
+        private readonly log4net.ILog logger = IvyCore.Managers.Logger.GetLogger;
+        #endregion Private Fields
+
+        #region Constructor
+
+        public StartUpViewModel()
+        {
+            OnLoadedCommand = new Command(OnLoaded);
+            ShowDeviceListCommand = new Command(OnShowDeviceList);
+            NopCommand = new Command((ICommand)null);
+        }
+
+        #endregion Constructor
+        #region Public Properties
+
+        public ICommand ShowDeviceListCommand { get; set; }
+        public ICommand OnLoadedCommand { get; set; }
+        public ICommand NopCommand { get; set; }
+        private bool isShowingDeviceLidt;
+
+        #endregion Public Properties
+
+        #region Commands Methods
+        private void OnShowDeviceList(object obj)
+        {
+
+            // The device list is opened only when a network is available; otherwise the user gets
+            // the wireless warning instead of an empty list.
+            if (NetworkInterface.GetIsNetworkAvailable())
+            {
+                DeviceListControl _DeviceListControl = new DeviceListControl();
+                // SelectDeviceTextBlock is set only when the control's DataContext is a
+                // ConnectionViewModel.
+                if (((_DeviceListControl.DataContext) is ConnectionViewModel))
+                {
+                    (_DeviceListControl.DataContext as ConnectionViewModel).SelectDeviceTextBlock = true;
+                }
+                (_DeviceListControl.DataContext as ConnectionViewModel).PopUpCloseCallBack = o =>
+                {
+                    // The close callback removes this same control instance from the popup host
+                    // and resets the showing flag.
+                    MainViewModel.Instance.ClosePopup(_DeviceListControl);
+                    isShowingDeviceLidt = false;
+                };
+
+                // The popup is shown after the close callback is attached, so a close from the
+                // list always finds it set.
+                MainViewModel.Instance.ShowPopup(_DeviceListControl);
+            }
+            else
+            {
+                MessageDialog.Show(Resources.COM_UNABLE_CONNECT_WIRELESS_NETWORK_CHECK_MSG);
+            }
+
+        }
+
+        #endregion Commands Methods
+        private void OnLoaded(object obj)
+        {
+        }
+
+        /// <summary>
+        /// Handles the answer to the previous-device prompt; anything other than Yes does nothing.
+        /// </summary>
+        private void PrevDevPopUpCallback(MessageDialogEventArgs obj)
+        {
+            if (obj.ButtonPressed == MessageDialogButtons.Yes)
+            {
+                if (NetworkInterface.GetIsNetworkAvailable())
+                {
+                    // A fresh ConnectionViewModel connects to the stored previous IP and is
+                    // cleared right after the connect command runs.
+                    var connectionViewModel = new ConnectionViewModel();
+                    connectionViewModel.ConnectCommand.Execute(Settings.Default.PreviousConnectedDeviceIP);
+                    connectionViewModel.Clear();
+                }
+                else
+                {
+                    MessageDialog.Show(Resources.COM_UNABLE_CONNECT_WIRELESS_NETWORK_CHECK_MSG);
+                }
+            }
+        }
+        public override void Clear()
+        {
+        }
+    }
+}

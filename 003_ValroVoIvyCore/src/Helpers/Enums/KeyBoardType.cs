@@ -1,0 +1,12 @@
+namespace ValroVo.IvyCore.Helpers.Enums
+{
+    /// <summary>
+    /// Values are implicit, and the default is Normal.
+    /// </summary>
+    public enum KeyboardType
+    {
+        Normal,
+        Numeric,
+        Password,
+    }
+}
