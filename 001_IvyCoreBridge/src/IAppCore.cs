@@ -10,7 +10,7 @@ namespace IvyCoreBridge
     /// This is the managed facade over the native core. It raises connection, discovery and
     /// keyboard events, and sends remote keys and text.
     /// </summary>
-    public class IAppCore : IDisposable
+    public partial class IAppCore : IDisposable
     {
         #region Declaration
 

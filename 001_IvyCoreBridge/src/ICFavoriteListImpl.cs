@@ -18,7 +18,7 @@ namespace IvyCoreBridge
 		#endregion
         #region Construction/Destruction
 
-        public unsafe ICFavoriteListImpl(global::ICFavoriteList* device)
+        internal unsafe ICFavoriteListImpl(global::ICFavoriteList* device)
         {
             // The pointer is stored as given, with no null check, so a null here surfaces only
             // when a member forwards to it.

@@ -18,7 +18,7 @@ namespace IvyCoreBridge
 		#endregion
 		#region Construction/Destruction
 
-        public unsafe ICProgramListImpl(global::ICProgramList* device)
+        internal unsafe ICProgramListImpl(global::ICProgramList* device)
         {
             // The pointer is stored as given, with no null check.
             m_impl = device; 

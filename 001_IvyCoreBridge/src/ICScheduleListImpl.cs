@@ -18,7 +18,7 @@ namespace IvyCoreBridge
 		#endregion
         #region Construction/Destruction
 
-        public unsafe ICScheduleListImpl(global::ICScheduleList* schedules)
+        internal unsafe ICScheduleListImpl(global::ICScheduleList* schedules)
         {
             // The pointer is stored as given, with no null check.
             m_impl = schedules; 

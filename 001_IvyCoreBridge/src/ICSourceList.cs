@@ -1,0 +1,6 @@
+namespace IvyCoreBridge
+{
+    public interface ICSourceList : ICElementList<ICSource>
+    {
+    }
+}

@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using IvyCoreBridge;
+using Xunit;
+
+namespace ValroVo.Tests
+{
+    /// <summary>
+    /// The bridge's own code over the stand-in of stubs/IvyNative and its devices.xml.
+    /// </summary>
+    [Collection("Device")]
+    public class BridgeTests
+    {
+        private const string TvIP = "127.0.0.2";
+
+        [Fact]
+        public void DiscoveryHandsOnACopyOfEachDevice()
+        {
+            var found = new List<TVInfo>();
+            var appCore = new IAppCore();
+            appCore.TVAddedEvent += (sender, args) => { lock (found) found.Add(args.TV); };
+            appCore.Initialize();
+            appCore.StartDeviceDiscovery();
+            SpinWait.SpinUntil(() => { lock (found) return found.Count == 3; }, 5000);
+            appCore.StopDeviceDiscovery();
+
+            Assert.True(appCore.IsInitialized());
+            TVInfo tv = found.Single(t => t.IP == TvIP);
+            Assert.Equal("Living Room TV", tv.Name);
+            Assert.Equal("UE46ES8000", tv.ModelName);
+            Assert.Equal(0, tv.DeviceType);
+            Assert.Equal(3, tv.ModelYear);
+            Assert.Equal(1, found.Single(t => t.IP == "127.0.0.3").DeviceType);
+        }
+
+        [Fact]
+        public void ConnectingByAnUnknownAddressFailsWithTheBridgesErrorCode()
+        {
+            ICDeviceList devices = ICIvyManager.GetIvyFactory().GetDeviceList();
+
+            Assert.False(devices.ConnectDeviceWithIPAddress("127.0.0.99"));
+            ICIvyError error = ICIvyManager.GetLastErrorMessage();
+            Assert.Equal((int)IVY_ERROR_CODES.NOTOK_NoDevice, error.GetErrorCode());
+            Assert.Equal(IvyErrorCateogry.COMMON_ERROR_CATEGORY, error.GetErrorCategory());
+        }
+
+        [Fact]
+        public void ElementsAndSchedulesReadTheirPropertiesAndManualDays()
+        {
+            ICIvyManager.InitializeIvyCore();
+            ICIvyObjectFactory factory = ICIvyManager.GetIvyFactory();
+            Assert.True(factory.GetDeviceList().ConnectDeviceWithIPAddress(TvIP));
+            try
+            {
+                ICChannel[] channels;
+                Assert.True(factory.GetChannelList().GetList(new IvyProperty[0], out channels));
+                Assert.Equal("One HD", channels[0][ICChannel.Property.CHANNEL_DISPLAY_NAME].GetString());
+                Assert.Equal(1, channels[0][ICChannel.Property.CHANNEL_DISPLAY_NUMBER].GetInt());
+                Assert.True(channels[0][ICChannel.Property.CHANNEL_FAVORITE_BOOL].GetBool());
+
+                DateTime start = DateTime.Now.AddDays(1);
+                var schedule = new ScheduleParams
+                {
+                    channel = channels[1],
+                    startTime = start.ToString("yyyy-MM-ddTHH:mm:ss"),
+                    endTime = start.AddHours(1).ToString("yyyy-MM-ddTHH:mm:ss"),
+                    repeatType = ICSchedule.RepeatType.MANUAL,
+                    recordType = ICSchedule.RecordType.TIMER_VIEWING,
+                    manualRepeat = new[] { ICSchedule.ManualCycle.WEDNESDAY, ICSchedule.ManualCycle.MONDAY }
+                };
+                ICScheduleList scheduleList = factory.GetScheduleList();
+                Assert.True(scheduleList.AddSchedule(schedule));
+                ICSchedule[] schedules;
+                Assert.True(scheduleList.GetList(new IvyProperty[0], out schedules));
+                ICSchedule added = schedules.Single(s => s[ICSchedule.Property.SCHEDULE_START_TIME].GetString() == schedule.startTime);
+
+                Assert.Equal(new[] { ICSchedule.ManualCycle.MONDAY, ICSchedule.ManualCycle.WEDNESDAY }, added.GetManualCycle());
+                Assert.Equal("Two", added.GetAssociatedChannel()[ICChannel.Property.CHANNEL_DISPLAY_NAME].GetString());
+                Assert.True(scheduleList.DeleteSchedule(new[] { added }));
+            }
+            finally
+            {
+                factory.GetDeviceList().DisconnectDevice();
+            }
+        }
+    }
+}
