@@ -107,9 +107,13 @@ internal static class NativeCore
         });
     }
 
+    /// <summary>
+    /// A view event of the full core; a device connected for remote keys only raises none.
+    /// </summary>
     internal static void RaiseView(IvyEvents.TVView e)
     {
-        RaiseIvyEvent(IvyEvents.EventsCategory.EVENT_IVY_TVVIEW, (int)e);
+        if (Connected != null)
+            RaiseIvyEvent(IvyEvents.EventsCategory.EVENT_IVY_TVVIEW, (int)e);
     }
 
     internal static unsafe void RaiseDiscovery(IntPtr callback, NativeDevice device)
@@ -163,7 +167,7 @@ internal static class NativeCore
 internal class NativeDevice
 {
     internal string Name, Model, IP, MAC, VideoId;
-    internal int Type, Year, Tuners;
+    internal int Type, Code, Year, Tuners;
     internal bool FullCore;
     internal string[] Actions;
     internal List<NativeChannel> Channels;
@@ -190,6 +194,7 @@ internal class NativeDevice
         IP = (string)d.Attribute("ip");
         MAC = (string)d.Attribute("mac");
         Type = (int?)d.Attribute("type") ?? 0;
+        Code = (int?)d.Attribute("code") ?? 0;
         Year = (int?)d.Attribute("year") ?? 0;
         Tuners = (int?)d.Attribute("tuners") ?? 1;
         FullCore = (bool?)d.Attribute("fullCore") ?? true;
@@ -221,6 +226,7 @@ internal class NativeDevice
         tv.ModelYear = Year;
         tv.Port = 7676;
         tv.SupportFunction = FullCore ? 1 : 0;
+        tv.Type = Code;
         return tv;
     }
 

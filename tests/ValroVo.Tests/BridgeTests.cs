@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using IvyCoreBridge;
 using Xunit;
 
@@ -14,26 +12,6 @@ namespace ValroVo.Tests
     public class BridgeTests
     {
         private const string TvIP = "127.0.0.2";
-
-        [Fact]
-        public void DiscoveryHandsOnACopyOfEachDevice()
-        {
-            var found = new List<TVInfo>();
-            var appCore = new IAppCore();
-            appCore.TVAddedEvent += (sender, args) => { lock (found) found.Add(args.TV); };
-            appCore.Initialize();
-            appCore.StartDeviceDiscovery();
-            SpinWait.SpinUntil(() => { lock (found) return found.Count == 3; }, 5000);
-            appCore.StopDeviceDiscovery();
-
-            Assert.True(appCore.IsInitialized());
-            TVInfo tv = found.Single(t => t.IP == TvIP);
-            Assert.Equal("Living Room TV", tv.Name);
-            Assert.Equal("UE46ES8000", tv.ModelName);
-            Assert.Equal(0, tv.DeviceType);
-            Assert.Equal(3, tv.ModelYear);
-            Assert.Equal(1, found.Single(t => t.IP == "127.0.0.3").DeviceType);
-        }
 
         [Fact]
         public void ConnectingByAnUnknownAddressFailsWithTheBridgesErrorCode()

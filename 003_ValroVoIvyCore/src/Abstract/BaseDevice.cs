@@ -7,7 +7,6 @@ using ValroVo.IvyCore.Models;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using ValroVo.IvyCore.Responses;
 using Extentions = ValroVo.IvyCore.Helpers.Extentions;
 
 namespace ValroVo.IvyCore.Abstract
@@ -45,8 +44,6 @@ namespace ValroVo.IvyCore.Abstract
         public PlayerManager PlayerManager;
 
         #endregion Manager
-
-        public delegate void DeviceEvent();
 
         #endregion variables
 

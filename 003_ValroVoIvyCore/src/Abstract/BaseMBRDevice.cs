@@ -1,7 +1,6 @@
 using ValroVo.IvyCore.Helpers;
 using ValroVo.IvyCore.Managers;
 using ValroVo.IvyCore.Models;
-using ValroVo.IvyCore.Responses;
 using IvyCoreBridge;
 using ValroVo.IvyCore.Helpers.Exceptions;
 using ValroVo.IvyCore.Helpers.Enums;

@@ -254,7 +254,7 @@ namespace ValroVo.IvyCore.Abstract
         {
             // The sub-video mode is set before the channel step, so that Errors and the banner
             // refresh see the DualView mode.
-            viewControl.SetViewMode(ViewMode.DualViewSubVideo);
+            viewControl.SetViewMode(ViewMode.VIEWMODE_SECOND_TV_VIEW);
             ICChannel newChannel;
             if (!viewControl.SetNextChannelReturnChannel(out newChannel))
             {
@@ -270,7 +270,7 @@ namespace ValroVo.IvyCore.Abstract
         /// <returns></returns>
         internal StartViewState ChannelDown()
         {
-            viewControl.SetViewMode(ViewMode.DualViewSubVideo);
+            viewControl.SetViewMode(ViewMode.VIEWMODE_SECOND_TV_VIEW);
             ICChannel newChannel;
             if (!viewControl.SetPreviousChannelReturnChannel(out newChannel))
             {   
@@ -295,7 +295,7 @@ namespace ValroVo.IvyCore.Abstract
 
             // Low priority means another client holds the TV's video, so the view is dropped and
             // ViewLowtPriority is raised instead of retrying.
-            if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_VIEW_LOW_PRIORITY)
+            if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_LowPriority)
             {
                 ViewDisconnectPriority();
                 return StartViewState.StartViewFailed;
@@ -303,30 +303,30 @@ namespace ValroVo.IvyCore.Abstract
 
             // A switch fails this way when the second window was never started or was stopped, so
             // the view is restarted as DualView on the same channel.
-            if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_VIEW_NOT_STARTED || error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_VIEW_STOPPED)
+            if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_NotStreaming)
             {
                 ICViewConfig restartConfig = new ICViewConfig();
                 restartConfig.channelPtr = newChannel;
-                restartConfig.viewMode = ViewMode.DualViewSubVideo;
-                restartConfig.forceView = ForceViewType.DisableForceView;
+                restartConfig.viewMode = ViewMode.VIEWMODE_SECOND_TV_VIEW;
+                restartConfig.forceView = ForceViewType.FORCEVIEW_NORMAL;
                 return StartDualView(restartConfig);
             }
 
             // The scaler is taken, so this retries as a large PIP with ForceView, then falls back
             // to Clone if the input device is also busy.
-            if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_VIEW_SCALER_IS_USING)
+            if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_UseForced)
             {
-                viewControl.SetViewMode(ViewMode.PIPSizeLargeSubVideo);
+                viewControl.SetViewMode(ViewMode.VIEWMODE_FORCED_SECOND_TV_VIEW);
                 ICViewConfig pipConfig = new ICViewConfig();
-                // WIDEVINE is preferred when both bits are set in drmType, then PLAYREADY. With
+                // HDCP is preferred when both bits are set in drmType, then PRIVATE. With
                 // neither bit set the view is not started at all.
-                if ((drmType & DRMType.WIDEVINE) == DRMType.WIDEVINE)
+                if ((drmType & DRMType.DRMTYPE_HDCP) == DRMType.DRMTYPE_HDCP)
                 {
-                    pipConfig.drmType = DRMType.WIDEVINE;
+                    pipConfig.drmType = DRMType.DRMTYPE_HDCP;
                 }
-                else if ((drmType & DRMType.PLAYREADY) == DRMType.PLAYREADY)
+                else if ((drmType & DRMType.DRMTYPE_PRIVATE) == DRMType.DRMTYPE_PRIVATE)
                 {
-                    pipConfig.drmType = DRMType.PLAYREADY;
+                    pipConfig.drmType = DRMType.DRMTYPE_PRIVATE;
                 }
                 else
                 {
@@ -337,18 +337,18 @@ namespace ValroVo.IvyCore.Abstract
                 // is left unchanged.
                 if (newChannel != null)
                     pipConfig.channelPtr = newChannel;
-                pipConfig.viewMode = ViewMode.DualViewSubVideo;
-                pipConfig.forceView = ForceViewType.ForceView;
+                pipConfig.viewMode = ViewMode.VIEWMODE_SECOND_TV_VIEW;
+                pipConfig.forceView = ForceViewType.FORCEVIEW_FORCED;
 
-                if (!viewControl.StartView(ref pipConfig))
+                if (!viewControl.StartView(out pipConfig))
                 {
                     error = ICIvyManager.GetLastErrorMessage();
-                    if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_INPUT_DEVICE_IS_USING)
+                    if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_UseCloneView)
                     {
-                        viewControl.SetViewMode(ViewMode.CloneView);
-                        pipConfig.viewMode = ViewMode.CloneView;
-                        pipConfig.forceView = ForceViewType.DisableForceView;
-                        if (!viewControl.StartCloneView(ref pipConfig))
+                        viewControl.SetViewMode(ViewMode.VIEWMODE_CLONE_VIEW);
+                        pipConfig.viewMode = ViewMode.VIEWMODE_CLONE_VIEW;
+                        pipConfig.forceView = ForceViewType.FORCEVIEW_NORMAL;
+                        if (!viewControl.StartCloneView(out pipConfig))
                         {
                             error = ICIvyManager.GetLastErrorMessage();
                             logger.Debug("Failed StartCloneView " + error.GetDescription());
@@ -357,7 +357,7 @@ namespace ValroVo.IvyCore.Abstract
                         logger.Debug("Succes StartCloneView");
                         return StartViewState.StartCloneViewSucces;
                     }
-                    if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_INPUT_INVALID_SOURCE_INDEX)
+                    if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_SourceConflict)
                     {
                         // The error is fetched again here, so the log line describes whatever the
                         // bridge reports last, which may not be the code tested above.
@@ -373,17 +373,17 @@ namespace ValroVo.IvyCore.Abstract
 
             // The input device is busy, so a second video stream cannot open. Clone mirrors the
             // main picture instead and needs no second input.
-            if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_INPUT_DEVICE_IS_USING)
+            if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_UseCloneView)
             {
-                viewControl.SetViewMode(ViewMode.CloneView);
+                viewControl.SetViewMode(ViewMode.VIEWMODE_CLONE_VIEW);
                 ICViewConfig cloneConfig = new ICViewConfig();
-                if ((drmType & DRMType.WIDEVINE) == DRMType.WIDEVINE)
+                if ((drmType & DRMType.DRMTYPE_HDCP) == DRMType.DRMTYPE_HDCP)
                 {
-                    cloneConfig.drmType = DRMType.WIDEVINE;
+                    cloneConfig.drmType = DRMType.DRMTYPE_HDCP;
                 }
-                else if ((drmType & DRMType.PLAYREADY) == DRMType.PLAYREADY)
+                else if ((drmType & DRMType.DRMTYPE_PRIVATE) == DRMType.DRMTYPE_PRIVATE)
                 {
-                    cloneConfig.drmType = DRMType.PLAYREADY;
+                    cloneConfig.drmType = DRMType.DRMTYPE_PRIVATE;
                 }
                 else
                 {
@@ -392,10 +392,10 @@ namespace ValroVo.IvyCore.Abstract
 
                 if (newChannel != null)
                     cloneConfig.channelPtr = newChannel;
-                cloneConfig.viewMode = ViewMode.CloneView;
-                cloneConfig.forceView = ForceViewType.DisableForceView;
+                cloneConfig.viewMode = ViewMode.VIEWMODE_CLONE_VIEW;
+                cloneConfig.forceView = ForceViewType.FORCEVIEW_NORMAL;
 
-                if (!viewControl.StartCloneView(ref cloneConfig))
+                if (!viewControl.StartCloneView(out cloneConfig))
                 {
                     error = ICIvyManager.GetLastErrorMessage();
                     logger.Debug("Failed StartCloneView " + error.GetDescription());
@@ -405,7 +405,7 @@ namespace ValroVo.IvyCore.Abstract
                 return StartViewState.StartCloneViewSucces;
             }
 
-            if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_INPUT_INVALID_SOURCE_INDEX)
+            if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_SourceConflict)
             {
                 error = ICIvyManager.GetLastErrorMessage();
                 logger.Debug("Failed StartDualView " + error.GetDescription());
@@ -423,12 +423,12 @@ namespace ValroVo.IvyCore.Abstract
         public ViewConfigInfo GetBannerInformation()
         {
             ICViewConfig config;
-            // ERROR_VIEW_NOT_STARTED means no view is running. That gives null rather than an
+            // NOTOK_NotStreaming means no view is running. That gives null rather than an
             // exception, and every other failure throws.
             if (!viewControl.GetBannerInformation(out config))
             {
                 ICIvyError error = ICIvyManager.GetLastErrorMessage();
-                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_VIEW_NOT_STARTED)
+                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_NotStreaming)
                     return null;
                 throw new IvyCoreException("Can't get banner information");
             }
@@ -446,7 +446,7 @@ namespace ValroVo.IvyCore.Abstract
                 ICIvyError error = ICIvyManager.GetLastErrorMessage();
                 // A TV with no channels is not treated as an error, and the channel comes back as
                 // null.
-                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_NO_CHANNELS)
+                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_EmptyChList)
                 {
                     channel = null;
                     return;
@@ -467,17 +467,17 @@ namespace ValroVo.IvyCore.Abstract
             if (!deviceCommonControl.GetSource(out source))
             {
                 ICIvyError error = ICIvyManager.GetLastErrorMessage();
-                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_VIEW_MANAGER_NO_SOURCES)
+                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_InvalidSrcType)
                 {
                     source = null;
                     return false;
                 }
-                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_NO_CHANNELS)
+                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_EmptyChList)
                 {
                     source = null;
                     return false;
                 }
-                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_CHANNEL_MANAGER_SOURCE_NOT_SET)
+                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_OtherMode)
                 {
                     source = null;
                     return false;
@@ -536,8 +536,8 @@ namespace ValroVo.IvyCore.Abstract
             {
                 ICViewConfig config = new ICViewConfig();
                 config.channelPtr = newChannel;
-                config.viewMode = ViewMode.DualViewSubVideo;
-                config.forceView = ForceViewType.DisableForceView;
+                config.viewMode = ViewMode.VIEWMODE_SECOND_TV_VIEW;
+                config.forceView = ForceViewType.FORCEVIEW_NORMAL;
                 isFirstStart = false;
                 state = StartDualView(config);
             }
@@ -622,7 +622,7 @@ namespace ValroVo.IvyCore.Abstract
             }
             // The second channel is taken from the banner only for an antenna source with a
             // channel, because other sources carry no channel.
-            if (config.sourcePtr.ToManaged().Type == SourceType.TVAntenna && config.channelPtr.ToManaged() != null)
+            if (config.sourcePtr.ToManaged().Type == SourceType.TV && config.channelPtr.ToManaged() != null)
                 currentSecondChannel = config.channelPtr;
 
             currentViewConfig = config;
@@ -646,8 +646,8 @@ namespace ValroVo.IvyCore.Abstract
             rectangle.height = 400;
 
             IvyPlayerDisplayArea displayArea = new IvyPlayerDisplayArea();
-            displayArea.scalingAngle = IvyPlayerScalingAngle.SCALING_ANGLE_0;
-            displayArea.scalingType = IvyPlayerScalingType.SCALING_TYPE_LETTER_BOX;
+            displayArea.scalingAngle = IvyPlayerScalingAngle.IVY_SCALING_0;
+            displayArea.scalingType = IvyPlayerScalingType.IVY_SCALING_FIT;
             displayArea.rect = rectangle;
 
             logger.Debug("End DisplayArayInit");
@@ -665,17 +665,17 @@ namespace ValroVo.IvyCore.Abstract
             logger.Debug("Start StartCloneView");
             isVideoAccess = true;
             IvyPlayerDisplayArea area = DisplayArayInit();
-            viewControl.SetViewMode(ViewMode.CloneView);
+            viewControl.SetViewMode(ViewMode.VIEWMODE_CLONE_VIEW);
 
-            // drmType may hold both flags. WIDEVINE wins, and with neither flag the start is
+            // drmType may hold both flags. HDCP wins, and with neither flag the start is
             // refused.
-            if ((drmType & DRMType.WIDEVINE) == DRMType.WIDEVINE)
+            if ((drmType & DRMType.DRMTYPE_HDCP) == DRMType.DRMTYPE_HDCP)
             {
-                config.drmType = DRMType.WIDEVINE;
+                config.drmType = DRMType.DRMTYPE_HDCP;
             }
-            else if ((drmType & DRMType.PLAYREADY) == DRMType.PLAYREADY)
+            else if ((drmType & DRMType.DRMTYPE_PRIVATE) == DRMType.DRMTYPE_PRIVATE)
             {
-                config.drmType = DRMType.PLAYREADY;
+                config.drmType = DRMType.DRMTYPE_PRIVATE;
             }
             else
             {
@@ -690,22 +690,22 @@ namespace ValroVo.IvyCore.Abstract
                 logger.Debug("Failed StartCloneView " + e);
                 return StartViewState.StartViewFailed;
             }
-            if (!viewControl.StartCloneView(ref config))
+            if (!viewControl.StartCloneView(out config))
             {
                 ICIvyError error = ICIvyManager.GetLastErrorMessage();
-                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_VIEW_LOW_PRIORITY)
+                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_LowPriority)
                 {
                     ViewDisconnectPriority();
                     return StartViewState.StartViewFailed;
                 }
                
 
-                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_INPUT_INVALID_SOURCE_INDEX)
+                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_SourceConflict)
                 {
                     logger.Debug("Failed StartCloneView " + error.GetDescription());
                     return StartViewState.SourceConflict;
                 }
-                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_VIEW_MANAGER_NO_SOURCES)
+                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_InvalidSrcType)
                 {
                     logger.Debug("Failed StartCloneView " + error.GetDescription());
                     return StartViewState.ViewNotSupport;
@@ -735,13 +735,13 @@ namespace ValroVo.IvyCore.Abstract
                 return StartViewState.StartViewFailed;
             }
 
-            if ((drmType & DRMType.WIDEVINE) == DRMType.WIDEVINE)
+            if ((drmType & DRMType.DRMTYPE_HDCP) == DRMType.DRMTYPE_HDCP)
             {
-                config.drmType = DRMType.WIDEVINE;
+                config.drmType = DRMType.DRMTYPE_HDCP;
             }
-            else if ((drmType & DRMType.PLAYREADY) == DRMType.PLAYREADY)
+            else if ((drmType & DRMType.DRMTYPE_PRIVATE) == DRMType.DRMTYPE_PRIVATE)
             {
-                config.drmType = DRMType.PLAYREADY;
+                config.drmType = DRMType.DRMTYPE_PRIVATE;
             }
             else
             {
@@ -751,12 +751,12 @@ namespace ValroVo.IvyCore.Abstract
             // The bridge view mode is set to match config.viewMode before StartView, and again
             // before each fallback below.
             viewControl.SetViewMode(config.viewMode);
-            if (!viewControl.StartView(ref config))
+            if (!viewControl.StartView(out config))
             {
                 ICIvyError error = ICIvyManager.GetLastErrorMessage();
                 logger.Debug("Error StartDualView " + error.GetDescription());
 
-                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_VIEW_LOW_PRIORITY)
+                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_LowPriority)
                 {
                     ViewDisconnectPriority();
                     return StartViewState.StartViewFailed;
@@ -764,21 +764,21 @@ namespace ValroVo.IvyCore.Abstract
 
                 // Fallback order after a busy scaler: large PIP sub-video with ForceView, then
                 // CloneView if the input device is in use.
-                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_VIEW_SCALER_IS_USING)
+                if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_UseForced)
                 {
-                    viewControl.SetViewMode(ViewMode.PIPSizeLargeSubVideo);
-                    config.viewMode = ViewMode.PIPSizeLargeSubVideo;
-                    config.forceView = ForceViewType.ForceView;
-                    if (!viewControl.StartView(ref config))
+                    viewControl.SetViewMode(ViewMode.VIEWMODE_FORCED_SECOND_TV_VIEW);
+                    config.viewMode = ViewMode.VIEWMODE_FORCED_SECOND_TV_VIEW;
+                    config.forceView = ForceViewType.FORCEVIEW_FORCED;
+                    if (!viewControl.StartView(out config))
                     {
                         error = ICIvyManager.GetLastErrorMessage();
 
-                        if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_INPUT_DEVICE_IS_USING)
+                        if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_UseCloneView)
                         {
-                            viewControl.SetViewMode(ViewMode.CloneView);
-                            config.viewMode = ViewMode.CloneView;
-                            config.forceView = ForceViewType.DisableForceView;
-                            if (!viewControl.StartCloneView(ref config))
+                            viewControl.SetViewMode(ViewMode.VIEWMODE_CLONE_VIEW);
+                            config.viewMode = ViewMode.VIEWMODE_CLONE_VIEW;
+                            config.forceView = ForceViewType.FORCEVIEW_NORMAL;
+                            if (!viewControl.StartCloneView(out config))
                             {
                                 error = ICIvyManager.GetLastErrorMessage();
                                 logger.Debug("Failed StartDualView " + error.GetDescription());
@@ -788,7 +788,7 @@ namespace ValroVo.IvyCore.Abstract
                             return StartViewState.StartCloneViewSucces;
                         }
                         else
-                            if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_INPUT_INVALID_SOURCE_INDEX)
+                            if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_SourceConflict)
                         {
                             error = ICIvyManager.GetLastErrorMessage();
                             logger.Debug("Failed StartDualView " + error.GetDescription());
@@ -809,11 +809,11 @@ namespace ValroVo.IvyCore.Abstract
                     }
                 }
                 else
-                    if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_CHANNEL_MANAGER_SOURCE_NOT_SET)
+                    if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_OtherMode)
                 {
-                    viewControl.SetViewMode(ViewMode.PIPSizeLarge);
-                    config.viewMode = ViewMode.PIPSizeLarge;
-                    if (!viewControl.StartView(ref config))
+                    viewControl.SetViewMode(ViewMode.VIEWMODE_EXTERNAL_SOURCE_VIEW);
+                    config.viewMode = ViewMode.VIEWMODE_EXTERNAL_SOURCE_VIEW;
+                    if (!viewControl.StartView(out config))
                     {
                         error = ICIvyManager.GetLastErrorMessage();
                         logger.Debug("Failed StartDualView " + error.GetDescription());
@@ -821,12 +821,12 @@ namespace ValroVo.IvyCore.Abstract
                     }
                 }
                 else
-                    if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_INPUT_DEVICE_IS_USING)
+                    if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_UseCloneView)
                 {
-                    viewControl.SetViewMode(ViewMode.CloneView);
-                    config.viewMode = ViewMode.CloneView;
-                    config.forceView = ForceViewType.DisableForceView;
-                    if (!viewControl.StartCloneView(ref config))
+                    viewControl.SetViewMode(ViewMode.VIEWMODE_CLONE_VIEW);
+                    config.viewMode = ViewMode.VIEWMODE_CLONE_VIEW;
+                    config.forceView = ForceViewType.FORCEVIEW_NORMAL;
+                    if (!viewControl.StartCloneView(out config))
                     {
                         error = ICIvyManager.GetLastErrorMessage();
                         logger.Debug("Failed StartDualView " + error.GetDescription());
@@ -836,7 +836,7 @@ namespace ValroVo.IvyCore.Abstract
                     return StartViewState.StartCloneViewSucces;
                 }
                 else
-                    if (error.GetErrorCode() == (int)IVY_ERROR_CODES.ERROR_INPUT_INVALID_SOURCE_INDEX)
+                    if (error.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_SourceConflict)
                 {
                     error = ICIvyManager.GetLastErrorMessage();
                     logger.Debug("Failed StartDualView " + error.GetDescription());
@@ -863,7 +863,7 @@ namespace ValroVo.IvyCore.Abstract
         public string GetCurrentTimeInfo()
         {
             string timeinfo = null;
-            if (!deviceCommonControl.GetCurrentTimeInfo(ref timeinfo))
+            if (!deviceCommonControl.GetCurrentTimeInfo(out timeinfo))
             {
                 ICIvyError error = ICIvyManager.GetLastErrorMessage();
                 throw new IvyCoreException((IVY_ERROR_CODES)error.GetErrorCode(), error.GetDescription());

@@ -167,13 +167,13 @@ namespace ValroVo.IvyCore.Devices
         private void InitialConnectedDeviceToMBR()
         {
             var deviceType = ICMBRControl.MBRDeviceType.HTS;
-            var source = ICSource.SourceType.HDMI1_PC;
-            // A TV uses a Native entry covering all sources; any other device type defaults to an
-            // HTS entry on HDMI1_PC.
-            if (DeviceInfo.DeviceType == Helpers.Enums.DeviceType.Tv)
+            var source = ICSource.SourceType.HDMI1_DVI;
+            // A TV uses an entry for the TV itself on the TV source; any other device type
+            // defaults to an HTS entry on HDMI1_DVI.
+            if (DeviceInfo.DeviceType == 0) //TV
             {
-                deviceType = ICMBRControl.MBRDeviceType.Native;
-                source = ICSource.SourceType.SourceType_All;
+                deviceType = ICMBRControl.MBRDeviceType.TV;
+                source = ICSource.SourceType.TV;
             }
 
             mbrDevices.Add(new ICMBRControl.MBRDeviceList()

@@ -13,7 +13,7 @@ namespace ValroVo.IvyCore.Devices
         {
             if (mbrDeviceList != null)
                 mbrControl.SendMBRIRKey(
-                    ICMBRControl.MBRDeviceType.MBR_USB_DEVICE, mbrDeviceList.ActivityIndex, key.ToNative());
+                    ICMBRControl.MBRDeviceType.STB, mbrDeviceList.ActivityIndex, key.ToNative());
 
         }
     }

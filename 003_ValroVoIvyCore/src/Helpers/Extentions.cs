@@ -124,14 +124,14 @@ namespace ValroVo.IvyCore.Helpers
             var output = new ScheduleInfo
             {
                 currentSchedule = schedule,
-                DetailInfo = schedule[ICSchedule.Property.ProDetInfo].GetString(),
-                RepeatType = ((ICSchedule.RepeatType)(schedule[ICSchedule.Property.RecurringType].GetInt())).ToManaged(),
-                RecordType = ((ICSchedule.RecordType)(schedule[ICSchedule.Property.RecordType].GetInt())).ToManaged(),
-                SeriesID = schedule[ICSchedule.Property.ProSerID].GetString(),
-                IsRecorded = schedule[ICSchedule.Property.IsRecorded].GetBool(),
-                IsViewed = schedule[ICSchedule.Property.IsViewed].GetBool(),
-                ProgramTitle = schedule[ICSchedule.Property.ProTitle].GetString(),
-                IsOverlapped = schedule[ICSchedule.Property.IsOverlapped].GetBool(),
+                DetailInfo = schedule[ICSchedule.Property.SCHEDULE_DETAIL_INFO].GetString(),
+                RepeatType = ((ICSchedule.RepeatType)(schedule[ICSchedule.Property.SCHEDULE_REPEAT_ENUM].GetInt())).ToManaged(),
+                RecordType = ((ICSchedule.RecordType)(schedule[ICSchedule.Property.SCHEDULE_RECORD_TYPE_ENUM].GetInt())).ToManaged(),
+                SeriesID = schedule[ICSchedule.Property.SCHEDULE_SERIES_ID_ENUM].GetString(),
+                IsRecorded = schedule[ICSchedule.Property.SCHEDULE_RECORD_BOOL].GetBool(),
+                IsViewed = schedule[ICSchedule.Property.SCHEDULE_VIEW_BOOL].GetBool(),
+                ProgramTitle = schedule[ICSchedule.Property.SCHEDULE_PROGRAM_TITLE].GetString(),
+                IsOverlapped = schedule[ICSchedule.Property.SCHEDULE_OVERLAPPED_BOOL].GetBool(),
             };
 
             var mc = schedule.GetManualCycle();
@@ -154,7 +154,7 @@ namespace ValroVo.IvyCore.Helpers
                 // invariant culture keeps the parse independent of the device locale. For example,
                 // "2020-01-31T18:30:00" gives 31 January, 18:30, with Kind Unspecified.
                 output.Date = DateTime.ParseExact(
-                    schedule[ICSchedule.Property.Date].GetString(),
+                    schedule[ICSchedule.Property.SCHEDULE_DATE].GetString(),
                     "yyyy-MM-ddTHH:mm:ss",
                     System.Globalization.CultureInfo.InvariantCulture);
             }
@@ -164,7 +164,7 @@ namespace ValroVo.IvyCore.Helpers
             try
             {
                 output.StartTime = DateTime.ParseExact(
-                    schedule[ICSchedule.Property.StartTime].GetString(),
+                    schedule[ICSchedule.Property.SCHEDULE_START_TIME].GetString(),
                     "yyyy-MM-ddTHH:mm:ss",
                     System.Globalization.CultureInfo.InvariantCulture);
             }
@@ -174,7 +174,7 @@ namespace ValroVo.IvyCore.Helpers
             try
             {
                 output.EndTime = DateTime.ParseExact(
-                    schedule[ICSchedule.Property.EndTime].GetString(),
+                    schedule[ICSchedule.Property.SCHEDULE_END_TIME].GetString(),
                     "yyyy-MM-ddTHH:mm:ss",
                     System.Globalization.CultureInfo.InvariantCulture);
             }
@@ -265,33 +265,33 @@ namespace ValroVo.IvyCore.Helpers
             return new ChannelInfo()
             {
                 currentChannel = channel,
-                DisplayNumber = channel[ICChannel.Property.DispNum].GetInt(),
-                DisplayName = channel[ICChannel.Property.DispName].GetString(),
-                Type = ((ICChannel.ChannelType)channel[ICChannel.Property.Type].GetInt()).ToManaged(),
-                AntennaMode = ((ICChannel.AntennaMode)channel[ICChannel.Property.Mode].GetInt()).ToManaged(),
-                IsLocked = channel[ICChannel.Property.Lock].GetBool(),
-                MajorNumber = channel[ICChannel.Property.Major].GetInt(),
-                MinorNumber = channel[ICChannel.Property.Minor].GetInt(),
-                ProgramNumber = channel[ICChannel.Property.ProgNum].GetInt(),
-                Format = ((ICChannel.ChannelFormat)channel[ICChannel.Property.Format].GetInt()).ToManaged(),
-                IsFavorite = channel[ICChannel.Property.Favorite].GetBool(),
-                FavoriteFolder = ((ICChannel.ChannelFavoriteFolder)channel[ICChannel.Property.FavoIdx].GetInt()).ToManaged(),
-                IsAdded = channel[ICChannel.Property.Add].GetBool(),
-                IsSearched = channel[ICChannel.Property.Search].GetBool(),
-                IsModifiedName = channel[ICChannel.Property.Rename].GetBool(),
-                IsHidden = channel[ICChannel.Property.Hide].GetBool(),
-                IsScrambled = channel[ICChannel.Property.Scramble].GetBool(),
-                PredefinedChannelNumber = channel[ICChannel.Property.PreCHNum].GetInt(),
-                FolderOneOrder = channel[ICChannel.Property.FavoIdx0].GetInt(),
-                FolderTwoOrder = channel[ICChannel.Property.FavoIdx1].GetInt(),
-                FolderThreeOrder = channel[ICChannel.Property.FavoIdx2].GetInt(),
-                FolderFourOrder = channel[ICChannel.Property.FavoIdx3].GetInt(),
-                FolderFiveOrder = channel[ICChannel.Property.FavoIdx4].GetInt(),
-                SatelliteId = channel[ICChannel.Property.SatlId].GetString(),
-                IsAstraHDBouquetOne = channel[ICChannel.Property.AHDEpg0].GetBool(),
-                IsAstraHDBouquetTwo = channel[ICChannel.Property.AHDEpg1].GetBool(),
-                IsAstraHDBouquetThree = channel[ICChannel.Property.AHDEpg2].GetBool(),
-                IsAstraHDBouquetFour = channel[ICChannel.Property.AHDEpg3].GetBool()
+                DisplayNumber = channel[ICChannel.Property.CHANNEL_DISPLAY_NUMBER].GetInt(),
+                DisplayName = channel[ICChannel.Property.CHANNEL_DISPLAY_NAME].GetString(),
+                Type = ((ICChannel.ChannelType)channel[ICChannel.Property.CHANNEL_TYPE_ENUM].GetInt()).ToManaged(),
+                AntennaMode = ((ICChannel.AntennaMode)channel[ICChannel.Property.CHANNEL_ANTENNA_MODE_ENUM].GetInt()).ToManaged(),
+                IsLocked = channel[ICChannel.Property.CHANNEL_LOCKED_BOOL].GetBool(),
+                MajorNumber = channel[ICChannel.Property.CHANNEL_MAJOR_NUMBER].GetInt(),
+                MinorNumber = channel[ICChannel.Property.CHANNEL_MINOR_NUMBER].GetInt(),
+                ProgramNumber = channel[ICChannel.Property.CHANNEL_PROGRAM_NUMBER].GetInt(),
+                Format = ((ICChannel.ChannelFormat)channel[ICChannel.Property.CHANNEL_FORMAT_ENUM].GetInt()).ToManaged(),
+                IsFavorite = channel[ICChannel.Property.CHANNEL_FAVORITE_BOOL].GetBool(),
+                FavoriteFolder = ((ICChannel.ChannelFavoriteFolder)channel[ICChannel.Property.CHANNEL_FOLDER_ENUM].GetInt()).ToManaged(),
+                IsAdded = channel[ICChannel.Property.CHANNEL_ADDED_BOOL].GetBool(),
+                IsSearched = channel[ICChannel.Property.CHANNEL_SEARCHED_BOOL].GetBool(),
+                IsModifiedName = channel[ICChannel.Property.CHANNEL_MODIFIED_NAME_BOOL].GetBool(),
+                IsHidden = channel[ICChannel.Property.CHANNEL_HIDDEN_BOOL].GetBool(),
+                IsScrambled = channel[ICChannel.Property.CHANNEL_SCRAMBLED_BOOL].GetBool(),
+                PredefinedChannelNumber = channel[ICChannel.Property.CHANNEL_PREDEFINED_CHANNEL_NUMBER].GetInt(),
+                FolderOneOrder = channel[ICChannel.Property.CHANNEL_FOLDER_ONE_ORDER].GetInt(),
+                FolderTwoOrder = channel[ICChannel.Property.CHANNEL_FOLDER_TWO_ORDER].GetInt(),
+                FolderThreeOrder = channel[ICChannel.Property.CHANNEL_FOLDER_THREE_ORDER].GetInt(),
+                FolderFourOrder = channel[ICChannel.Property.CHANNEL_FOLDER_FOUR_ORDER].GetInt(),
+                FolderFiveOrder = channel[ICChannel.Property.CHANNEL_FOLDER_FIVE_ORDER].GetInt(),
+                SatelliteId = channel[ICChannel.Property.CHANNEL_SATELLITE_ID].GetString(),
+                IsAstraHDBouquetOne = channel[ICChannel.Property.CHANNEL_ASTRAHD_BOUQUET_ONE_BOOL].GetBool(),
+                IsAstraHDBouquetTwo = channel[ICChannel.Property.CHANNEL_ASTRAHD_BOUQUET_TWO_BOOL].GetBool(),
+                IsAstraHDBouquetThree = channel[ICChannel.Property.CHANNEL_ASTRAHD_BOUQUET_THREE_BOOL].GetBool(),
+                IsAstraHDBouquetFour = channel[ICChannel.Property.CHANNEL_ASTRAHD_BOUQUET_FOUR_BOOL].GetBool()
             };
         }
 
@@ -384,13 +384,13 @@ namespace ValroVo.IvyCore.Helpers
                 return new SourceInfo
                 {
                     currentSource = source,
-                    Type = ((ICSource.SourceType)source[ICSource.Property.SourceClass].GetInt()).ToManaged(),
-                    NameType = ((ICSource.SourceNameType)source[ICSource.Property.SourceName].GetInt()).ToManaged(),
-                    DeviceCategory = ((ICSource.SourceDeviceCategory)source[ICSource.Property.DevType].GetInt()).ToManaged(),
-                    SupportTVView = source[ICSource.Property.TVViewSupport].GetBool(),
-                    Connected = source[ICSource.Property.Connection].GetBool(),
-                    DeviceName = source[ICSource.Property.DevName].GetString(),
-                    Id = source[ICSource.Property.DevID].GetString()
+                    Type = ((ICSource.SourceType)source[ICSource.Property.SOURCE_TYPE_ENUM].GetInt()).ToManaged(),
+                    NameType = ((ICSource.SourceNameType)source[ICSource.Property.SOURCE_NAME_TYPE_ENUM].GetInt()).ToManaged(),
+                    DeviceCategory = ((ICSource.SourceDeviceCategory)source[ICSource.Property.SOURCE_DEVICE_CATEGORY_ENUM].GetInt()).ToManaged(),
+                    SupportTVView = source[ICSource.Property.SOURCE_SUPPORT_TVVIEW_BOOL].GetBool(),
+                    Connected = source[ICSource.Property.SOURCE_CONNECTED_BOOL].GetBool(),
+                    DeviceName = source[ICSource.Property.SOURCE_DEVICE_NAME_STR].GetString(),
+                    Id = source[ICSource.Property.SOURCE_ID_STR].GetString()
                 };
             }
             catch 

@@ -560,7 +560,7 @@ namespace ValroVo.IvyCore.Managers
         private static void CheckChannelInfo(ChannelInfo channel)
         {
             if (channel == null)
-                throw new ChannelException(Enums.ExceptionCategory.InvalidArgs_Error, "channel is null");
+                throw new ChannelException(Helpers.Enums.ExceptionCategory.InvalidArgs_Error, "channel is null");
 
             // 여기는 type 을 체크하는것 보다 instance 가 필요함!
             if (channel.currentChannel == null)

@@ -26,8 +26,6 @@ namespace ValroVo.IvyCore.Managers
 
         public event EventHandler<EventArgs> AppCoreDisconnect;
 
-        public delegate void DeviceEvent();
-
         #endregion
 
         #region Private Fields
@@ -416,9 +414,9 @@ namespace ValroVo.IvyCore.Managers
                 logger.Error("ConnectToIvyCore Error 2 End");
                 var err = ICIvyManager.GetLastErrorMessage();
                 logger.Error("Error: " + err.GetDescription());
-                // Error code 6 is treated as a device that lacks IvyCore support: the connection
-                // completes at the AppCore level instead of failing.
-                if (err.GetErrorCode() == 6)
+                // NOTOK_NotSupport is treated as a device that lacks IvyCore support: the
+                // connection completes at the AppCore level instead of failing.
+                if (err.GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_NotSupport)
                 {
                     // Set before the call because the connected handler acts only in
                     // Connected_to_AppCore or Connected_to_IvyCore.
@@ -440,6 +438,7 @@ namespace ValroVo.IvyCore.Managers
             }
 
             connectedDeviceIvy = ivyDevice.ToManaged();
+            _deviceInfo.SupportedIvyCore = true;
             connectionState = ConnectionState.Connected_to_IvyCore;
 
             logger.Debug("ConnectToIvyCore request was sending");

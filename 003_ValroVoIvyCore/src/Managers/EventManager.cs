@@ -274,29 +274,29 @@ namespace ValroVo.IvyCore.Managers
 			SetCulture(IvyCore.Culture);
 			switch (args.EventType)
 			{
-				case ConnectionEventType.Disconnected:
+				case ConnectionEventType.DISCONNECT:
 					if (AppCoreDisconectEvent != null)
 						AppCoreDisconectEvent();
 					break;
-				case ConnectionEventType.Connected:
+				case ConnectionEventType.CONNECT_SUCCESS:
 					if (AppCoreConectEvent != null)
 						AppCoreConectEvent();
 					break;
 				// The four failure kinds share one event and differ only in the localized message;
-				// Timeout reports the generic undefined-connection text.
-				case ConnectionEventType.AuthenticationFailed:
+				// UNDEFINED reports the generic undefined-connection text.
+				case ConnectionEventType.AUTH_FAIL:
 					if (AppCoreConectException != null)
 						AppCoreConectException(this, new ConnectionFailEventArgs(Resources.COM_TV_SID_AUTHENTIFICATION_IS_FAILED));
 					break;
-				case ConnectionEventType.Refused:
+				case ConnectionEventType.AUTH_DENY:
 					if (AppCoreConectException != null)
 						AppCoreConectException(this, new ConnectionFailEventArgs(Resources.COM_YOUR_TV_DIDNOT_ACCEPT_THE_CONNECTION));
 					break;
-				case ConnectionEventType.ConnFail:
+				case ConnectionEventType.CONNECT_FAIL:
 					if (AppCoreConectException != null)
 						AppCoreConectException(this, new ConnectionFailEventArgs(Resources.COM_NETWORK_CONNECTION_FAILED));
 					break;
-				case ConnectionEventType.Timeout:
+				case ConnectionEventType.UNDEFINED:
 					if (AppCoreConectException != null)
 						AppCoreConectException(this, new ConnectionFailEventArgs(Resources.UndefinedConnection));
 					break;
@@ -311,7 +311,7 @@ namespace ValroVo.IvyCore.Managers
 
 			switch (e.type)
 			{
-				case IvyEvents.EventsCategory.SetActions:
+				case IvyEvents.EventsCategory.EVENT_IVY_SET_ACTION_RESULT:
 					// Every SetActions event refreshes the main config first, before the AV-off
 					// result is reported, and even for action types not handled below.
 					if (MainConfigUpdateEvent != null)
@@ -319,21 +319,21 @@ namespace ValroVo.IvyCore.Managers
 
 					switch ((IvyEvents.SetActions)e.ivyEvent)
 					{
-						case IvyEvents.SetActions.AVOffSuccess:
+						case IvyEvents.SetActions.SET_AVOFF_SUCCESS:
 							if (AVOffSuccessEvent != null)
 								AVOffSuccessEvent();
 							break;
-						case IvyEvents.SetActions.AVOffFailed:
+						case IvyEvents.SetActions.SET_AVOFF_FAILED:
 							if (AVOffFailedEvent != null)
 								AVOffFailedEvent(IvyCoreException.CreateCategory((IVY_ERROR_CODES)e.ivyError));
 							break;
 					}
 					break;
 
-				case IvyEvents.EventsCategory.TVConnection:
+				case IvyEvents.EventsCategory.EVENT_IVY_TV_CONNECTION:
 					switch ((IvyEvents.TVConnection)e.ivyEvent)
 					{
-						case IvyEvents.TVConnection.Connected:
+						case IvyEvents.TVConnection.TV_CONNECTED:
 						{
 							// A subscriber throwing while handling the connect is logged and
 							// turned into a TV connection failure with the network-failed message,
@@ -351,33 +351,22 @@ namespace ValroVo.IvyCore.Managers
 							}
 							break;
 						}
-						// A bridge disconnect and a bridge connection failure both raise the same
-						// app-core disconnected event, so subscribers cannot tell them apart.
-						case IvyEvents.TVConnection.Disconnected:
+						case IvyEvents.TVConnection.TV_DISCONNECTED:
 							if (AppCoreDisconectEvent != null)
 								AppCoreDisconectEvent();
 							break;
-						case IvyEvents.TVConnection.ConnFail:
-							if (AppCoreDisconectEvent != null)
-								AppCoreDisconectEvent();
-							break;
-						// Completed and updated components both mean the device data changed and
-						// map to one event.
-						case IvyEvents.TVConnection.ComponentCompleted:
-							if (IvyCoreDeviceUpdatedEvent != null)
-								IvyCoreDeviceUpdatedEvent();
-							break;
-						case IvyEvents.TVConnection.ComponentUpdated:
+						// An update of the TV's action cache means the device data changed.
+						case IvyEvents.TVConnection.TV_ACTION_CACHE_UPDATE:
 							if (IvyCoreDeviceUpdatedEvent != null)
 								IvyCoreDeviceUpdatedEvent();
 							break;
 					}
 					break;
 
-				case IvyEvents.EventsCategory.TVView:
+				case IvyEvents.EventsCategory.EVENT_IVY_TVVIEW:
 					switch ((IvyEvents.TVView)e.ivyEvent)
 					{
-						case IvyEvents.TVView.SourceListUpdated:
+						case IvyEvents.TVView.SOURCE_LIST_UPDATED:
 							// A source list change can alter the main config, so that refresh is
 							// raised before the source list event.
 							if (MainConfigUpdateEvent != null)
@@ -388,89 +377,74 @@ namespace ValroVo.IvyCore.Managers
 							break;
 						// Channel and schedule lists are raised together in both cases; only the
 						// order differs, with the list named by the event going first.
-						case IvyEvents.TVView.ChannelListUpdated:
+						case IvyEvents.TVView.CHANNEL_LIST_UPDATED:
 							if (ChannelListUpdatedEvent != null)
 								ChannelListUpdatedEvent();
 
 							if (ScheduleListUpdatedEvent != null)
 								ScheduleListUpdatedEvent();
 							break;
-						case IvyEvents.TVView.ScheduleListUpdated:
+						case IvyEvents.TVView.SCHEDULE_LIST_UPDATED:
 							if (ScheduleListUpdatedEvent != null)
 								ScheduleListUpdatedEvent();
 
 							if (ChannelListUpdatedEvent != null)
 								ChannelListUpdatedEvent();
 							break;
-						case IvyEvents.TVView.MainConfigUpdated:
-						case IvyEvents.TVView.MainConfigChanged:
+						case IvyEvents.TVView.MAINTV_CHANNEL_CHANGED:
+						case IvyEvents.TVView.MAINTV_SOURCE_CHANGED:
 							if (MainConfigUpdateEvent != null)
 								MainConfigUpdateEvent();
 							break;
-						case IvyEvents.TVView.SecondConfigUpdated:
-						case IvyEvents.TVView.SecondConfigChanged:
+						case IvyEvents.TVView.SECONDTV_CHANNEL_CHANGED:
+						case IvyEvents.TVView.SECONDTV_SOURCE_CHANGED:
 							if (SecondConfigUpdateEvent != null)
 								SecondConfigUpdateEvent();
 							break;
-						// Audio-mode and volume changes are folded into the general second-config
-						// refresh rather than events of their own.
-						case IvyEvents.TVView.SecondConfigAudioModeUpdated:
-						case IvyEvents.TVView.SecondConfigAudioModeChanged:
-							if (SecondConfigUpdateEvent != null)
-								SecondConfigUpdateEvent();
-							break;
-						case IvyEvents.TVView.SecondConfigVolumeUpdated:
-						case IvyEvents.TVView.SecondConfigVolumeChanged:
-							if (SecondConfigUpdateEvent != null)
-								SecondConfigUpdateEvent();
-							break;
-						// A video-option update is reported as an HTS audio-effect change.
-						case IvyEvents.TVView.SecondConfigVideoOptionUpdated:
+						case IvyEvents.TVView.HTS_AUDIO_EFFECT_CHANGED:
 							if (HtsAudioEffectChangedEvent != null)
 								HtsAudioEffectChangedEvent();
 							break;
-						case IvyEvents.TVView.SecondConfigHtsDistanceUpdated:
+						case IvyEvents.TVView.HTS_SPEAKER_DISTANCE_CHANGED:
 							if (HtsSpeakerDistanceChangedEvent != null)
 								HtsSpeakerDistanceChangedEvent();
 							break;
-						case IvyEvents.TVView.SecondConfigHtsLevelUpdated:
+						case IvyEvents.TVView.HTS_SPEAKER_LEVEL_CHANGED:
 							if (HtsSpeakerLevelChangedEvent != null)
 								HtsSpeakerLevelChangedEvent();
 							break;
-						case IvyEvents.TVView.SecondConfigHtsLayoutUpdated:
+						case IvyEvents.TVView.HTS_SPEAKER_LAYOUT_CHANGED:
 							if (HtsSpeakerLayoutChangedEvent != null)
 								HtsSpeakerLayoutChangedEvent();
 							break;
-						case IvyEvents.TVView.VideoStoppedDicsonnect:
+						case IvyEvents.TVView.VIEW_STOPPED_DISCONNECT_SOURCE:
 							if (ViewStopEvent != null)
 								ViewStopEvent();
 							break;
-						case IvyEvents.TVView.ViewFailDisconnectPriority:
+						case IvyEvents.TVView.VIEW_DISCONNECT_PRIORITY:
 							if (ViewDisconectPriorityEvent != null)
 								ViewDisconectPriorityEvent();
 							break;
-						case IvyEvents.TVView.MBRDeviceListChangedOK:
+						case IvyEvents.TVView.MBR_DEVICE_LIST_CHANGED:
 							if (MBRDeviceListChangedEvent != null)
 								MBRDeviceListChangedEvent();
 							break;
-						case IvyEvents.TVView.RecordingChannelChanged:
+						case IvyEvents.TVView.RECORD_CHANNEL_CHANGED:
 							if (RecordingChannelChangedEvent != null)
 								RecordingChannelChangedEvent();
 							break;
 					}
 					break;
-				case IvyEvents.EventsCategory.Player:
+				case IvyEvents.EventsCategory.EVENT_IVY_PLAYER:
 					switch ((IvyEvents.Player)e.ivyEvent)
 					{
-						// Any way the player goes away, whether killed, exiting or crashing, asks
-						// subscribers to restart it.
-						case IvyEvents.Player.KillPlayer:
-						case IvyEvents.Player.Exit:
-						case IvyEvents.Player.PlayerCrash:
+						// A general player error means the player went away, and asks subscribers
+						// to restart it.
+						case IvyEvents.Player.PLAY_GENERAL_ERROR:
 							if (RestartPlayerEvent != null)
 								RestartPlayerEvent();
 							break;
-						case IvyEvents.Player.PlayerError:
+						case IvyEvents.Player.PLAY_MEDIA_INVALID:
 							// For player errors the error field is read as a Player_Invalid value,
 							// not as an IVY_ERROR_CODES value as in the AV-off case, and it is
 							// mapped to a category through a new IvyCoreException.
@@ -478,13 +452,13 @@ namespace ValroVo.IvyCore.Managers
 							if (PlayerErrorEvent != null)
 								PlayerErrorEvent(new IvyCoreException(call).Category);
 							break;
-						case IvyEvents.Player.PlayerNoViewVideo:
+						case IvyEvents.Player.PLAY_MEDIA_AUDIO_ONLY:
 							if (PlayerNoViewEvent != null)
 								PlayerNoViewEvent();
 							break;
-						case IvyEvents.Player.PlayerViewVideo:
-						// Sound-only playback counts as viewable output, the same as video.
-						case IvyEvents.Player.PlayerViewSound:
+						case IvyEvents.Player.PLAY_MEDIA_VIDEO_ONLY:
+						// Video with sound counts as viewable output, the same as video alone.
+						case IvyEvents.Player.PLAY_MEDIA_AUDIO_VIDEO:
 							if (PlayerViewVideoEvent != null)
 								PlayerViewVideoEvent();
 							break;

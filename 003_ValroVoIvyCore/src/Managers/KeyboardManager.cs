@@ -113,9 +113,9 @@ namespace ValroVo.IvyCore.Managers
         {
             switch (args.EventType)
             {
-                // SHOWN is ignored while the keyboard is already shown, so repeated notifications
+                // SHOW is ignored while the keyboard is already shown, so repeated notifications
                 // raise KeyboardShown only once.
-                case KeyboardEventType.SHOWN:
+                case KeyboardEventType.SHOW:
                     if (!isKeyboardShow)
                     {
                         isKeyboardShow = true;
@@ -126,8 +126,8 @@ namespace ValroVo.IvyCore.Managers
                     }
                     break;
 
-                // HIDDEN always raises KeyboardHidden, even if the keyboard was already hidden.
-                case KeyboardEventType.HIDDEN:
+                // HIDE always raises KeyboardHidden, even if the keyboard was already hidden.
+                case KeyboardEventType.HIDE:
                     isKeyboardShow = false;
                     if (KeyboardHidden != null)
                     {
@@ -136,7 +136,7 @@ namespace ValroVo.IvyCore.Managers
                     break;
 
                 // The cached message is replaced by the full text from the event, not appended to.
-                case KeyboardEventType.INPUT_TEXT:
+                case KeyboardEventType.TEXT:
                     message = args.Message;
                     if (KeyboardTextChanged != null)
                     {
@@ -145,14 +145,14 @@ namespace ValroVo.IvyCore.Managers
                     break;
 
                 // Input end leaves the cached message and visibility unchanged.
-                case KeyboardEventType.INPUT_ENDED:
+                case KeyboardEventType.INPUT_END:
                     if (KeyboardInputEnded != null)
                     {
                         KeyboardInputEnded();
                     }
                     break;
 
-                case KeyboardEventType.TYPE_NORMAL:
+                case KeyboardEventType.SET_NORMAL:
                     keyboardType = KeyboardType.Normal;
                     if (KeyboardTypeChanged != null)
                     {
@@ -160,7 +160,7 @@ namespace ValroVo.IvyCore.Managers
                     }
                     break;
 
-                case KeyboardEventType.TYPE_NUMERIC:
+                case KeyboardEventType.SET_NUMERIC:
                     keyboardType = KeyboardType.Numeric;
                     if (KeyboardTypeChanged != null)
                     {
@@ -168,7 +168,7 @@ namespace ValroVo.IvyCore.Managers
                     }
                     break;
 
-                case KeyboardEventType.TYPE_PASSWORD:
+                case KeyboardEventType.SET_PASSWORD:
                     keyboardType = KeyboardType.Password;
                     if (KeyboardTypeChanged != null)
                     {
@@ -176,7 +176,7 @@ namespace ValroVo.IvyCore.Managers
                     }
                     break;
 
-                case KeyboardEventType.SINGLE_LINE:
+                case KeyboardEventType.SET_SINGLELINE:
                     keyboardStyle = KeyboardStyle.SingleLine;
                     if (KeyboardStyleChanged != null)
                     {
@@ -184,7 +184,7 @@ namespace ValroVo.IvyCore.Managers
                     }
                     break;
 
-                case KeyboardEventType.MULTI_LINE:
+                case KeyboardEventType.SET_MULTILINE:
                     keyboardStyle = KeyboardStyle.MultiLine;
                     if (KeyboardStyleChanged != null)
                     {

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using IvyCoreBridge;
 using ValroVo.IvyCore.Abstract;
-using ValroVo.IvyCore.Log;
 using log4net;
 
 namespace ValroVo.IvyCore.Managers
@@ -140,10 +139,10 @@ namespace ValroVo.IvyCore.Managers
             bool isSucceed = scheduleControl.AddScheduleWithProgram(program, scheduleParams);
             if (!isSucceed)
             {
-                // Error code 35 is reported as a plain Exception rather than IvyCoreException, so
-                // callers that catch only IvyCoreException will not catch it, and nothing is
-                // logged for it.
-                if (ICIvyManager.GetLastErrorMessage().GetErrorCode() == 35)
+                // A conflicting schedule (NOTOK_ConflictRemindInfo) is reported as a plain
+                // Exception rather than IvyCoreException, so callers that catch only
+                // IvyCoreException will not catch it, and nothing is logged for it.
+                if (ICIvyManager.GetLastErrorMessage().GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_ConflictRemindInfo)
                 {
                     throw new Exception("Conflict Schedule!");
                 }

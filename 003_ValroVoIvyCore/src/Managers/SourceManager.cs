@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using IvyCoreBridge;
 using ValroVo.IvyCore.Abstract;
-using ValroVo.IvyCore.Log;
 using log4net;
 
 namespace ValroVo.IvyCore.Managers
@@ -52,7 +51,19 @@ namespace ValroVo.IvyCore.Managers
 
         #endregion Constructors 
 
-        #region Methods (1) 
+        #region Methods (2) 
+
+        // Public Methods (1) 
+
+        /// <summary>
+        /// The bridge has no call that renames a source, so the name is never changed and this
+        /// always returns false.
+        /// </summary>
+        public bool ModifyDisplayName(SourceNameType displayNameType)
+        {
+            logger.Debug("ModifyDisplayName not supported!");
+            return false;
+        }
 
         // Internal Methods (1) 
 

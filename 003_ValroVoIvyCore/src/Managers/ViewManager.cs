@@ -209,7 +209,7 @@ namespace ValroVo.IvyCore.Managers
             }
             // Only a dual-view success moves the player to Loading; clone success leaves the video
             // status alone.
-            if (ViewStatus == StartViewState.StartViewSuccess)
+            if (ViewStatus == StartViewState.StartDualViewSucces)
                 playerManager.VideoStatus = PlayerManager.VideoFrameStatus.Loading;
             ConfigUpdate();
 
@@ -236,7 +236,7 @@ namespace ValroVo.IvyCore.Managers
             }
 
 
-            if (ViewStatus == StartViewState.StartViewSuccess)
+            if (ViewStatus == StartViewState.StartDualViewSucces)
                 playerManager.VideoStatus = PlayerManager.VideoFrameStatus.Loading;
             ConfigUpdate();
 
@@ -253,8 +253,8 @@ namespace ValroVo.IvyCore.Managers
             StartViewState result = StartViewState.StartViewFailed;
 
             currConfig.sourcePtr = sourceInfo.currentSource;
-            currConfig.forceView = ForceViewType.FORCEVIEW_TYPE_NONE;
-            currConfig.viewMode = ViewMode.VIEWMODE_SOURCE_ONLY;
+            currConfig.forceView = ForceViewType.FORCEVIEW_NORMAL;
+            currConfig.viewMode = ViewMode.VIEWMODE_EXTERNAL_SOURCE_VIEW;
 
             result = viewControl.StartDualView(currConfig);
 
@@ -263,7 +263,7 @@ namespace ValroVo.IvyCore.Managers
             // The second config is refreshed before the result is checked, so it is current even
             // when the start fails.
             viewControl.UpdateSecondConfig();
-            if (result == StartViewState.StartCloneViewSucces || result == StartViewState.StartViewSuccess)
+            if (result == StartViewState.StartCloneViewSucces || result == StartViewState.StartDualViewSucces)
             {
                 playerManager.Play();
                 playerManager.ViewState = ViewState.Started;
@@ -298,15 +298,15 @@ namespace ValroVo.IvyCore.Managers
                     else
                     {
                         //DTV
-                        if (CurrentConfig.viewMode == ViewModeInfo.VIEWMODE_NORMAL)
+                        if (CurrentConfig.viewMode == ViewModeInfo.VIEWMODE_SECOND_TV_VIEW)
                         {
                             // The second picture differs from the TV when the source differs, or
                             // for DTV the channel differs; then it starts its own view, otherwise
                             // it mirrors.
                             if (viewControl.currentMainSource != viewControl.currentViewConfig.sourcePtr ||
-                                (CurrentConfig.sourcePtr.Type == SourceType.DTV_SOURCE && viewControl.currentMainChannel != viewControl.currentViewConfig.channelPtr))
+                                (CurrentConfig.sourcePtr.Type == SourceType.TV && viewControl.currentMainChannel != viewControl.currentViewConfig.channelPtr))
                             {
-                                if (CurrentConfig.sourcePtr.Type == SourceType.DTV_SOURCE)
+                                if (CurrentConfig.sourcePtr.Type == SourceType.TV)
                                     result = viewControl.StartDualView(GetConfigByMode(ConfigMode.Normal));
                                 else
                                     result = viewControl.StartDualView(GetConfigByMode(ConfigMode.Source));
@@ -318,11 +318,11 @@ namespace ValroVo.IvyCore.Managers
                         {
                             result = viewControl.StartCloneView(GetConfigByMode(ConfigMode.CloneView));
                         }
-                        else if (viewControl.currentMainSource != null && viewControl.currentMainSource.ToManaged().Type == SourceType.UNKNOWN_SOURCE && CurrentConfig.sourcePtr.Type == SourceType.DTV_SOURCE)
+                        else if (viewControl.currentMainSource != null && viewControl.currentMainSource.ToManaged().Type == SourceType.UNKNOWN_SOURCE && CurrentConfig.sourcePtr.Type == SourceType.TV)
                         {
                             result = viewControl.StartDualView(GetConfigByMode(ConfigMode.Normal));
                         }
-                        else if (CurrentConfig.sourcePtr.Type == SourceType.DTV_SOURCE && CurrentConfig.channelPtr != viewControl.currentSecondChannel 
+                        else if (CurrentConfig.sourcePtr.Type == SourceType.TV && CurrentConfig.channelPtr != viewControl.currentSecondChannel 
                             && viewControl.currentSecondChannel.ToManaged().MajorNumber != 0)
                         {
                             //ch는 달라진 경우 ch update
@@ -355,7 +355,7 @@ namespace ValroVo.IvyCore.Managers
             playerManager.VideoStatus = PlayerManager.VideoFrameStatus.Loading;
 
             viewControl.UpdateSecondConfig();
-            if (result == StartViewState.StartCloneViewSucces || result == StartViewState.StartViewSuccess)
+            if (result == StartViewState.StartCloneViewSucces || result == StartViewState.StartDualViewSucces)
             {
                 playerManager.Play();
                 playerManager.ViewState = ViewState.Started;
@@ -375,18 +375,18 @@ namespace ValroVo.IvyCore.Managers
             switch (mode)
             {
                 case ConfigMode.AdOff:
-                    vConfig.forceView = ForceViewType.FORCEVIEW_TYPE_NOAD;
+                    vConfig.forceView = ForceViewType.FORCEVIEW_ADOFF;
                     vConfig.viewMode = ViewMode.VIEWMODE_NO_VIEW;
                     break;
                 case ConfigMode.CloneView:
-                    vConfig.forceView = ForceViewType.FORCEVIEW_TYPE_NONE;
+                    vConfig.forceView = ForceViewType.FORCEVIEW_NORMAL;
                     vConfig.viewMode = ViewMode.VIEWMODE_NO_VIEW;
                     break;
                 case ConfigMode.Forced:
                     // Needs a current config with a channel, or this throws.
                     vConfig.channelPtr = CurrentConfig.channelPtr.currentChannel;
-                    vConfig.forceView = ForceViewType.FORCEVIEW_TYPE_FORCED_CHANNEL;
-                    vConfig.viewMode = ViewMode.VIEWMODE_FORCED_CHANNEL;
+                    vConfig.forceView = ForceViewType.FORCEVIEW_FORCED;
+                    vConfig.viewMode = ViewMode.VIEWMODE_FORCED_SECOND_TV_VIEW;
                     break;
                 case ConfigMode.Normal:
                     // Falls back to the TV's main channel when there is no config channel.
@@ -398,15 +398,15 @@ namespace ValroVo.IvyCore.Managers
                     {
                         vConfig.channelPtr = viewControl.currentMainChannel;
                     }
-                    vConfig.forceView = ForceViewType.FORCEVIEW_TYPE_NONE;
-                    vConfig.viewMode = ViewMode.VIEWMODE_NORMAL;
+                    vConfig.forceView = ForceViewType.FORCEVIEW_NORMAL;
+                    vConfig.viewMode = ViewMode.VIEWMODE_SECOND_TV_VIEW;
 
                     break;
                 case ConfigMode.Source:
                     // Needs a current config with a source, or this throws.
                     vConfig.sourcePtr = CurrentConfig.sourcePtr.currentSource;
-                    vConfig.forceView = ForceViewType.FORCEVIEW_TYPE_NONE;
-                    vConfig.viewMode = ViewMode.VIEWMODE_SOURCE_ONLY;
+                    vConfig.forceView = ForceViewType.FORCEVIEW_NORMAL;
+                    vConfig.viewMode = ViewMode.VIEWMODE_EXTERNAL_SOURCE_VIEW;
                     break;
                 default:
                     break;
@@ -463,7 +463,7 @@ namespace ValroVo.IvyCore.Managers
 
                 // On success the state is left as StartView set it; a failed restart is marked
                 // Restarting.
-                if (viewStatus != StartViewState.StartCloneViewSucces && viewStatus != StartViewState.StartViewSuccess)
+                if (viewStatus != StartViewState.StartCloneViewSucces && viewStatus != StartViewState.StartDualViewSucces)
                 {
                     playerManager.ViewState = ViewState.Restarting;
                 }

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Media;
 using ValroVo.IvyCore.Abstract;
-using ValroVo.IvyCore.Log;
 using log4net;
 
 namespace ValroVo.IvyCore.Managers

@@ -63,47 +63,45 @@ namespace ValroVo.IvyCore.Helpers.Exceptions
 
 
         /// <summary>
-        /// Maps device error codes to categories; both recording codes share Record_Error, and any
-        /// code not listed falls to Uknown_Error.
+        /// Maps device error codes to categories; any code not listed falls to Uknown_Error.
         /// </summary>
         public static ExceptionCategory CreateCategory(IVY_ERROR_CODES ivyCoreCode)
         {
             switch (ivyCoreCode)
             {
-                case IVY_ERROR_CODES.IVY_EC_CANT_CONTROL_RECORDING:
-                case IVY_ERROR_CODES.IVY_EC_CHECK_REC_CAPABILITY:
+                case IVY_ERROR_CODES.NOTOK_Recording:
                     return ExceptionCategory.Record_Error;
-                case IVY_ERROR_CODES.IVY_EC_INVALID_START_TIME:
+                case IVY_ERROR_CODES.NOTOK_InvalidStartTime:
                     return ExceptionCategory.Start_Time_Error;
-                case IVY_ERROR_CODES.IVY_EC_INVALID_END_TIME:
+                case IVY_ERROR_CODES.NOTOK_InvalidEndTime:
                     return ExceptionCategory.End_Time_Error;
-                case IVY_ERROR_CODES.IVY_EC_TV_TIME_NOT_SET:
+                case IVY_ERROR_CODES.NOTOK_SetTimeFirst:
                     return ExceptionCategory.Uknown_TV_Time_Error;
-                case IVY_ERROR_CODES.IVY_EC_CAN_NOT_DELETE_LOCK_CHANNEL:
+                case IVY_ERROR_CODES.NOTOK_ChannelLock:
                     return ExceptionCategory.Lock_Channel_Error;
-                case IVY_ERROR_CODES.IVY_EC_NOT_OVERLAPPED:
+                case IVY_ERROR_CODES.NOTOK_ConflictRemindInfo:
                     return ExceptionCategory.Conflict_Schedule_Error;
-                case IVY_ERROR_CODES.IVY_EC_NO_HDD:
+                case IVY_ERROR_CODES.NOTOK_NoDevice:
                     return ExceptionCategory.No_Device_Error;
-                case IVY_ERROR_CODES.IVY_EC_REC_RETRY_WAITING_BECAUSE_OF_PVR:
+                case IVY_ERROR_CODES.NOTOK_OtherMode:
                     return ExceptionCategory.Other_Mode_Error;
-                case IVY_ERROR_CODES.IVY_EC_NOT_SUPPORT:
+                case IVY_ERROR_CODES.NOTOK_NotSupport:
                     return ExceptionCategory.Not_Support_Error;
-                case IVY_ERROR_CODES.IVY_EC_INVALID_DEVICE:
+                case IVY_ERROR_CODES.NOTOK_InvalidDevice:
                     return ExceptionCategory.Invalid_Device_Error;
-                case IVY_ERROR_CODES.IVY_EC_CANT_EDIT_ANALOG_PROGRAM:
+                case IVY_ERROR_CODES.NOTOK_AnalogChannel:
                     return ExceptionCategory.Analog_Channel_Error;
-                case IVY_ERROR_CODES.IVY_EC_NO_SIGNAL:
+                case IVY_ERROR_CODES.NOTOK_NoSignal:
                     return ExceptionCategory.No_Signal_Error;
-                case IVY_ERROR_CODES.IVY_EC_NO_DISK_SPACE:
+                case IVY_ERROR_CODES.NOTOK_NoCapacity:
                     return ExceptionCategory.No_Capacity_Error;
-                case IVY_ERROR_CODES.IVY_EC_SCRAMBLED_CHANNEL:
+                case IVY_ERROR_CODES.NOTOK_ScrambledChannel:
                     return ExceptionCategory.Scrambled_Channel_Error;
-                case IVY_ERROR_CODES.IVY_EC_SERVICE_NOT_AVAILABLE:
+                case IVY_ERROR_CODES.NOTOK_ServiceNotAvailable:
                     return ExceptionCategory.Service_Not_Available_Error;
-                case IVY_ERROR_CODES.IVY_EC_MAX_ITEM_EXCEED:
+                case IVY_ERROR_CODES.NOTOK_MaxItem:
                     return ExceptionCategory.Max_Item_Error;
-                case IVY_ERROR_CODES.IVY_EC_TIME_SHIFT_ERROR:
+                case IVY_ERROR_CODES.NOTOK_TimeShift:
                     return ExceptionCategory.TimeShiftError;
                 default:
                     return ExceptionCategory.Uknown_Error;
@@ -117,25 +115,25 @@ namespace ValroVo.IvyCore.Helpers.Exceptions
         {
             switch (playerError)
             {
-                case IvyEvents.Player_Invalid.PLAYER_INVALID_3D_NOT_AVAILABLE:
+                case IvyEvents.Player_Invalid.INVALID_3D_NOT_AVAILABLE:
                     return ExceptionCategory.Player_3d_Not_Available;
-                case IvyEvents.Player_Invalid.PLAYER_INVALID_ADULT:
+                case IvyEvents.Player_Invalid.INVALID_ADULT_SCENE_BLOCK:
                     return ExceptionCategory.Player_Adult_Scene_Block;
-                case IvyEvents.Player_Invalid.PLAYER_INVALID_CHECK_CABLE:
+                case IvyEvents.Player_Invalid.INVALID_CHECK_CABLE:
                     return ExceptionCategory.Player_Check_Cable;
-                case IvyEvents.Player_Invalid.PLAYER_INVALID_DATA_SERVICE:
+                case IvyEvents.Player_Invalid.INVALID_DATA_SERVICE:
                     return ExceptionCategory.Player_Data_Service;
-                case IvyEvents.Player_Invalid.PLAYER_INVALID_LOCKED:
+                case IvyEvents.Player_Invalid.INVALID_LOCKED:
                     return ExceptionCategory.Player_Locked;
-                case IvyEvents.Player_Invalid.PLAYER_INVALID_NO_SIGNAL:
+                case IvyEvents.Player_Invalid.INVALID_NO_SIGNAL:
                     return ExceptionCategory.Player_No_Signal;
-                case IvyEvents.Player_Invalid.PLAYER_INVALID_NOT_AVAILABLE:
+                case IvyEvents.Player_Invalid.INVALID_NOT_AVAILABLE:
                     return ExceptionCategory.Player_Not_Available;
-                case IvyEvents.Player_Invalid.PLAYER_INVALID_PARENTAL_LOCK:
+                case IvyEvents.Player_Invalid.INVALID_PARENTAL_LOCK:
                     return ExceptionCategory.Player_Parental_Lock;
-                case IvyEvents.Player_Invalid.PLAYER_INVALID_SCRAMBLED:
+                case IvyEvents.Player_Invalid.INVALID_SCRAMBLED_CHANNEL:
                     return ExceptionCategory.Player_Scrambled_Channel;
-                case IvyEvents.Player_Invalid.PLAYER_INVALID_SERVICE_NOT_AVAILABLE:
+                case IvyEvents.Player_Invalid.INVALID_SERVICE_NOT_AVAILABLE:
                     return ExceptionCategory.Player_Service_Not_Available;
                 default:
                     return ExceptionCategory.Uknown_Error;
