@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.Windows.Input;
-using ValroVo.App.Models.Settings;
 using ValroVo.App.Views.Base;
 using ValroVo.App.ViewModels;
 

@@ -3,7 +3,6 @@ using System.Windows.Input;
 using ValroVo.App.Controls.MessageDialog;
 using ValroVo.App.ViewModels;
 using ValroVo.App.Views.Base;
-using ValroVo.IvyCore.Interfaces;
 using ValroVo.IvyCore.Managers;
 
 namespace ValroVo.App.Controls

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using ValroVo.App.Resources;
 using ValroVo.App.ViewModels;
 using ValroVo.IvyCore.Abstract;
 using ValroVo.IvyCore.Managers;

@@ -86,14 +86,14 @@ namespace ValroVo.App.Models
                 {
                     // Preset repeat types set the pressed days and disable every button. Only
                     // Manual lets the user toggle days.
-                    case RepeatType.One_Time:
+                    case RepeatType.ONCE:
                         foreach (var day in WeekDays)
                         {
                             day.IsPressed = false;
                             day.IsEnabled = false;
                         }
                         break;
-                    case RepeatType.Daily:
+                    case RepeatType.EVERYDAY:
                         foreach (var day in WeekDays)
                         {
                             day.IsPressed = true;
@@ -102,7 +102,7 @@ namespace ValroVo.App.Models
                         break;
                     // Indices 0 and 6 are Sunday and Saturday, following the order the constructor
                     // fills WeekDays.
-                    case RepeatType.Weekends:
+                    case RepeatType.SATSUN:
                         for (int i = 0; i < WeekDays.Length; i++)
                         {
                             if (i == 0 || i == 6)
@@ -116,7 +116,7 @@ namespace ValroVo.App.Models
                             WeekDays[i].IsEnabled = false;
                         }
                         break;
-                    case RepeatType.Weekdays:
+                    case RepeatType.MONFRI:
                         for (int i = 0; i < WeekDays.Length; i++)
                         {
                             switch (i)
@@ -142,7 +142,7 @@ namespace ValroVo.App.Models
                         break;
                     // Switching to Manual clears every day, so days pressed by a preset do not
                     // carry over.
-                    case RepeatType.Manual:
+                    case RepeatType.MANUAL:
                         foreach (var day in WeekDays)
                         {
                             day.IsEnabled = true;
@@ -212,13 +212,13 @@ namespace ValroVo.App.Models
             // Built before SelectedRepeatType is set below, because that setter needs all seven
             // entries in Sun to Sat order.
             WeekDays = new WeekDayModel[7];
-            WeekDays[0] = new WeekDayModel() { ManualCycle = ManualCycle.Sun };
-            WeekDays[1] = new WeekDayModel() { ManualCycle = ManualCycle.Mon };
-            WeekDays[2] = new WeekDayModel() { ManualCycle = ManualCycle.Tue };
-            WeekDays[3] = new WeekDayModel() { ManualCycle = ManualCycle.Wed };
-            WeekDays[4] = new WeekDayModel() { ManualCycle = ManualCycle.Thu };
-            WeekDays[5] = new WeekDayModel() { ManualCycle = ManualCycle.Fri };
-            WeekDays[6] = new WeekDayModel() { ManualCycle = ManualCycle.Sat };
+            WeekDays[0] = new WeekDayModel() { ManualCycle = ManualCycle.SUNDAY };
+            WeekDays[1] = new WeekDayModel() { ManualCycle = ManualCycle.MONDAY };
+            WeekDays[2] = new WeekDayModel() { ManualCycle = ManualCycle.TUESDAY };
+            WeekDays[3] = new WeekDayModel() { ManualCycle = ManualCycle.WEDNESDAY };
+            WeekDays[4] = new WeekDayModel() { ManualCycle = ManualCycle.THURSDAY };
+            WeekDays[5] = new WeekDayModel() { ManualCycle = ManualCycle.FRIDAY };
+            WeekDays[6] = new WeekDayModel() { ManualCycle = ManualCycle.SATURDAY };
             // With no channels, AntennaList is empty and this selects a default pair, which leaves
             // SelectedChannel null.
             this.SelectedAntenna = AntennaList.FirstOrDefault();

@@ -31,35 +31,35 @@ namespace ValroVo.App.Models
                 // case here falls through to the unknown-antenna text.
                 switch (antennaMode)
                 {
-                    case AntennaMode.Air:
+                    case AntennaMode.AIR:
                         return Properties.Resources.COM_SID_AIR;
-                    case AntennaMode.AstraHDPlus:
+                    case AntennaMode.ASTRA_HD_PLUS:
                         return Properties.Resources.COM_SID_ASTRA_HD_PLUS;
                     case AntennaMode.BS:
                         return Properties.Resources.COM_SID_BS;
-                    case AntennaMode.Cable:
+                    case AntennaMode.CABLE:
                         return Properties.Resources.COM_SID_CABLE;
-                    case AntennaMode.CanalDigitalSat:
+                    case AntennaMode.CANALDIGITALSAT:
                         return Properties.Resources.COM_SID_CANAL_DIGITAL_SAT;
-                    case AntennaMode.CDTVVTelesat:
+                    case AntennaMode.CD_TVV:
                         return Properties.Resources.COM_SID_CD_TVV_TELESAT;
-                    case AntennaMode.CIOP1:
+                    case AntennaMode.CI_OP_1:
                         return Properties.Resources.CI_OP_1;
-                    case AntennaMode.CIOP2:
+                    case AntennaMode.CI_OP_2:
                         return Properties.Resources.CI_OP_2;
                     case AntennaMode.CS:
                         return Properties.Resources.COM_SID_CS;
-                    case AntennaMode.CyfraPlus:
+                    case AntennaMode.CYFRA_PLUS:
                         return Properties.Resources.COM_TV_SID_CYFRA_PLUS;
-                    case AntennaMode.DigitalPlus:
+                    case AntennaMode.DIGITAL_PLUS:
                         return Properties.Resources.COM_TV_SID_DIGITAL_PLUS;
-                    case AntennaMode.Digiturk:
+                    case AntennaMode.DIGITURK:
                         return Properties.Resources.COM_TV_SID_DIGITURK;
-                    case AntennaMode.Dsmart:
+                    case AntennaMode.DSMART:
                         return Properties.Resources.COM_TV_SID_DSMART;
-                    case AntennaMode.Fransat:
+                    case AntennaMode.FRANSAT:
                         return Properties.Resources.COM_TV_SID_FRANSAT;
-                    case AntennaMode.Freesat:
+                    case AntennaMode.FREESAT:
                         return Properties.Resources.COM_SID_FREESAT;
                     case AntennaMode.NNK:
                         return Properties.Resources.COM_TV_SID_NNK;
@@ -67,17 +67,17 @@ namespace ValroVo.App.Models
                         return Properties.Resources.COM_ORF;
                     case AntennaMode.POD:
                         return Properties.Resources.COM_TV_SID_POD;
-                    case AntennaMode.Satellite:
+                    case AntennaMode.SATELLITE:
                         return Properties.Resources.COM_SID_SATELLITE;
                     case AntennaMode.SKYD:
                         return Properties.Resources.COM_TV_SID_SKYD;
-                    case AntennaMode.Skylink:
+                    case AntennaMode.SKYLINK:
                         return Properties.Resources.SKYLINK;
-                    case AntennaMode.Tivu:
+                    case AntennaMode.TIVUSAT:
                         return Properties.Resources.COM_SID_TIVU;
                     case AntennaMode.TNTSAT:
                         return Properties.Resources.COM_SID_TNTSAT;
-                    case AntennaMode.FreeViewNZ_Sat:
+                    case AntennaMode.FREEVIEWNZ_SAT:
                         return Properties.Resources.FREEVIEWNZ_SAT;
                     // Any mode not listed above, including values outside the enum, shows this
                     // generic label instead of failing.

@@ -1,6 +1,5 @@
 using System;
 using ValroVo.IvyCore.Helpers.Enums;
-using ValroVo.App.Helpers.Converters;
 using ValroVo.App.Helpers;
 
 namespace ValroVo.App.Models

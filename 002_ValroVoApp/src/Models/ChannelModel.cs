@@ -370,13 +370,13 @@ namespace ValroVo.App.Models
 
 
         /// <summary>
-        /// True whenever the FORMAT_ANLG flag is set, even if other format flags are set alongside
-        /// it.
+        /// True whenever the CHANNEL_ANALOG flag is set, even if other format flags are set
+        /// alongside it.
         /// </summary>
         public bool IsAnalog
         {
             get {
-                return ((ChannelFormat)Format).HasFlag(ChannelFormat.FORMAT_ANLG);
+                return ((ChannelFormat)Format).HasFlag(ChannelFormat.CHANNEL_ANALOG);
             }
         }
 

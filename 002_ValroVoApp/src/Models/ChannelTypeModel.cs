@@ -27,8 +27,7 @@ namespace ValroVo.App.Models
 
         #region picklist name need converter
         /// <summary>
-        /// Maps each list type to a resource string. The CABLE type shows the "added" label, not a
-        /// cable label.
+        /// Maps each list type to a resource string.
         /// </summary>
         public string ChListTypeName
         {
@@ -38,39 +37,39 @@ namespace ValroVo.App.Models
                 // enum member needs its own case to get a label.
                 switch (chListType)
                 {
-                    case ChannelListSupportType.CH_LIST_TYPE_CABLE:
+                    case ChannelListSupportType.CHLIST_ADDED:
                         return Properties.Resources.COM_SID_ADDED;
-                    case ChannelListSupportType.CH_LIST_TYPE_DTV:
+                    case ChannelListSupportType.CHLIST_TV:
                         return Properties.Resources.COM_SID_TV;
-                    case ChannelListSupportType.CH_LIST_TYPE_RADIO:
+                    case ChannelListSupportType.CHLIST_RADIO:
                         return Properties.Resources.COM_SID_RADIO;
-                    case ChannelListSupportType.CH_LIST_TYPE_DATA:
+                    case ChannelListSupportType.CHLIST_DATA_OTHER:
                         return Properties.Resources.COM_SID_DATA_OTHER;
-                    case ChannelListSupportType.CH_LIST_TYPE_ENCRYPTED:
+                    case ChannelListSupportType.CHLIST_SCRAMBLED:
                         return Properties.Resources.COM_SID_SCRAMBLED;
-                    case ChannelListSupportType.CH_LIST_TYPE_SEARCH:
+                    case ChannelListSupportType.CHLIST_SEARCHED:
                         return Properties.Resources.COM_SID_FOUND;
-                    case ChannelListSupportType.CH_LIST_TYPE_FAVORITE:
+                    case ChannelListSupportType.CHLIST_FAVORITE:
                         return Properties.Resources.COM_TV_SID_FAVORITES;
-                    case ChannelListSupportType.CH_LIST_TYPE_FAVORITE_1:
+                    case ChannelListSupportType.CHLIST_FAVORITE_ONE:
                         return Properties.Resources.COM_TV_SID_FAVORITES_1;
-                    case ChannelListSupportType.CH_LIST_TYPE_FAVORITE_2:
+                    case ChannelListSupportType.CHLIST_FAVORITE_TWO:
                         return Properties.Resources.COM_TV_SID_FAVORITES_2;
-                    case ChannelListSupportType.CH_LIST_TYPE_FAVORITE_3:
+                    case ChannelListSupportType.CHLIST_FAVORITE_THREE:
                         return Properties.Resources.COM_TV_SID_FAVORITES_3;
-                    case ChannelListSupportType.CH_LIST_TYPE_FAVORITE_4:
+                    case ChannelListSupportType.CHLIST_FAVORITE_FOUR:
                         return Properties.Resources.COM_TV_SID_FAVORITES_4;
-                    case ChannelListSupportType.CH_LIST_TYPE_FREE:
+                    case ChannelListSupportType.CHLIST_FREE:
                         return Properties.Resources.COM_SID_FREE;
-                    case ChannelListSupportType.CH_LIST_TYPE_ANALOG:
+                    case ChannelListSupportType.CHLIST_ANALOG:
                         return Properties.Resources.COM_SID_ANALOG;
-                    case ChannelListSupportType.CH_LIST_TYPE_SATELLITE:
+                    case ChannelListSupportType.CHLIST_SATELLITE:
                         return Properties.Resources.COM_SID_SATELLITE;
-                    case ChannelListSupportType.CH_LIST_TYPE_ASTRAHD:
+                    case ChannelListSupportType.CHLIST_ASTRA_HDPLUS:
                         return Properties.Resources.COM_SID_ASTRA_HD_PLUS;
-                    case ChannelListSupportType.CH_LIST_TYPE_FAVORITE_5:
+                    case ChannelListSupportType.CHLIST_FAVORITE_FIVE:
                         return Properties.Resources.COM_TV_SID_FAVORITES_5;
-                    case ChannelListSupportType.CH_LIST_TYPE_ALL:
+                    case ChannelListSupportType.CHLIST_ALL:
                         return Properties.Resources.COM_SID_ALL;
                     default:
                         break;

@@ -121,7 +121,7 @@ namespace ValroVo.App.Models
                     }
                     else return string.Format("{0}", mbr.DeviceType.ToString());
                 }
-                else if(Type == SourceType.SOURCE_TYPE_UPNP)
+                else if(Type == SourceType.DLNA)
                 {
                     // UPnP sources always show this fixed text, whatever the device name is.
                     return "Ext.";

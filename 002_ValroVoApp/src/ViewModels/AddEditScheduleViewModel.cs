@@ -135,8 +135,8 @@ namespace ValroVo.App.ViewModels
 
             this.state = state;
 
-            // The end time control is shown only when state equals RecordType.Record.
-            EndTimeVisibility = state == (int)RecordType.Record;
+            // The end time control is shown only when state equals RecordType.TIMER_RECORDING.
+            EndTimeVisibility = state == (int)RecordType.TIMER_RECORDING;
 
             if (currentChannel != null)
             {
@@ -163,7 +163,7 @@ namespace ValroVo.App.ViewModels
 
             AddScheduleModel.SelectedRepeatType = schedule.RepeatType;
 
-            if (schedule.RepeatType == RepeatType.Manual)
+            if (schedule.RepeatType == RepeatType.MANUAL)
             {
                 foreach (WeekDayModel item in AddScheduleModel.WeekDays)
                 {
@@ -256,11 +256,11 @@ namespace ValroVo.App.ViewModels
                         scheduleParamsInfo.manualRepeat = AddScheduleModel.WeekDays.Where(d => d.IsPressed).Select(c => c.ManualCycle).ToList();
                         // The state value 0 means viewing; every other value is sent as a
                         // recording.
-                        scheduleParamsInfo.recordType = state == 0 ? RecordType.View : RecordType.Record;
+                        scheduleParamsInfo.recordType = state == 0 ? RecordType.TIMER_VIEWING : RecordType.TIMER_RECORDING;
 
                         // Check for Manual repeat 
 
-                        if (AddScheduleModel.SelectedRepeatType == RepeatType.Manual && scheduleParamsInfo.manualRepeat.Count == 0)
+                        if (AddScheduleModel.SelectedRepeatType == RepeatType.MANUAL && scheduleParamsInfo.manualRepeat.Count == 0)
                         {
                             MainViewModel.Instance.LoadingHide();
                             if (PopUpCloseCallBack != null)
@@ -310,9 +310,9 @@ namespace ValroVo.App.ViewModels
 
                         scheduleParamsInfo.repeatType = AddScheduleModel.SelectedRepeatType;
                         scheduleParamsInfo.manualRepeat = AddScheduleModel.WeekDays.Where(d => d.IsPressed).Select(c => c.ManualCycle).ToList();
-                        scheduleParamsInfo.recordType = state == 0 ? RecordType.View : RecordType.Record;
+                        scheduleParamsInfo.recordType = state == 0 ? RecordType.TIMER_VIEWING : RecordType.TIMER_RECORDING;
 
-                        if (AddScheduleModel.SelectedRepeatType == RepeatType.Manual && scheduleParamsInfo.manualRepeat.Count == 0)
+                        if (AddScheduleModel.SelectedRepeatType == RepeatType.MANUAL && scheduleParamsInfo.manualRepeat.Count == 0)
                         {
                             MainViewModel.Instance.LoadingHide();
                             if (PopUpCloseCallBack != null)
@@ -350,16 +350,16 @@ namespace ValroVo.App.ViewModels
             // it, so the 15 seconds count from the click, not from when the TV answers.
             threadPoolManager.AddAsyncWork(() =>
             {
-                // Marks "device_ScheduleListUpdated" as Running so that a later Completed or
-                // Cancelled status means the TV answered after this click, not on an earlier save.
+                // Marks "device_ScheduleListUpdated" as Running so that a later Complited or
+                // Stoped status means the TV answered after this click, not on an earlier save.
                 threadPoolManager.SetStatusByName("device_ScheduleListUpdated", AsyncWorkState.Running);
                 // Gives the TV about 15 seconds to report that the schedule list changed; if that
-                // status is not Completed or Cancelled by then, the list is refreshed here.
+                // status is not Complited or Stoped by then, the list is refreshed here.
                 // UpdateScheduleList is invoked without a null check, so it must be assigned
                 // before a schedule is added.
                 System.Threading.Thread.Sleep(15000);
                 var asyncWorkState = threadPoolManager.GetStatusByName("device_ScheduleListUpdated");
-                if (asyncWorkState != AsyncWorkState.Completed && asyncWorkState != AsyncWorkState.Cancelled)
+                if (asyncWorkState != AsyncWorkState.Complited && asyncWorkState != AsyncWorkState.Stoped)
                 {
                     UpdateScheduleList(null);
                 }
@@ -415,56 +415,55 @@ namespace ValroVo.App.ViewModels
 
         /// <summary>
         /// Maps each core exception category to its schedule-specific message; categories not
-        /// listed here show the generic unknown-error message. Device_NoDevice and
-        /// EasyAccess_NotYetLoggedIn share one message.
+        /// listed here show the generic unknown-error message. No_Device_Error shows the
+        /// no-device message.
         /// </summary>
         private void MessageDialogForExceptions(IvyCoreException ex)
         {
             logger.Error(ex.Message);
             switch (ex.Category)
             {
-                case Enums.ExceptionCategory.Device_NoDevice:
-                case Enums.ExceptionCategory.EasyAccess_NotYetLoggedIn:
+                case IvyCore.Helpers.Enums.ExceptionCategory.No_Device_Error:
                     {
                         ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.NoDeviceSchedule);
                     }
                     break;
-                case Enums.ExceptionCategory.Device_InvalidDevice:
+                case IvyCore.Helpers.Enums.ExceptionCategory.Invalid_Device_Error:
                     {
                         ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.InvalidDeviceErrorSchedule);
                     }
                     break;
-                case Enums.ExceptionCategory.Schedule_UnknownTVTime:
+                case IvyCore.Helpers.Enums.ExceptionCategory.Uknown_TV_Time_Error:
                     {
                         ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.UknownTVTimeSchedule);
                     }
                     break;
-                case Enums.ExceptionCategory.Schedule_InvalidStartTime:
+                case IvyCore.Helpers.Enums.ExceptionCategory.Start_Time_Error:
                     {
                         ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.InvalidStartTime);
                     }
                     break;
-                case Enums.ExceptionCategory.Schedule_InvalidExpireTime:
+                case IvyCore.Helpers.Enums.ExceptionCategory.End_Time_Error:
                     {
                         ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.InvalidEndTime);
                     }
                     break;
-                case Enums.ExceptionCategory.Schedule_ConflictSchedule:
+                case IvyCore.Helpers.Enums.ExceptionCategory.Conflict_Schedule_Error:
                     {
                         ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.ConflictSchedule);
                     }
                     break;
-                case Enums.ExceptionCategory.Schedule_LockChannel:
+                case IvyCore.Helpers.Enums.ExceptionCategory.Lock_Channel_Error:
                     {
                         ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.LockChannelSchedule);
                     }
                     break;
-                case Enums.ExceptionCategory.Schedule_MaxItemExceed:
+                case IvyCore.Helpers.Enums.ExceptionCategory.Max_Item_Error:
                     {
                         ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.MaxItemSchedule);
                     }
                     break;
-                case Enums.ExceptionCategory.Schedule_OtherInProgress:
+                case IvyCore.Helpers.Enums.ExceptionCategory.Other_Mode_Error:
                     {
                         ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.OtherModeSchedule);
                     }

@@ -1,16 +1,10 @@
 using log4net;
 using ValroVo.App.Controls.MessageDialog;
-using ValroVo.App.Controls.Popup.PopUpManager;
 using ValroVo.App.Helpers;
 using ValroVo.App.Models;
-using ValroVo.App.Popup.ovelayPopup;
 using ValroVo.App.Properties;
-using ValroVo.App.SmartHub.ViewModel;
-using ValroVo.App.Ticker;
 using ValroVo.IvyCore;
 using ValroVo.IvyCore.Devices;
-using ValroVo.IvyCore.Exceptions;
-using ValroVo.IvyCore.Kernel.Internal;
 using ValroVo.IvyCore.Managers;
 using System;
 using System.Windows;

@@ -9,7 +9,6 @@ using ValroVo.App.Helpers;
 using ValroVo.App.Controls;
 using System.Windows;
 using ValroVo.IvyCore.Helpers.Exceptions;
-using ValroVo.App.Helpers.Enums;
 using ValroVo.IvyCore.Models;
 using ValroVo.IvyCore.Helpers.Enums;
 using ValroVo.App.Properties;
@@ -296,35 +295,35 @@ namespace ValroVo.App.ViewModels
         {
             switch (speaker.AudioType)
             {
-                case SoundSpeakerType.FrontLeft:
+                case SoundSpeakerType.frontLeft:
                     distance.frontLeft = speaker.CurDistance;
                     levelinfo.frontLeft = speaker.CurLevel;
                     break;
-                case SoundSpeakerType.FrontRight:
+                case SoundSpeakerType.frontRight:
                     distance.frontRight = speaker.CurDistance;
                     levelinfo.frontRight = speaker.CurLevel;
                     break;
-                case SoundSpeakerType.SurroundBackLeft:
+                case SoundSpeakerType.surroundBackLeft:
                     distance.surroundBackLeft = speaker.CurDistance;
                     levelinfo.surroundBackLeft = speaker.CurLevel;
                     break;
-                case SoundSpeakerType.SurroundBackRight:
+                case SoundSpeakerType.surroundBackRight:
                     distance.surroundBackRight = speaker.CurDistance;
                     levelinfo.surroundBackRight = speaker.CurLevel;
                     break;
-                case SoundSpeakerType.Center:
+                case SoundSpeakerType.center:
                     distance.center = speaker.CurDistance;
                     levelinfo.center = speaker.CurLevel;
                     break;
-                case SoundSpeakerType.SurroundLeft:
+                case SoundSpeakerType.surroundLeft:
                     distance.surroundLeft = speaker.CurDistance;
                     levelinfo.surroundLeft = speaker.CurLevel;
                     break;
-                case SoundSpeakerType.SurroundRight:
+                case SoundSpeakerType.surroundRight:
                     distance.surroundRight = speaker.CurDistance;
                     levelinfo.surroundRight = speaker.CurLevel;
                     break;
-                case SoundSpeakerType.Subwoofer_LFE:
+                case SoundSpeakerType.LFE:
                     distance.LFE = speaker.CurDistance;
                     levelinfo.LFE = speaker.CurLevel;
                     break;
@@ -340,7 +339,7 @@ namespace ValroVo.App.ViewModels
             // Effect mode is refused when a model year of 3 or later reports no speaker layout, or
             // when the layout is 2.0 channel.
             if ((string.IsNullOrEmpty(htsService.CurrentSpeakerLayout) && baseDevice.DeviceInfo.ModelYear >= 3) //if can not take HTSSpeakerLayout. And This Model is more then 2013 TV
-                || htsService.CurrentSpeakerLayout == HtsLayout.N_2Ch.ToString())        // || 2.0Ch : alredy effect mode setting
+                || htsService.CurrentSpeakerLayout == HtsLayout.Simple.ToString())        // || 2.0Ch : alredy effect mode setting
             {
                 MessageDialog.Show(Properties.Resources.COM_UNABLE_SET_UP_EFFECT_MODE_MSG);
                 return;
@@ -438,16 +437,16 @@ namespace ValroVo.App.ViewModels
             MainViewModel.Instance.LoadingHide();
             switch (ex.Category)
             {
-                case ExceptionCategory.NotSupport:
+                case ExceptionCategory.Not_Support_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.NotSupport);
                     break;
-                case ExceptionCategory.SpeakerDistance:
+                case ExceptionCategory.HtsCanNotSetSpeakerDistance:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.SpeakerDistanceHTS);
                     break;
-                case ExceptionCategory.SpeakerLevel:
+                case ExceptionCategory.HtsCanNotSetSpeakerLevel:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.SpeakerLevelHTS);
                     break;
-                case ExceptionCategory.SpeakerSoundEffect:
+                case ExceptionCategory.HtsCanNotSetSoundEffect:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.SpeakerSoundEffect);
                     break;
                 default:

@@ -426,8 +426,8 @@ namespace ValroVo.App.ViewModels
             recordCommand = new Command(OnRecord);
            
 
-            // Only the HTS case sets htsService; for BDP, BD-PVR and OTHER it stays null and audio
-            // settings skip the refresh.
+            // Only the HTS case sets htsService; for BDP, BD-PVR and BD_NOSupport it stays null and
+            // audio settings skip the refresh.
             BdType bdType = bdDevice.GetDeviceType();
             switch (bdType)
             {
@@ -435,18 +435,18 @@ namespace ValroVo.App.ViewModels
                     InnerView = new BDPView();
                     BdDeviceName = "BDP Controls";
                     break;
-                case IvyCore.Helpers.Enums.BdType.HTS:
+                case IvyCore.Helpers.Enums.BdType.BDP_HTS:
                     InnerView = new BDHTSView();
                     BdDeviceName = "HTS Control";
                     htsService = baseDevice.HtsManager;
                     break;
-                case IvyCore.Helpers.Enums.BdType.BDPVR:
+                case IvyCore.Helpers.Enums.BdType.BD_PVR:
                     InnerView = new BDPVRView();
                     BdDeviceName = "BD-PVR Control";
                     break;
                 // An unsupported type still gets a view and a dialog, but BdDeviceName keeps its
                 // previous value.
-                case IvyCore.Helpers.Enums.BdType.OTHER:
+                case IvyCore.Helpers.Enums.BdType.BD_NOSupport:
                     InnerView = new BDNotSupportView();
                     ValroVo.App.Controls.MessageDialog.MessageDialog.Show(Properties.Resources.COM_CONNECTION_TO_THIS_DEVICE_IS_NOT_SUPPORTED);
                     break;
@@ -456,7 +456,7 @@ namespace ValroVo.App.ViewModels
         private void OnRecord(object obj)
         {
             // The record button sends the popup key, not a record key.
-            baseDevice.SendKey(RemoconKey.E_POPUP);
+            baseDevice.SendKey(RemoconKey.REMOCON_BD_POPUPMENU);
         }
 
         private void OnSettings(object obj)
@@ -534,9 +534,6 @@ namespace ValroVo.App.ViewModels
             MainViewModel.Instance.LoadingHide();
             switch (ex.Category)
             {
-                case IvyCore.Helpers.Enums.ExceptionCategory.Not_Conosle_Authenticated:
-                    ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.NotSupport);
-                    break;
                 default:
                      ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.NotSupport);
                     break;
@@ -544,17 +541,17 @@ namespace ValroVo.App.ViewModels
         }
         private void OnChannelDown(object obj)
         {
-            baseDevice.SendKey(RemoconKey.E_CHANNEL_DOWN);
+            baseDevice.SendKey(RemoconKey.REMOCON_BD_CHDOWN);
         }
 
         private void OnChannelUp(object obj)
         {
-            baseDevice.SendKey(RemoconKey.E_CHANNEL_UP);
+            baseDevice.SendKey(RemoconKey.REMOCON_BD_CHUP);
         }
 
         private void OnBDPower(object obj)
         {
-            baseDevice.SendKey(RemoconKey.E_HDMI);
+            baseDevice.SendKey(RemoconKey.REMOCON_BD_HMDIIN);
         }
 
         private void OnScheduleManager(object obj)
@@ -593,62 +590,62 @@ namespace ValroVo.App.ViewModels
 
         private void OnVolumeDown(object obj)
         {
-            baseDevice.SendKey(RemoconKey.E_VOLUME_DOWN);
+            baseDevice.SendKey(RemoconKey.REMOCON_BD_VOLDOWN);
         }
 
         private void OnVolumeUp(object obj)
         {
-            baseDevice.SendKey(RemoconKey.E_VOLUME_UP);
+            baseDevice.SendKey(RemoconKey.REMOCON_BD_VOLUP);
         }
 
         private void OnMute(object obj)
         {
-            baseDevice.SendKey(RemoconKey.E_MUTE);
+            baseDevice.SendKey(RemoconKey.REMOCON_BD_MUTE);
         }
 
         private void OnHtsSoundEffect(object obj)
         {
             // The sound effect button sends the device-select key.
-            baseDevice.SendKey(RemoconKey.E_SELECT_SIMPLINK_DEVICE);
+            baseDevice.SendKey(RemoconKey.REMOCON_DEVICE);
         }
 
         private void OnBdPopup(object obj)
         {
-            baseDevice.SendKey(RemoconKey.E_BD);
+            baseDevice.SendKey(RemoconKey.REMOCON_BD_MENU);
         }
         private void OnNext(object obj)
         {
-            baseDevice.SendKey(RemoconKey.E_NEXT);
+            baseDevice.SendKey(RemoconKey.REMOCON_BD_NEXT);
         }
 
         private void OnFastForward(object obj)
         {
-            baseDevice.SendKey(RemoconKey.E_FF);
+            baseDevice.SendKey(RemoconKey.REMOCON_BD_FF);
         }
 
         private void OnRewind(object obj)
         {
-            baseDevice.SendKey(RemoconKey.E_RW);
+            baseDevice.SendKey(RemoconKey.REMOCON_BD_REW);
         }
 
         private void OnPrevious(object obj)
         {
-            baseDevice.SendKey(RemoconKey.E_PREV);
+            baseDevice.SendKey(RemoconKey.REMOCON_BD_PREV);
         }
 
         private void OnPause(object obj)
         {
-            baseDevice.SendKey(RemoconKey.E_PAUSE);
+            baseDevice.SendKey(RemoconKey.REMOCON_BD_PAUSE);
         }
 
         private void OnPlay(object obj)
         {
-            baseDevice.SendKey(RemoconKey.E_PLAY);
+            baseDevice.SendKey(RemoconKey.REMOCON_BD_PLAY);
         }
 
         private void OnStop(object obj)
         {
-            baseDevice.SendKey(RemoconKey.E_STOP);
+            baseDevice.SendKey(RemoconKey.REMOCON_BD_STOP);
         }
         #endregion
         /// <summary>

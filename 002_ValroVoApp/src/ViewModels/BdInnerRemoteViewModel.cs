@@ -252,42 +252,42 @@ namespace ValroVo.App.ViewModels
         #region Private Methods
         private void OnStop(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.E_STUDIO_STOP);
+            mbrDevice.SendKey(MBRIRKey.KEY_STOP);
         }
 
         private void OnPlay(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.E_STUDIO_PLAY);
+            mbrDevice.SendKey(MBRIRKey.KEY_PLAY);
         }
 
         private void OnPause(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.E_STUDIO_PAUSE);
+            mbrDevice.SendKey(MBRIRKey.KEY_PAUSE);
         }
 
         private void OnPrevious(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.E_STUDIO_PREVIOUS);
+            mbrDevice.SendKey(MBRIRKey.KEY_REWIND_);
         }
 
         private void OnRewind(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.E_STUDIO_REWIND);
+            mbrDevice.SendKey(MBRIRKey.KEY_REWIND);
         }
 
         private void OnFastForward(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.E_STUDIO_FAST_FORWARD);
+            mbrDevice.SendKey(MBRIRKey.KEY_FF);
         }
 
         private void OnNext(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.E_STUDIO_NEXT);
+            mbrDevice.SendKey(MBRIRKey.KEY_FF_);
         }
 
         private void OnRecord(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.E_STUDIO_RECORD);
+            mbrDevice.SendKey(MBRIRKey.KEY_REC);
         }
         #endregion
 
@@ -301,30 +301,30 @@ namespace ValroVo.App.ViewModels
         private void OnPower(object obj)
         {
 
-            mbrDevice.SendKey(MBRIRKey.E_STUDIO_POWER);
+            mbrDevice.SendKey(MBRIRKey.KEY_POWER);
 
         }
 
         private void OnPopupShow(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.E_STUDIO_HOME);
+            mbrDevice.SendKey(MBRIRKey.KEY_HOME);
         }
 
         private void OnChannelDown(object obj)
         {
             logger.Debug("Start Channel Down");
-            mbrDevice.SendKey(MBRIRKey.E_STUDIO_DOWN);
+            mbrDevice.SendKey(MBRIRKey.KEY_JOYSTICK_DOWN);
             logger.Debug("End Channel Down");
         }
 
         /// <summary>
         /// Channel up sends the media box settings key, not an up key, unlike channel down, which
-        /// sends E_STUDIO_DOWN.
+        /// sends KEY_JOYSTICK_DOWN.
         /// </summary>
         private void OnChannelUp(object obj)
         {
             logger.Debug("Start Channel Up");
-            mbrDevice.SendKey(MBRIRKey.E_STUDIO_SETTINGS);
+            mbrDevice.SendKey(MBRIRKey.KEY_MENU);
             logger.Debug("End Channel Up");
         }
         /// <summary>
@@ -332,7 +332,7 @@ namespace ValroVo.App.ViewModels
         /// </summary>
         private void OnMute(object obj)
         {
-            ((BaseDevice)device).SendKey(RemoconKey.E_MUTE);//device volume mute
+            ((BaseDevice)device).SendKey(RemoconKey.REMOCON_MUTE);//device volume mute
         }
 
         /// <summary>
@@ -357,7 +357,7 @@ namespace ValroVo.App.ViewModels
             {
                 // The power key is sent before shutdown so it goes out while the app is still
                 // alive to send it.
-                baseDevice.SendKey(RemoconKey.E_POWER);
+                baseDevice.SendKey(RemoconKey.REMOCON_POWER);
 
                  Application.Current.Shutdown();
                   

@@ -7,11 +7,9 @@ using ValroVo.App.Controls.MessageDialog;
 using ValroVo.App.Properties;
 using ValroVo.IvyCore.Managers;
 using ValroVo.IvyCore.Abstract;
-using ValroVo.IvyCore.Units;
 using ValroVo.IvyCore.Helpers;
 using ValroVo.IvyCore.Devices;
 using System.Windows.Input;
-using ValroVo.IvyCore.Managers.TizenRemote;
 using log4net;
 
 namespace ValroVo.App.ViewModels
@@ -136,26 +134,26 @@ namespace ValroVo.App.ViewModels
             // The dual-view message is shown before each guide or channel key is sent; the power
             // key skips it.
             MainViewModel.ShowMessageDualView();
-            mbrDevice.SendKey(MBRIRKey.IR_KEY_GUIDE);
+            mbrDevice.SendKey(MBRIRKey.KEY_GUIDE);
         }
 
         private void OnChannelDown(Object obj)
         {
             MainViewModel.ShowMessageDualView();
-            mbrDevice.SendKey(MBRIRKey.IR_KEY_CHANNELDOWN);
+            mbrDevice.SendKey(MBRIRKey.KEY_CHDOWN);
         }
 
         private void OnChannelUp(Object obj)
         {
             MainViewModel.ShowMessageDualView();
-            mbrDevice.SendKey(MBRIRKey.IR_KEY_CHANNELUP);
+            mbrDevice.SendKey(MBRIRKey.KEY_CHUP);
         }
 
         public void OnPowerBD(Object obj)
         {
             // Sends power-off right away, with no confirmation and no app shutdown, unlike the TV
             // power command.
-            mbrDevice.SendKey(MBRIRKey.IR_KEY_POWEROFF);
+            mbrDevice.SendKey(MBRIRKey.KEY_POWEROFF);
         }
 
         public override void Clear()

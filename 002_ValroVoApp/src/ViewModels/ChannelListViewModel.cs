@@ -115,7 +115,7 @@ namespace ValroVo.App.ViewModels
         /// </summary>
         public static bool IsCached = false;
         private static ChannelSort channelSorted=ChannelSort.None;
-        private static ChannelListSupportType channelType = ChannelListSupportType.All;
+        private static ChannelListSupportType channelType = ChannelListSupportType.CHLIST_ALL;
         public List<ChannelModel> ChannelList
         {
             get { return channelList; }
@@ -250,7 +250,7 @@ namespace ValroVo.App.ViewModels
         {
             threadPoolManager.AddAsyncWork(new Action(() =>
             {
-                if (category == ExceptionCategory.TVIsNotExists)
+                if (category == ExceptionCategory.Record_Error)
                 {
                     GetRecordDialog(true);
                 }
@@ -324,8 +324,8 @@ namespace ValroVo.App.ViewModels
                 Thread.Sleep(15000);
                 // This polls the state of "tempName", which is the name ChannelListUpdated gives
                 // its work, not "ChangeAntenna". After 15 seconds the loading overlay is hidden
-                // unless that channel-list refresh has reached Done.
-                if (threadPoolManager.GetStatusByName("tempName") != AsyncWorkState.Done)
+                // unless that channel-list refresh has reached Complited.
+                if (threadPoolManager.GetStatusByName("tempName") != AsyncWorkState.Complited)
                 {
                     MainViewModel.Instance.LoadingHide();
                 }
@@ -700,7 +700,7 @@ namespace ValroVo.App.ViewModels
 
         /// <summary>
         /// Shows the error message for the exception category. It returns false only for
-        /// TVIsNotExists and HttpTimeout, which show no dialog. In OnRecording, true means stop,
+        /// Record_Error, which shows no dialog. In OnRecording, true means stop,
         /// while false goes on to the clash handling in GetRecordDialog.
         /// </summary>
         private bool MessageDialogForExceptions(IvyCoreException ex)
@@ -709,41 +709,40 @@ namespace ValroVo.App.ViewModels
             bool isNeededRepeatTry=true;
             switch (ex.Category)
             {
-                case ExceptionCategory.NoFavoriteChannel:
+                case ExceptionCategory.No_Device_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.NoDeviceChannel);;
                     break;
-                case ExceptionCategory.NotSupportFunction:
+                case ExceptionCategory.Not_Support_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.NotSupportChannel);;
                     break;
-                case ExceptionCategory.InvalidState:
+                case ExceptionCategory.Invalid_Device_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.InvalidDeviceErrorChannel);;
                     break;
-                case ExceptionCategory.NotScheduled:
+                case ExceptionCategory.Uknown_TV_Time_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.UknownTVTimeChannel);
                     break;
-                case ExceptionCategory.TVIsBusy:
+                case ExceptionCategory.Other_Mode_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.OtherModeChannel);;
                     break;
-                case ExceptionCategory.Lock:
+                case ExceptionCategory.Lock_Channel_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.LockChannel);;
                     break;
-                case ExceptionCategory.Scrambled:
+                case ExceptionCategory.Scrambled_Channel_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.ScrambledChannel);;
                     break;
-                case ExceptionCategory.AnalogChannel:
+                case ExceptionCategory.Analog_Channel_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.AnalogChannel);
                     break;
-                case ExceptionCategory.NoSignal:
+                case ExceptionCategory.No_Signal_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.NoSignalChannel);;
                     break;
-                case ExceptionCategory.NoHybridTVView:
+                case ExceptionCategory.Service_Not_Available_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.ServiceNotAvailableChannel);
                     break;
-                case ExceptionCategory.NoCapacity:
+                case ExceptionCategory.No_Capacity_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.NoCapacityRecordingChannel);
                     break;
-                case ExceptionCategory.TVIsNotExists:
-                case ExceptionCategory.HttpTimeout:
+                case ExceptionCategory.Record_Error:
                     isNeededRepeatTry = false;
                     break;
                 default:
@@ -836,7 +835,7 @@ namespace ValroVo.App.ViewModels
             // selector is never empty.
             if (AntennaList.Count == 0)
             {
-                AntennaList.Add(new AntennaModel() { AntennaMode = AntennaMode.Air });
+                AntennaList.Add(new AntennaModel() { AntennaMode = AntennaMode.AIR });
                 SelectedAntenna = AntennaList[0];
             }
             else
@@ -1008,7 +1007,7 @@ namespace ValroVo.App.ViewModels
             }
             else
             {
-                if (ViewControl.ViewSupport == ViewControlMode.Single)
+                if (ViewControl.ViewSupport == ViewControlMode.CloneView)
                 {
                     currentChannel = new ChannelModel() { ChannelInfo = ViewControl.CurrentMainChannel };
                 }
@@ -1107,11 +1106,11 @@ namespace ValroVo.App.ViewModels
                 // When DeviceType is 1 or the TV supports a single view, the main channel is
                 // changed and result stays None. Only the multi-view path returns a state that can
                 // report a recording clash.
-                if (baseDevice.DeviceInfo.DeviceType == 1 || ViewControl.ViewSupport == ViewControlMode.Single)
+                if (baseDevice.DeviceInfo.DeviceType == 1 || ViewControl.ViewSupport == ViewControlMode.CloneView)
                 {
                     ViewControl.SetMainChannel(chManagerViewModel.Channel.ChannelInfo);
                 }
-                else if (ViewControl.ViewSupport == ViewControlMode.Multi)
+                else if (ViewControl.ViewSupport == ViewControlMode.DualView)
                 {
                     result = ViewControl.SetSecondChannel(chManagerViewModel.Channel.ChannelInfo);
                 }
@@ -1127,13 +1126,13 @@ namespace ValroVo.App.ViewModels
 
             threadPoolManager.AddAsyncWork(new Action(() =>
             {
-                // After 10 seconds the overlay is hidden only if neither AV-off handler has
-                // reached Done or Error, so a stalled device reply cannot leave the overlay up for
+                // After 10 seconds the overlay is hidden only if neither AV-off handler has reached
+                // Complited or Erronues, so a stalled device reply cannot leave the overlay up for
                 // good.
                 Thread.Sleep(10000);
                 var failedState = threadPoolManager.GetStatusByName("ChannelListAvOffFailed");
                 var successState = threadPoolManager.GetStatusByName("ChannelListAVOffSuccess");
-                if (failedState != AsyncWorkState.Done && failedState != AsyncWorkState.Error && successState != AsyncWorkState.Done && successState != AsyncWorkState.Error)
+                if (failedState != AsyncWorkState.Complited && failedState != AsyncWorkState.Erronues && successState != AsyncWorkState.Complited && successState != AsyncWorkState.Erronues)
                 {
                     MainViewModel.Instance.LoadingHide();
                 }
@@ -1262,55 +1261,18 @@ namespace ValroVo.App.ViewModels
         private IEnumerable<ChannelInfo> GetChannelList()
         {
             IEnumerable<ChannelInfo> list=null;
-            // OnlyOneWay and OtherMore leave list null, so ChannelListSelectedType does not
-            // replace ChannelList. All passes the service list through unfiltered. The other cases
+            // List types without a case leave list null, so ChannelListSelectedType does not
+            // replace ChannelList. CHLIST_ALL passes the service list through unfiltered. The other cases
             // keep a channel only when every bit of the matching data flag is set in its Format.
             switch (SelectedChannelType.ChListType)
             {
-                case ChannelListSupportType.DVB_Cable:
-                    list = channelService.ChannelList.Where(ch => (ch.Format & ChannelDataType.DVB_Cable_Data) == ChannelDataType.DVB_Cable_Data);
+                case ChannelListSupportType.CHLIST_SATELLITE:
+                    list = channelService.ChannelList.Where(ch => ((ChannelDataType)ch.Format & ChannelDataType.DVB_Satellite_Data) == ChannelDataType.DVB_Satellite_Data);
                     break;
-                case ChannelListSupportType.DVB_Terrestrial:
-                    list = channelService.ChannelList.Where(ch => (ch.Format & ChannelDataType.DVB_Terrestrial_Data) == ChannelDataType.DVB_Terrestrial_Data);
+                case ChannelListSupportType.CHLIST_ANALOG:
+                    list = channelService.ChannelList.Where(ch => ((ChannelDataType)ch.Format & ChannelDataType.Analog_Data) == ChannelDataType.Analog_Data);
                     break;
-                case ChannelListSupportType.DVB_Satellite:
-                    list = channelService.ChannelList.Where(ch => (ch.Format & ChannelDataType.DVB_Satellite_Data) == ChannelDataType.DVB_Satellite_Data);
-                    break;
-                case ChannelListSupportType.DVB_Terrestrial2:
-                    list = channelService.ChannelList.Where(ch => (ch.Format & ChannelDataType.DVB_Terrestrial2_Data) == ChannelDataType.DVB_Terrestrial2_Data);
-                    break;
-                case ChannelListSupportType.Analog:
-                    list = channelService.ChannelList.Where(ch => (ch.Format & ChannelDataType.Analog_Data) == ChannelDataType.Analog_Data);
-                    break;
-                case ChannelListSupportType.Analog_VHF_UHF:
-                    list = channelService.ChannelList.Where(ch => (ch.Format & ChannelDataType.Analog_VHF_UHF_DATA) == ChannelDataType.Analog_VHF_UHF_DATA);
-                    break;
-                case ChannelListSupportType.Analog_CATV:
-                    list = channelService.ChannelList.Where(ch => (ch.Format & ChannelDataType.Analog_CATV_DATA) == ChannelDataType.Analog_CATV_DATA);
-                    break;
-                case ChannelListSupportType.ISDB_T:
-                    list = channelService.ChannelList.Where(ch => (ch.Format & ChannelDataType.ISDBT_DATA) == ChannelDataType.ISDBT_DATA);
-                    break;
-                case ChannelListSupportType.ISDB_C:
-                    list = channelService.ChannelList.Where(ch => (ch.Format & ChannelDataType.ISDBC_DATA) == ChannelDataType.ISDBC_DATA);
-                    break;
-                case ChannelListSupportType.ISDB_S:
-                    list = channelService.ChannelList.Where(ch => (ch.Format & ChannelDataType.ISDBS_DATA) == ChannelDataType.ISDBS_DATA);
-                    break;
-                case ChannelListSupportType.DTMB:
-                    list = channelService.ChannelList.Where(ch => (ch.Format & ChannelDataType.DTMB_DATA) == ChannelDataType.DTMB_DATA);
-                    break;
-                case ChannelListSupportType.ATSC:
-                    list = channelService.ChannelList.Where(ch => (ch.Format & ChannelDataType.ATSC_DATA) == ChannelDataType.ATSC_DATA);
-                    break;
-                case ChannelListSupportType.DVB_Satellite2:
-                    list = channelService.ChannelList.Where(ch => (ch.Format & ChannelDataType.DVB_Satellite2_Data) == ChannelDataType.DVB_Satellite2_Data);
-                    break;
-                case ChannelListSupportType.OnlyOneWay:
-                    break;
-                case ChannelListSupportType.OtherMore:
-                    break;
-                case ChannelListSupportType.All:
+                case ChannelListSupportType.CHLIST_ALL:
                     list = channelService.ChannelList;
                     break;
             }

@@ -1,15 +1,12 @@
 using log4net;
 using ValroVo.App.Controls;
 using ValroVo.App.Controls.MessageDialog;
-using ValroVo.App.Controls.Popup;
-using ValroVo.App.Controls.Popup.PopUpManager;
 using ValroVo.App.Controls.Simple;
 using ValroVo.App.Helpers;
 using ValroVo.App.Models;
 using ValroVo.App.Properties;
 using ValroVo.IvyCore;
 using ValroVo.IvyCore.Abstract;
-using ValroVo.IvyCore.Ipc.OData;
 using ValroVo.IvyCore.Managers;
 using System;
 using System.Windows;

@@ -286,7 +286,7 @@ namespace ValroVo.App.ViewModels
             if (Enum.TryParse<DesignatorValues>((String)obj, out dir))
             {
                 // Only AM or PM change the state; None is parsed and then ignored.
-                if (dir != DesignatorValues.None)
+                if (dir != DesignatorValues.Undefined)
                 {
                     SetDestignator(dir);
                     // Calling SetDisplayView again moves the hour into the half of the day that

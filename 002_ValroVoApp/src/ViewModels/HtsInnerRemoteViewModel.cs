@@ -1,23 +1,13 @@
 using log4net;
 using ValroVo.App.Controls;
 using ValroVo.App.Controls.MessageDialog;
-using ValroVo.App.Controls.Popup.PopUpManager;
 using ValroVo.App.Helpers;
-using ValroVo.App.ImageTool;
-using ValroVo.App.LocalChannel.ViewModel;
 using ValroVo.App.Models;
-using ValroVo.App.Popup.ovelayPopup;
 using ValroVo.App.Properties;
-using ValroVo.App.SmartHub.ViewModel;
-using ValroVo.App.Ticker;
-using ValroVo.App.Utility;
-using ValroVo.App.Views.Popup;
 using ValroVo.IvyCore;
 using ValroVo.IvyCore.Abstract;
 using ValroVo.IvyCore.Devices;
 using ValroVo.IvyCore.Helpers;
-using ValroVo.IvyCore.Ipc.OData;
-using ValroVo.IvyCore.Kernel.Internal;
 using ValroVo.IvyCore.Managers;
 using System;
 using System.Windows;
@@ -198,47 +188,44 @@ namespace ValroVo.App.ViewModels
         }
         #endregion Constructor
 
-        /// <summary>
-        /// The sound-mode button sends the SOUND_HDMI key.
-        /// </summary>
         private void OnSoundMode(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.SOUND_HDMI);
+            mbrDevice.SendKey(MBRIRKey.KEY_SOUND_MODE);
         }
 
         private void OnStop(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.RC_STOP);
+            mbrDevice.SendKey(MBRIRKey.KEY_STOP);
         }
 
         private void OnPlay(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.RC_PLAY);
+            mbrDevice.SendKey(MBRIRKey.KEY_PLAY);
         }
 
         private void OnPause(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.RC_PAUSE);
+            mbrDevice.SendKey(MBRIRKey.KEY_PAUSE);
         }
 
         private void OnPrevious(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.RC_PREV);
+            mbrDevice.SendKey(MBRIRKey.KEY_REWIND_);
         }
 
         private void OnRewind(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.RC_REW);
+            mbrDevice.SendKey(MBRIRKey.KEY_REWIND);
         }
 
         private void OnFastForward(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.RC_FF);
+            mbrDevice.SendKey(MBRIRKey.KEY_FF);
         }
 
         private void OnNext(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.RC_NEXT);
+            mbrDevice.SendKey(MBRIRKey.KEY_FF_);
         }
 
         #region Methods
@@ -252,22 +239,22 @@ namespace ValroVo.App.ViewModels
         #region ICommand
         private void OnPower(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.POWER);
+            mbrDevice.SendKey(MBRIRKey.KEY_POWER);
         }
 
         private void OnPopupShow(object obj)
         {
-            this.mbrDevice.SendKey(MBRIRKey.DISPLAY);
+            this.mbrDevice.SendKey(MBRIRKey.KEY_INFO);
         }
 
         private void OnChannelDown(object obj)
         {
-            this.mbrDevice.SendKey(MBRIRKey.CHDOWN);
+            this.mbrDevice.SendKey(MBRIRKey.KEY_CHDOWN);
         }
 
         private void OnChannelUp(object obj)
         {
-            this.mbrDevice.SendKey(MBRIRKey.CHUP);
+            this.mbrDevice.SendKey(MBRIRKey.KEY_CHUP);
         }
 
         /// <summary>
@@ -276,7 +263,7 @@ namespace ValroVo.App.ViewModels
         /// </summary>
         private void OnMute(object obj)
         {
-            baseDevice.SendKey(RemoconKey.MUTE);
+            baseDevice.SendKey(RemoconKey.REMOCON_MUTE);
         }
 
         /// <summary>
@@ -297,7 +284,7 @@ namespace ValroVo.App.ViewModels
         {
             if (obj.ButtonPressed == MessageDialogButtons.Yes)
             {
-                baseDevice.SendKey(RemoconKey.POWER);
+                baseDevice.SendKey(RemoconKey.REMOCON_POWER);
                 Application.Current.Shutdown();
             }
         }

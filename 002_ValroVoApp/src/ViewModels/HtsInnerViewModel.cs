@@ -1,30 +1,19 @@
 using log4net;
 using ValroVo.App.Controls;
 using ValroVo.App.Controls.MessageDialog;
-using ValroVo.App.Controls.Popup.PopUpManager;
-using ValroVo.App.Popup.ovelayPopup;
 using ValroVo.App.Properties;
 using System;
 using System.Windows;
 using System.Windows.Input;
 using ValroVo.IvyCore;
-using ValroVo.App.ImageTool;
 using ValroVo.IvyCore.Helpers;
 using System.Windows.Threading;
 using ValroVo.App.Models;
-using ValroVo.App.Ticker;
-using ValroVo.App.LocalChannel.ViewModel;
 using ValroVo.IvyCore.Managers;
-using ValroVo.IvyCore.Ipc.OData;
-using ValroVo.App.Utility;
 using ValroVo.App.Helpers;
 using System.Windows.Controls;
-using ValroVo.App.Views.Popup;
-using ValroVo.IvyCore.Kernel.Internal;
-using ValroVo.IvyCore.Exceptions;
 using ValroVo.IvyCore.Abstract;
 using ValroVo.IvyCore.Devices;
-using ValroVo.App.SmartHub.ViewModel;
 
 namespace ValroVo.App.ViewModels
 {
@@ -97,7 +86,7 @@ namespace ValroVo.App.ViewModels
         private void OnPopupShow(object obj)
         {
             MainViewModel.ShowMessageDualView();
-            this.mbrDevice.SendKey(MBRIRKey.DISPLAY);
+            this.mbrDevice.SendKey(MBRIRKey.KEY_INFO);
         }
 
         /// <summary>
@@ -106,13 +95,13 @@ namespace ValroVo.App.ViewModels
         private void OnChannelDown(object obj)
         {
             MainViewModel.ShowMessageDualView();
-            this.mbrDevice.SendKey(MBRIRKey.CHDOWN);
+            this.mbrDevice.SendKey(MBRIRKey.KEY_CHDOWN);
         }
 
         private void OnChannelUp(object obj)
         {
             MainViewModel.ShowMessageDualView();
-            this.mbrDevice.SendKey(MBRIRKey.CHUP);
+            this.mbrDevice.SendKey(MBRIRKey.KEY_CHUP);
         }
 
         /// <summary>
@@ -121,7 +110,7 @@ namespace ValroVo.App.ViewModels
         /// </summary>
         public void OnPowerHTS(Object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.POWER);
+            mbrDevice.SendKey(MBRIRKey.KEY_POWER);
         }
 
         #region Methods

@@ -7,7 +7,6 @@ using ValroVo.App.Controls.MessageDialog;
 using ValroVo.App.Properties;
 using ValroVo.IvyCore.Managers;
 using ValroVo.IvyCore.Abstract;
-using ValroVo.IvyCore.Units;
 using ValroVo.IvyCore.Helpers;
 using System.Windows.Input;
 using ValroVo.IvyCore.Devices;
@@ -53,7 +52,7 @@ namespace ValroVo.App.ViewModels
             {
                 // The power-off key is sent before Shutdown, so it is issued while the app is
                 // still running.
-                baseDevice.SendKey(RemoconKey.KEY_POWEROFF);
+                baseDevice.SendKey(RemoconKey.REMOCON_POWER);
 
                 Application.Current.Shutdown();
             }

@@ -77,7 +77,7 @@ namespace ValroVo.App.ViewModels
                 {
                     // Always schedules a recording, because the conflict list is reached only from
                     // OnScheduleRecording.
-                    scheduleService.AddScheduleWithProgram(CreateNewSchedule(RecordType.Recording), SelectedProgram.ProgramInfo);
+                    scheduleService.AddScheduleWithProgram(CreateNewSchedule(RecordType.TIMER_RECORDING), SelectedProgram.ProgramInfo);
                     MessageDialog.Show(Resources.COM_TV_SID_RECORDING_HAS_BEEN_SCHEDULED_KR_BLANK);
                 }
                 catch (IvyCoreException ex)
@@ -131,12 +131,12 @@ namespace ValroVo.App.ViewModels
                         if (program.StartTime.Hour == schedule.StartTime.Hour
                             && program.StartTime.Minute == schedule.StartTime.Minute)
                         {
-                            if (schedule.RecordType == RecordType.Viewing)
+                            if (schedule.RecordType == RecordType.TIMER_VIEWING)
                             {
                                 program.IsScheduleViewed = true;
                                 break;
                             }
-                            else if (schedule.RecordType == RecordType.Recording)
+                            else if (schedule.RecordType == RecordType.TIMER_RECORDING)
                             {
                                 program.IsScheduleRecorded = true;
                                 break;
@@ -311,8 +311,8 @@ namespace ValroVo.App.ViewModels
                 // unchanged, because the assignment happens only after the loop finishes.
                 this.scheduleService.ScheduleList.ForEach(s =>
                 {
-                    if (s.RecordType == RecordType.Recording ||
-                        s.RecordType == RecordType.Viewing)
+                    if (s.RecordType == RecordType.TIMER_RECORDING ||
+                        s.RecordType == RecordType.TIMER_VIEWING)
                     {
                         ChannelInfo tmpChannelInfo = scheduleService.GetChannelFromSchedule(s);
 
@@ -369,7 +369,7 @@ namespace ValroVo.App.ViewModels
         /// </summary>
         private ScheduleParamsInfo CreateNewSchedule(RecordType rec)
         {
-            return new ScheduleParamsInfo { repeatType = RepeatType.Once, recordType = rec, channel = selectedChannel.ChannelInfo };
+            return new ScheduleParamsInfo { repeatType = RepeatType.ONCE, recordType = rec, channel = selectedChannel.ChannelInfo };
         }
 
         /// <summary>
@@ -385,7 +385,7 @@ namespace ValroVo.App.ViewModels
 
                 try
                 {
-                    this.scheduleService.AddScheduleWithProgram(CreateNewSchedule(RecordType.Recording), this.selectedProgram.ProgramInfo);
+                    this.scheduleService.AddScheduleWithProgram(CreateNewSchedule(RecordType.TIMER_RECORDING), this.selectedProgram.ProgramInfo);
                     MainDispatcher.Invoke(() =>
                     {
                         this.selectedProgram.IsScheduleRecorded = true;
@@ -403,7 +403,7 @@ namespace ValroVo.App.ViewModels
                     {
                         return;
                     }
-                    else if (ex.Category == IvyCore.Helpers.Enums.ExceptionCategory.ConflictSchedule)
+                    else if (ex.Category == IvyCore.Helpers.Enums.ExceptionCategory.Conflict_Schedule_Error)
                     {
                         try
                         {
@@ -432,7 +432,7 @@ namespace ValroVo.App.ViewModels
                                             catch { }
                                             try
                                             {
-                                                this.scheduleService.AddScheduleWithProgram(CreateNewSchedule(RecordType.Recording), this.selectedProgram.ProgramInfo);
+                                                this.scheduleService.AddScheduleWithProgram(CreateNewSchedule(RecordType.TIMER_RECORDING), this.selectedProgram.ProgramInfo);
                                                 MainViewModel.Instance.LoadingHide();
                                                 MessageDialog.Show(Resources.COM_TV_SID_RECORDING_HAS_BEEN_SCHEDULED_KR_BLANK);
                                             }
@@ -512,7 +512,7 @@ namespace ValroVo.App.ViewModels
             logger.Debug("Start Add Schedule To Viewing");
             try
             {
-                this.scheduleService.AddScheduleWithProgram(CreateNewSchedule(RecordType.Viewing), this.selectedProgram.ProgramInfo);
+                this.scheduleService.AddScheduleWithProgram(CreateNewSchedule(RecordType.TIMER_VIEWING), this.selectedProgram.ProgramInfo);
                 this.selectedProgram.IsScheduleViewed = true;
                 MessageDialog.Show(Resources.COM_VIEWING_HAS_BEEN_SCHEDULED);
             }
@@ -549,32 +549,31 @@ namespace ValroVo.App.ViewModels
             bool retVal = true;
             switch (ex.Category)
             {
-                case ExceptionCategory.NoDevice:
-                case ExceptionCategory.NoteDeviceError:
+                case ExceptionCategory.No_Device_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.NoDeviceSchedule);
                     break;
-                case ExceptionCategory.InvalidChannel:
+                case ExceptionCategory.Invalid_Device_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.InvalidDeviceErrorSchedule);
                     break;
-                case ExceptionCategory.UnknownTVTime:
+                case ExceptionCategory.Uknown_TV_Time_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.UknownTVTimeSchedule);
                     break;
-                case ExceptionCategory.InvalidBeginTime:
+                case ExceptionCategory.Start_Time_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.InvalidStartTime);
                     break;
-                case ExceptionCategory.InvalidEndTime:
+                case ExceptionCategory.End_Time_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.InvalidEndTime);
                     break;
-                case ExceptionCategory.ConflictSchedule:
+                case ExceptionCategory.Conflict_Schedule_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.ConflictSchedule);
                     break;
-                case ExceptionCategory.LockChannel:
+                case ExceptionCategory.Lock_Channel_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.LockChannelSchedule);
                     break;
-                case ExceptionCategory.MaxItems:
+                case ExceptionCategory.Max_Item_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.MaxItemSchedule);
                     break;
-                case ExceptionCategory.OtherMode:
+                case ExceptionCategory.Other_Mode_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.OtherModeSchedule);
                     break;
                 default:

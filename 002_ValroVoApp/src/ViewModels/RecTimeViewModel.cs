@@ -8,7 +8,6 @@ using ValroVo.App.Models;
 using ValroVo.App.Helpers;
 using ValroVo.App.Controls.Simple;
 using ValroVo.App.Controls.MessageDialog;
-using ValroVo.App.Helpers.Convertors.EnumConvertors;
 using ValroVo.IvyCore.Helpers.Enums;
 using ValroVo.IvyCore.Helpers.Exceptions;
 using ValroVo.IvyCore.Managers;
@@ -247,32 +246,32 @@ namespace ValroVo.App.ViewModels
             switch (ex.Category)
             {
                 // Both categories share the same no-schedule message.
-                case ExceptionCategory.MaxScheduleItem:
-                case ExceptionCategory.ScheduleItemValueNull:
+                case ExceptionCategory.No_Device_Error:
+                case ExceptionCategory.InvalidArgs_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.NoDeviceSchedule);
                     break;
-                case ExceptionCategory.InvalidDevice:
+                case ExceptionCategory.Invalid_Device_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.InvalidDeviceErrorSchedule);
                     break;
-                case ExceptionCategory.UknownOldTVTime:
+                case ExceptionCategory.Uknown_TV_Time_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.UknownTVTimeSchedule);
                     break;
-                case ExceptionCategory.InvalidStartTimeSchedule:
+                case ExceptionCategory.Start_Time_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.InvalidStartTime);
                     break;
-                case ExceptionCategory.InvalidEndTimeSchedule:
+                case ExceptionCategory.End_Time_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.InvalidEndTime);
                     break;
-                case ExceptionCategory.ConflictSchedule:
+                case ExceptionCategory.Conflict_Schedule_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.ConflictSchedule);
                     break;
-                case ExceptionCategory.LockChannelSchedule:
+                case ExceptionCategory.Lock_Channel_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.LockChannelSchedule);
                     break;
-                case ExceptionCategory.MaximumItemInSchedule:
+                case ExceptionCategory.Max_Item_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.MaxItemSchedule);
                     break;
-                case ExceptionCategory.OtherModeSchedule:
+                case ExceptionCategory.Other_Mode_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.OtherModeSchedule);
                     break;
                 default:

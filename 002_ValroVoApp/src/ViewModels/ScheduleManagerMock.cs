@@ -88,13 +88,13 @@ namespace ValroVo.App.ViewModels
         {
             return new ChannelInfo()
             { 
-                            AntennaMode = AntennaMode.LNB1_DOWN, 
+                            AntennaMode = AntennaMode.SATELLITE, 
                             DisplayName = "cha", 
                             DisplayNumber = 25, 
-                            FavoriteFolder = ChannelFavoriteFolder.FOLDER_ONE, 
+                            FavoriteFolder = ChannelFavoriteFolder.FAVORITE_ONE, 
                             FolderFiveOrder = 23, 
                             FolderOneOrder = 13, 
-                            Format = ChannelFormat.HD, 
+                            Format = ChannelFormat.CHANNEL_DIGITAL, 
                             IsAstraHDBouquetOne = true, 
                             IsFavorite = true, 
                             IsLocked = false, 
@@ -105,7 +105,7 @@ namespace ValroVo.App.ViewModels
                             MajorNumber = 25, 
                             MinorNumber = 25, 
                             ProgramNumber = 13, 
-                            Type = ChannelType.TV_TERRESTRIAL,
+                            Type = ChannelType.CHANNEL_TYPE_DTV,
             };
         }
 
@@ -123,8 +123,8 @@ namespace ValroVo.App.ViewModels
         /// Sample data of 36 entries, each running 13:51 to 17:51 (four hours). Each group of
         /// twelve has five dates on the 3rd of June through October, then June 4 to June 10. The
         /// first twelve are not recorded and are viewed, except June 4. The second twelve are
-        /// recorded with RecordType ONECE. In the last twelve, the first six are MANUAL and the
-        /// last six are AUTO. The long strings test how long titles and details are shown.
+        /// recorded with RecordType TIMER_RECORDING. In the last twelve, the first six are TIMER_RECORDING and the
+        /// last six are SERIES_RECORDING. The long strings test how long titles and details are shown.
         /// </summary>
         private List<ScheduleInfo> schheduleList = new List<ScheduleInfo>
         { 
@@ -136,10 +136,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = false,
                 IsViewed = true, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title sadfaaaaaaaaaaaafsdafasdfasgadnbdsgnbgnfgnfnfgnfgnfgnf", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID sagsregaergggggggggggggg  sdfgsdfsgfdsg sdfg sdfg sdfg gndtyjdty jtjt dyj"
             },
             new ScheduleInfo()
@@ -150,10 +150,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = false, 
                 IsViewed = true, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.WEEKLY, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.MANUAL, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -164,10 +164,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = false, 
                 IsViewed = true, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -178,10 +178,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = false, 
                 IsViewed = true, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.TUESDAY, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.MANUAL, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -192,10 +192,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = false, 
                 IsViewed = true, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.MONDAY, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.MANUAL, 
                 SeriesID = "Series ID"
             }, 
             
@@ -207,10 +207,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = false, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.TUESDAY, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.MANUAL, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -221,10 +221,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = false, 
                 IsViewed = true, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.WEDNESDAY, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.MANUAL, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -235,10 +235,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = false, 
                 IsViewed = true, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -249,10 +249,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = false, 
                 IsViewed = true, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -263,10 +263,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = false, 
                 IsViewed = true, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             }, 
             new ScheduleInfo()
@@ -277,10 +277,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = false, 
                 IsViewed = true, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             }, 
             new ScheduleInfo()
@@ -291,10 +291,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = false, 
                 IsViewed = true, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             }, 
             
@@ -306,10 +306,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title aerg erg srgaer eathrsht rth st rh srth rghrt raregae atheth aerth eathaerg ", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID srgaer eathrsht rth st rh srth rghrt raregae atheth aerth eath"
             },
             new ScheduleInfo()
@@ -320,10 +320,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.WEEKLY, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.MANUAL, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -334,10 +334,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -348,10 +348,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.TUESDAY, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.MANUAL, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -362,10 +362,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.MONDAY, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.MANUAL, 
                 SeriesID = "Series ID"
             }, 
             
@@ -377,10 +377,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.TUESDAY, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.MANUAL, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -391,10 +391,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.WEDNESDAY, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.MANUAL, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -405,10 +405,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -419,10 +419,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -433,10 +433,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             }, 
             new ScheduleInfo()
@@ -447,10 +447,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             }, 
             new ScheduleInfo()
@@ -461,10 +461,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.ONECE, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             }, 
             
@@ -476,10 +476,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title srgaer eathrsht rth st rh srth rghrt raregae atheth aerth eath", 
-                RecordType = RecordType.MANUAL, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID srgaer eathrsht rth st rh srth rghrt raregae atheth aerth eath"
             },
             new ScheduleInfo()
@@ -490,10 +490,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.MANUAL, 
-                RepeatType = RepeatType.WEEKLY, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.MANUAL, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -504,10 +504,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.MANUAL, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -518,10 +518,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.MANUAL, 
-                RepeatType = RepeatType.TUESDAY, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.MANUAL, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -532,10 +532,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.MANUAL, 
-                RepeatType = RepeatType.MONDAY, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.MANUAL, 
                 SeriesID = "Series ID"
             }, 
             
@@ -547,10 +547,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.MANUAL, 
-                RepeatType = RepeatType.TUESDAY, 
+                RecordType = RecordType.TIMER_RECORDING, 
+                RepeatType = RepeatType.MANUAL, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -561,10 +561,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.AUTO, 
-                RepeatType = RepeatType.WEDNESDAY, 
+                RecordType = RecordType.SERIES_RECORDING, 
+                RepeatType = RepeatType.MANUAL, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -575,10 +575,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.AUTO, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.SERIES_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -589,10 +589,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.AUTO, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.SERIES_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             },
             new ScheduleInfo()
@@ -603,10 +603,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.AUTO, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.SERIES_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             }, 
             new ScheduleInfo()
@@ -617,10 +617,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.AUTO, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.SERIES_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             }, 
             new ScheduleInfo()
@@ -631,10 +631,10 @@ namespace ValroVo.App.ViewModels
                 IsOverlapped = false, 
                 IsRecorded = true, 
                 IsViewed = false, 
-                ManualRepeat = ManualCycle.DAYLY, 
+                ManualRepeat = ManualCycle.SUNDAY | ManualCycle.MONDAY | ManualCycle.TUESDAY | ManualCycle.WEDNESDAY | ManualCycle.THURSDAY | ManualCycle.FRIDAY | ManualCycle.SATURDAY, 
                 ProgramTitle = "Program title", 
-                RecordType = RecordType.AUTO, 
-                RepeatType = RepeatType.UNUSED, 
+                RecordType = RecordType.SERIES_RECORDING, 
+                RepeatType = RepeatType.ONCE, 
                 SeriesID = "Series ID"
             }       };
 

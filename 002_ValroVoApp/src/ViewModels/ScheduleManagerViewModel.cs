@@ -380,17 +380,18 @@ namespace ValroVo.App.ViewModels
                 try
                 {
                     this.logger.Debug("Trying to delete recorded video");
-                    // Items are split by RecordType. ManualRecord items go to DeleteRecordedItem
-                    // and every other type, InstantRecord included, goes to DeleteSchedule. Each
-                    // call is made only when its part of the list is not empty.
-                    var records = model.Where(s => s.RecordType == RecordType.ManualRecord)
+                    // Items are split by RecordType. RECORDING_COMPLETE items go to
+                    // DeleteRecordedItem and every other type, ACTIVE included, goes to
+                    // DeleteSchedule. Each call is made only when its part of the list is not
+                    // empty.
+                    var records = model.Where(s => s.RecordType == RecordType.RECORDING_COMPLETE)
                         .Select(s => s.ScheduleInfo).ToList();
                     if (records.Count != 0)
                     {
                         this.scheduleManager.DeleteRecordedItem(records);
                     }
 
-                    var schedules = model.Where(s => s.RecordType != RecordType.ManualRecord)
+                    var schedules = model.Where(s => s.RecordType != RecordType.RECORDING_COMPLETE)
                         .Select(s => s.ScheduleInfo).ToList();
                     if (schedules.Count != 0)
                     {
@@ -634,9 +635,9 @@ namespace ValroVo.App.ViewModels
             catch (IvyCoreException ex)
             {
                 this.logger.Error(ex.Message);
-                // Only FailedToGetTVData gets a dialog, asking the user to set the TV date and
+                // Only Uknown_TV_Time_Error gets a dialog, asking the user to set the TV date and
                 // time first. Other IvyCoreException categories are only logged.
-                if (ex.Category == ExceptionCategory.FailedToGetTVData)
+                if (ex.Category == ExceptionCategory.Uknown_TV_Time_Error)
                 {
                     MessageDialog.Show(Resources.MAPP_SET_DATE_TIME_FIRST_MSG);
                 }
@@ -734,7 +735,7 @@ namespace ValroVo.App.ViewModels
             IEnumerable<ScheduleInfo> schedules = new List<ScheduleInfo>();
 
             // SelectedState picks the list: 0 is planned viewings, 1 is planned recordings, 2 is
-            // recorded shows (ManualRecord or InstantRecord). Any other value leaves the empty
+            // recorded shows (RECORDING_COMPLETE or ACTIVE). Any other value leaves the empty
             // list, so the screen shows no rows.
             switch (this.SelectedState)
             {
@@ -745,7 +746,7 @@ namespace ValroVo.App.ViewModels
                     schedules = this.scheduleManager.ScheduleList.Where(s => s.IsRecorded);
                     break;
                 case 2:
-                    schedules = this.scheduleManager.ScheduleList.Where(s => s.RecordType == RecordType.ManualRecord || s.RecordType == RecordType.InstantRecord);
+                    schedules = this.scheduleManager.ScheduleList.Where(s => s.RecordType == RecordType.RECORDING_COMPLETE || s.RecordType == RecordType.ACTIVE);
                     break;
             }
 
@@ -777,10 +778,10 @@ namespace ValroVo.App.ViewModels
             // Only these two categories show a dialog; any other category is only logged.
             switch (ex.Category)
             {
-                case ExceptionCategory.NoDeviceSchedule:
+                case ExceptionCategory.No_Device_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.NoDeviceSchedule);
                     break;
-                case ExceptionCategory.OtherModeSchedule:
+                case ExceptionCategory.Other_Mode_Error:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.OtherModeSchedule);
                     break;
             }

@@ -78,7 +78,7 @@ namespace ValroVo.App.ViewModels
         private void OnTitleMenu(object obj)
         {
             SelectedTabIndex = 1;
-            mbrDevice.SendKey(MBRIRKey.DISC_MENU);
+            mbrDevice.SendKey(MBRIRKey.KEY_DISC_MENU);
         }
 
         /// <summary>
@@ -87,20 +87,17 @@ namespace ValroVo.App.ViewModels
         private void OnHome(object obj)
         {
             SelectedTabIndex = 1;
-            mbrDevice.SendKey( MBRIRKey.SOURCE ); // Source
+            mbrDevice.SendKey( MBRIRKey.KEY_SOURCE ); // Source
         }
 
         private void OnSubTitle(object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.SUB_TITLE ); // Subtitle
+            mbrDevice.SendKey( MBRIRKey.KEY_SUB_TITLE ); // Subtitle
         }
 
-        /// <summary>
-        /// The audio command sends the STEREO key.
-        /// </summary>
         private void OnAudio( object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.STEREO); // Stereo
+            mbrDevice.SendKey( MBRIRKey.KEY_MTS); // Stereo
         }
     }
 }

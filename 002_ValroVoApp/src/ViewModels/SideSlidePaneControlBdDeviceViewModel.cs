@@ -111,107 +111,107 @@ namespace ValroVo.App.ViewModels
         /// </summary>
         private void OnAudio(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_INFO);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_INFO);
         }
         private void OnSubTitle(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_SUBT);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_SUBTITLE);
         }
         private void OnLeft(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_LEFT);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_LEFT);
         }
         private void OnRight(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_RIGHT);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_RIGHT);
         }
         private void OnEnter(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_ENTER);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_ENTER);
         }
 
 
         /// <summary>
-        /// The lettered buttons A to D map in order to red, yellow, cyan and blue.
+        /// The lettered buttons A to D send the player's A to D keys.
         /// </summary>
         private void OnCommandD(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_BLUE);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_D);
         }
 
         private void OnCommandC(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_CYAN);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_C);
         }
 
         private void OnCommandB(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_YELLOW);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_B);
         }
 
         private void OnCommandA(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_RED);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_A);
         }
 
         private void OnBack(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_RETURN);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_RETURN);
         }
 
         private void OnExit(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_EXIT);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_EXIT);
         }
 
         private void OnNum9(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_9);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_9);
         }
 
         private void OnNum8(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_8);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_8);
         }
 
         private void OnNum7(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_7);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_7);
         }
 
         private void OnNum6(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_6);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_6);
         }
 
         private void OnNum5(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_5);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_5);
         }
 
         private void OnNum4(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_4);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_4);
         }
 
         private void OnNum3(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_3);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_3);
         }
 
         private void OnNum2(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_2);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_2);
         }
 
         private void OnNum1(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_1);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_1);
         }
 
         private void OnNum0(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_0);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_0);
         }
 
         /// <summary>
@@ -221,19 +221,19 @@ namespace ValroVo.App.ViewModels
         private void OnTools(object obj)
         {
             SelectedTabIndex = 1;
-            currentDevice.SendKey(RemoconKey.KEY_TOOLS);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_TOOLS);
         }
 
         private void OnTitleMenu(object obj)
         {
             SelectedTabIndex = 1;
-            currentDevice.SendKey(RemoconKey.KEY_DVD_MENU);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_DISCMENU);
         }
 
         private void OnHome(object obj)
         {
             SelectedTabIndex = 1;
-            currentDevice.SendKey(RemoconKey.KEY_HOMEPAGE);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_MENU);
         }
 
         /// <summary>
@@ -241,12 +241,12 @@ namespace ValroVo.App.ViewModels
         /// </summary>
         private void OnMUp(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_CHUP);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_CHUP);
         }
 
         private void OnMDown(object obj)
         {
-            currentDevice.SendKey(RemoconKey.KEY_CHDOWN);
+            currentDevice.SendKey(RemoconKey.REMOCON_BD_CHDOWN);
         }
 
         #endregion //Methods

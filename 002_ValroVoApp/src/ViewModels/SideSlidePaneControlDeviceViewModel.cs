@@ -180,23 +180,23 @@ namespace ValroVo.App.ViewModels
                 // Below 10% on both axes counts as a tap and sends Enter.
                 if (relativeX < 0.1 && relativeY < 0.1)
                 {
-                    currentDevice.SendKey(RemoconKey.KEY_ENTER);
+                    currentDevice.SendKey(RemoconKey.REMOCON_ENTER);
                 }
                 else if (isSingleStepSensitivity)
                 {
                     if (dx >= dy)
                     {
                         if (pos.X > downPos.X)
-                            currentDevice.SendKey(RemoconKey.KEY_RIGHT);
+                            currentDevice.SendKey(RemoconKey.REMOCON_RIGHT);
                         else
-                            currentDevice.SendKey(RemoconKey.KEY_LEFT);
+                            currentDevice.SendKey(RemoconKey.REMOCON_LEFT);
                     }
                     else
                     {
                         if (pos.Y > downPos.Y)
-                            currentDevice.SendKey(RemoconKey.KEY_DOWN);
+                            currentDevice.SendKey(RemoconKey.REMOCON_DOWN);
                         else
-                            currentDevice.SendKey(RemoconKey.KEY_UP);
+                            currentDevice.SendKey(RemoconKey.REMOCON_UP);
                     }
                 }
             }
@@ -226,16 +226,16 @@ namespace ValroVo.App.ViewModels
                     if (dx >= dy)
                     {
                         if (pos.X > downPos.X)
-                            currentDevice.SendKey(RemoconKey.KEY_RIGHT);
+                            currentDevice.SendKey(RemoconKey.REMOCON_RIGHT);
                         else
-                            currentDevice.SendKey(RemoconKey.KEY_LEFT);
+                            currentDevice.SendKey(RemoconKey.REMOCON_LEFT);
                     }
                     else
                     {
                         if (pos.Y > downPos.Y)
-                            currentDevice.SendKey(RemoconKey.KEY_DOWN);
+                            currentDevice.SendKey(RemoconKey.REMOCON_DOWN);
                         else
-                            currentDevice.SendKey(RemoconKey.KEY_UP);
+                            currentDevice.SendKey(RemoconKey.REMOCON_UP);
                     }
                 }
                 else

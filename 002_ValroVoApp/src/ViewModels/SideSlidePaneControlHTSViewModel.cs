@@ -45,13 +45,13 @@ namespace ValroVo.App.ViewModels
         private void OnHome(object obj)
         {
             SelectedTabIndex = 1;
-            mbrDevice.SendKey(MBRIRKey.MENU); // Menu
+            mbrDevice.SendKey(MBRIRKey.KEY_MENU); // Menu
         }
 
         private void OnSoundMode(object obj)
         {
             SelectedTabIndex = 1;
-            mbrDevice.SendKey( MBRIRKey.AUDIODEVICE ); // Audio_Device
+            mbrDevice.SendKey( MBRIRKey.KEY_SOUND_MODE ); // Audio_Device
         }
     }
 }

@@ -155,26 +155,27 @@ namespace ValroVo.App.ViewModels
         private void OnMenu(object obj)
         {
             SelectedTabIndex = 1;
-            MBRCommand( MBRIRKey.MENU, RemoconKey.MENU);
+            MBRCommand( MBRIRKey.KEY_MENU, RemoconKey.REMOCON_MENU);
         }
 
         /// <summary>
-        /// The same key is WIDGET on the MBRIRKey path and SMART_HUB on the RemoconKey path.
+        /// The same key is KEY_CONTENTS on the MBRIRKey path and REMOCON_CONTENTS on the RemoconKey
+        /// path.
         /// </summary>
         private void OnSmartHub(object obj)
         {
             SelectedTabIndex = 1;
-            MBRCommand(MBRIRKey.WIDGET, RemoconKey.SMART_HUB);
+            MBRCommand(MBRIRKey.KEY_CONTENTS, RemoconKey.REMOCON_CONTENTS);
         }
 
         private void OnDash(object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.DASH );
+            mbrDevice.SendKey( MBRIRKey.KEY_PLUS100 );
         }
 
         private void OnPreChannel(object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.PRECH );
+            mbrDevice.SendKey( MBRIRKey.KEY_PRECH );
         }
 
         /// <summary>
@@ -182,12 +183,12 @@ namespace ValroVo.App.ViewModels
         /// </summary>
         private void OnVod(object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.SOURCE );
+            mbrDevice.SendKey( MBRIRKey.KEY_SOURCE );
         }
 
         private void OnGuide(object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.GUIDE );
+            mbrDevice.SendKey( MBRIRKey.KEY_GUIDE );
         }
 
         /// <summary>
@@ -196,52 +197,52 @@ namespace ValroVo.App.ViewModels
         /// </summary>
         private void OnStatus(object obj)
         {
-            baseDevice.SendKey( RemoconKey.INFO );
+            baseDevice.SendKey( RemoconKey.REMOCON_INFO );
         }
 
         private void OnRecommend(object obj)
         {
-            baseDevice.SendKey( RemoconKey.GUIDE );
+            baseDevice.SendKey( RemoconKey.REMOCON_GUIDE );
         }
 
         private void OnRecord(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.REC);
+            mbrDevice.SendKey(MBRIRKey.KEY_REC);
         }
 
         private void OnPlay(object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.PLAY );
+            mbrDevice.SendKey( MBRIRKey.KEY_PLAY );
         }
 
         private void OnStop(object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.STOP );
+            mbrDevice.SendKey( MBRIRKey.KEY_STOP );
         }
 
         private void OnPause(object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.PAUSE );
+            mbrDevice.SendKey( MBRIRKey.KEY_PAUSE );
         }
 
         private void OnForward(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.FF);
+            mbrDevice.SendKey(MBRIRKey.KEY_FF);
         }
 
         private void OnForward_(object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.FF_ );
+            mbrDevice.SendKey( MBRIRKey.KEY_FF_ );
         }
 
         private void OnRewind(object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.REWIND );
+            mbrDevice.SendKey( MBRIRKey.KEY_REWIND );
         }
 
         private void OnRewind_(object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.REWIND_ );
+            mbrDevice.SendKey( MBRIRKey.KEY_REWIND_ );
         }
     }
 }

@@ -340,7 +340,7 @@ namespace ValroVo.App.ViewModels
                 // These are fractions of the pad size, so the sum of squares is compared against
                 // 225.
                 float distance = (relativeX * relativeX) + (relativeY * relativeY);
-                if (distance <= 15f * 15f) MBRCommand( MBRIRKey.ENTER, RemoconKey.ENTER );
+                if (distance <= 15f * 15f) MBRCommand( MBRIRKey.KEY_ENTER, RemoconKey.REMOCON_ENTER );
                 return;
             }
             
@@ -351,16 +351,16 @@ namespace ValroVo.App.ViewModels
                 // case nothing is sent.
                 if (relativeX >= sensitivityRelativeX)
                 {
-                    if (pos.X > downPos.X) MBRCommand(MBRIRKey.RIGHT, RemoconKey.RIGHT);
-                    else MBRCommand(MBRIRKey.LEFT, RemoconKey.LEFT);
+                    if (pos.X > downPos.X) MBRCommand(MBRIRKey.KEY_JOYSTICK_RIGHT, RemoconKey.REMOCON_RIGHT);
+                    else MBRCommand(MBRIRKey.KEY_JOYSTICK_LEFT, RemoconKey.REMOCON_LEFT);
                 }
             }
             else
             {
                 if (relativeY >= sensitivityRelativeY)
                 {
-                    if (pos.Y > downPos.Y) MBRCommand(MBRIRKey.DOWN, RemoconKey.DOWN);
-                    else MBRCommand(MBRIRKey.UP, RemoconKey.UP);
+                    if (pos.Y > downPos.Y) MBRCommand(MBRIRKey.KEY_JOYSTICK_DOWN, RemoconKey.REMOCON_DOWN);
+                    else MBRCommand(MBRIRKey.KEY_JOYSTICK_UP, RemoconKey.REMOCON_UP);
                 }
             }
         }
@@ -379,52 +379,52 @@ namespace ValroVo.App.ViewModels
         
         private void OnNum0(object obj)
         {
-            MBRCommand(MBRIRKey.NUM0, RemoconKey.NUM0);
+            MBRCommand(MBRIRKey.KEY_0, RemoconKey.REMOCON_0);
         }
 
         private void OnNum1(object obj)
         {
-            MBRCommand(MBRIRKey.NUM1, RemoconKey.NUM1);
+            MBRCommand(MBRIRKey.KEY_1, RemoconKey.REMOCON_1);
         }
 
         private void OnNum2(object obj)
         {
-            MBRCommand(MBRIRKey.NUM2, RemoconKey.NUM2);
+            MBRCommand(MBRIRKey.KEY_2, RemoconKey.REMOCON_2);
         }
 
         private void OnNum3(object obj)
         {
-            MBRCommand(MBRIRKey.NUM3, RemoconKey.NUM3);
+            MBRCommand(MBRIRKey.KEY_3, RemoconKey.REMOCON_3);
         }
 
         private void OnNum4(object obj)
         {
-            MBRCommand(MBRIRKey.NUM4, RemoconKey.NUM4);
+            MBRCommand(MBRIRKey.KEY_4, RemoconKey.REMOCON_4);
         }
 
         private void OnNum5(object obj)
         {
-            MBRCommand(MBRIRKey.NUM5, RemoconKey.NUM5);
+            MBRCommand(MBRIRKey.KEY_5, RemoconKey.REMOCON_5);
         }
 
         private void OnNum6(object obj)
         {
-            MBRCommand(MBRIRKey.NUM6, RemoconKey.NUM6);
+            MBRCommand(MBRIRKey.KEY_6, RemoconKey.REMOCON_6);
         }
 
         private void OnNum7(object obj)
         {
-            MBRCommand(MBRIRKey.NUM7, RemoconKey.NUM7);
+            MBRCommand(MBRIRKey.KEY_7, RemoconKey.REMOCON_7);
         }
 
         private void OnNum8(object obj)
         {
-            MBRCommand(MBRIRKey.NUM8, RemoconKey.NUM8);
+            MBRCommand(MBRIRKey.KEY_8, RemoconKey.REMOCON_8);
         }
 
         private void OnNum9(object obj)
         {
-            MBRCommand(MBRIRKey.NUM9, RemoconKey.NUM9);
+            MBRCommand(MBRIRKey.KEY_9, RemoconKey.REMOCON_9);
         }
 
         /// <summary>
@@ -432,57 +432,57 @@ namespace ValroVo.App.ViewModels
         /// </summary>
         private void OnCommandA(object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.MEDIA ); // Function A
+            mbrDevice.SendKey( MBRIRKey.KEY_CYAN ); // Function A
         }
 
         private void OnCommandB(object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.RED ); // Function B
+            mbrDevice.SendKey( MBRIRKey.KEY_RED ); // Function B
         }
 
         private void OnCommandC(object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.GREEN ); // Function C
+            mbrDevice.SendKey( MBRIRKey.KEY_GREEN ); // Function C
         }
 
         private void OnCommandD(object obj)
         {
-            mbrDevice.SendKey( MBRIRKey.YELLOW ); // Function D
+            mbrDevice.SendKey( MBRIRKey.KEY_YELLOW ); // Function D
         }
 
         private void OnLeft( object obj)
         {
-            MBRCommand( MBRIRKey.LEFT, RemoconKey.LEFT );
+            MBRCommand( MBRIRKey.KEY_JOYSTICK_LEFT, RemoconKey.REMOCON_LEFT );
         }
 
         private void OnRight(object obj)
         {
-            MBRCommand(MBRIRKey.RIGHT, RemoconKey.RIGHT);
+            MBRCommand(MBRIRKey.KEY_JOYSTICK_RIGHT, RemoconKey.REMOCON_RIGHT);
         }
 
         private void OnUp(object obj)
         {
-            MBRCommand(MBRIRKey.UP, RemoconKey.UP);
+            MBRCommand(MBRIRKey.KEY_JOYSTICK_UP, RemoconKey.REMOCON_UP);
         }
 
         private void OnDown(object obj)
         {
-            MBRCommand(MBRIRKey.DOWN, RemoconKey.DOWN);
+            MBRCommand(MBRIRKey.KEY_JOYSTICK_DOWN, RemoconKey.REMOCON_DOWN);
         }
 
         private void OnBack(object obj)
         {
-            MBRCommand( MBRIRKey.RETURN, RemoconKey.RETURN);
+            MBRCommand( MBRIRKey.KEY_RETURN, RemoconKey.REMOCON_RETURN);
         }
 
         private void OnExit(object obj)
         {
-            MBRCommand(MBRIRKey.EXIT, RemoconKey.EXIT);
+            MBRCommand(MBRIRKey.KEY_EXIT, RemoconKey.REMOCON_EXIT);
         }
 
         private void OnEnter(object obj)
         {
-            MBRCommand(MBRIRKey.ENTER, RemoconKey.ENTER);
+            MBRCommand(MBRIRKey.KEY_ENTER, RemoconKey.REMOCON_ENTER);
         }   
 
         private void OnTools(object obj)
@@ -490,12 +490,12 @@ namespace ValroVo.App.ViewModels
             // Switches the panel to the second tab before sending the key. OnNavigationTools sends
             // the same key without changing tabs.
             SelectedTabIndex = 1;
-            MBRCommand(MBRIRKey.TOOLS, RemoconKey.TOOLS);
+            MBRCommand(MBRIRKey.KEY_TOOLS, RemoconKey.REMOCON_TOOLS);
         }
 
         private void OnNavigationTools(object obj)
         {
-            MBRCommand(MBRIRKey.TOOLS, RemoconKey.TOOLS);
+            MBRCommand(MBRIRKey.KEY_TOOLS, RemoconKey.REMOCON_TOOLS);
         }
 
         /// <summary>

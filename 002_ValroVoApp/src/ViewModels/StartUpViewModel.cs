@@ -24,7 +24,7 @@ namespace ValroVo.App.ViewModels
         {
             OnLoadedCommand = new Command(OnLoaded);
             ShowDeviceListCommand = new Command(OnShowDeviceList);
-            NopCommand = new Command((ICommand)null);
+            NopCommand = new Command(obj => { });
         }
 
         #endregion Constructor
@@ -34,6 +34,7 @@ namespace ValroVo.App.ViewModels
         public ICommand OnLoadedCommand { get; set; }
         public ICommand NopCommand { get; set; }
         private bool isShowingDeviceLidt;
+        private bool isPrevDevAsked;
 
         #endregion Public Properties
 
@@ -72,8 +73,18 @@ namespace ValroVo.App.ViewModels
         }
 
         #endregion Commands Methods
+        /// <summary>
+        /// The first time the screen is loaded, offers to connect again to the device stored by
+        /// the last connect; the answer goes to PrevDevPopUpCallback.
+        /// </summary>
         private void OnLoaded(object obj)
         {
+            if (!isPrevDevAsked && !string.IsNullOrEmpty(Settings.Default.PreviousConnectedDeviceIP))
+            {
+                isPrevDevAsked = true;
+                MessageDialog.Show(string.Format(Resources.ConnectPreviousDeviceMessage, Settings.Default.PreviousConnectedDeviceName),
+                    false, MessageDialogType.YesNo, PrevDevPopUpCallback);
+            }
         }
 
         /// <summary>

@@ -148,22 +148,22 @@ namespace ValroVo.App.ViewModels
         #region Commands Methods
         private void OnPower(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.STB_POWER);
+            mbrDevice.SendKey(MBRIRKey.KEY_STB_POWER);
         }
 
         private void OnMenuShow(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.MENULIST);
+            mbrDevice.SendKey(MBRIRKey.KEY_MENU);
         }
 
         private void OnChannelDown(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.PR_DOWN);
+            mbrDevice.SendKey(MBRIRKey.KEY_CHDOWN);
         }
 
         private void OnChannelUp(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.PR_UP);
+            mbrDevice.SendKey(MBRIRKey.KEY_CHUP);
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace ValroVo.App.ViewModels
         /// </summary>
         private void OnMute(object obj)
         {
-            device.SendKey(RemoconKey.KEY_MUTE);
+            device.SendKey(RemoconKey.REMOCON_MUTE);
         }
         #endregion Commands Methods
         /// <summary>
@@ -193,7 +193,7 @@ namespace ValroVo.App.ViewModels
 
                 // The power-off key is sent before Shutdown so it goes out while the app is still
                 // running.
-                baseDevice.SendKey(RemoconKey.KEY_POWEROFF);
+                baseDevice.SendKey(RemoconKey.REMOCON_POWER);
                 System.Windows.Application.Current.Shutdown();
 
 

@@ -137,22 +137,22 @@ namespace ValroVo.App.ViewModels
 
         private void OnMenuShow(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.MENULIST);
+            mbrDevice.SendKey(MBRIRKey.KEY_MENU);
         }
 
         private void OnChannelDown(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.PR_DOWN);
+            mbrDevice.SendKey(MBRIRKey.KEY_CHDOWN);
         }
 
         private void OnChannelUp(object obj)
         {
-            mbrDevice.SendKey(MBRIRKey.PR_UP);
+            mbrDevice.SendKey(MBRIRKey.KEY_CHUP);
         }
         public void OnPowerSTB(object obj)
         {
 
-            mbrDevice.SendKey(MBRIRKey.STB_POWER);
+            mbrDevice.SendKey(MBRIRKey.KEY_STB_POWER);
 
         }
 

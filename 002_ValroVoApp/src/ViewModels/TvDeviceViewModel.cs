@@ -18,7 +18,7 @@ using ValroVo.IvyCore.Helpers.ThreadPoolManager;
 using ValroVo.IvyCore.Managers;
 using ValroVo.IvyCore.Models;
 using System.Threading;
-using ValroVo.IvyCore.Managers.PlayerManager;
+using static ValroVo.IvyCore.Managers.PlayerManager;
 
 namespace ValroVo.App.ViewModels
 {
@@ -45,7 +45,7 @@ namespace ValroVo.App.ViewModels
         private bool isPlay = false;
         private ThreadPoolManager threadPoolManager;
         /// <summary>
-        /// This is the last source that view accepted. When the TV answers InvalidChannel, the
+        /// This is the last source that view accepted. When the TV answers SourceConflict, the
         /// selection is rolled back to it. It stays null until a source change or tab change
         /// succeeds once.
         /// </summary>
@@ -278,8 +278,9 @@ namespace ValroVo.App.ViewModels
                     }
                     else
                     {
-                        // The default branch covers every mode except Dual. It mirrors the source
-                        // on the TV, or uses an external source when the TV is showing its tuner.
+                        // The default branch covers every mode except DualView. It mirrors the
+                        // source on the TV, or uses an external source when the TV is showing its
+                        // tuner.
                         switch (ViewControl.ViewSupport)
                         {
                             default:
@@ -290,7 +291,7 @@ namespace ValroVo.App.ViewModels
                                         // source. A different non-wired, non-HDMI source is
                                         // streamed as an external source. Wired and HDMI sources
                                         // cannot be streamed, so the view is stopped and marked
-                                        // NotSupportSource. Otherwise the TV's main source is
+                                        // ViewNotSupport. Otherwise the TV's main source is
                                         // switched and the view is cloned.
                                         if (ViewControl.CurrentMainSource.Type.ToString().StartsWith("TV"))
                                         {
@@ -305,7 +306,7 @@ namespace ValroVo.App.ViewModels
                                                 }
                                                 else
                                                 {
-                                                    ViewControl.ViewStatus = StartViewState.NotSupportSource;
+                                                    ViewControl.ViewStatus = StartViewState.ViewNotSupport;
                                                     ViewControl.StopView();
                                                 }
                                             }
@@ -328,12 +329,12 @@ namespace ValroVo.App.ViewModels
                             // In dual view the PC shows a second picture apart from the TV's main
                             // one. TV sources reuse the second channel that was last set, or fall
                             // back to the main channel.
-                            case ViewControlMode.Dual:
+                            case ViewControlMode.DualView:
                                 {
                                     if (SelectedSource.Type == SourceType.TV)
                                     {
                                         // With no channels there is nothing to tune, so the view
-                                        // is marked InvalidSource instead of being started.
+                                        // is marked StartViewFailed instead of being started.
                                         if (ChannelList.Count != 0)
                                         {
                                             if (ViewControl.CurrentSecondChannel != null)
@@ -345,11 +346,11 @@ namespace ValroVo.App.ViewModels
                                                 ViewControl.SetSecondChannel(ViewControl.CurrentMainChannel);
                                             }
 
-                                            if (ViewControl.ViewStatus != StartViewState.Started) ViewControl.StartView();
+                                            if (ViewControl.ViewStatus != StartViewState.StartDualViewSucces) ViewControl.StartView();
                                         }
                                         else
                                         {
-                                            ViewControl.ViewStatus = StartViewState.InvalidSource;
+                                            ViewControl.ViewStatus = StartViewState.StartViewFailed;
                                         }
                                     }
                                     else if (SelectedSource.Type != SourceType.Wired && !SelectedSource.Type.ToString().ToUpper().StartsWith("HDMI"))
@@ -358,13 +359,13 @@ namespace ValroVo.App.ViewModels
                                     }
                                     else
                                     {
-                                        ViewControl.ViewStatus = StartViewState.NotSupportSource;
+                                        ViewControl.ViewStatus = StartViewState.ViewNotSupport;
                                         ViewControl.StopView();
                                     }
 
                                     // Playback only starts once the view is running. A stopped or
                                     // failed view leaves the player idle.
-                                    if (ViewControl.ViewStatus == StartViewState.Started || ViewControl.ViewStatus == StartViewState.AlreadyStarted)
+                                    if (ViewControl.ViewStatus == StartViewState.StartDualViewSucces || ViewControl.ViewStatus == StartViewState.StartCloneViewSucces)
                                         playerService.Play();
                                 }
                                 break;
@@ -388,7 +389,7 @@ namespace ValroVo.App.ViewModels
                 }
                 catch
                 {
-                    ViewControl.ViewStatus = StartViewState.InvalidSource;
+                    ViewControl.ViewStatus = StartViewState.StartViewFailed;
                 }
                 finally
                 {
@@ -401,7 +402,7 @@ namespace ValroVo.App.ViewModels
                 // The TV rejected the channel, so the previous source is restored on the UI thread
                 // and the view is restarted for it. FirstOrDefault returns null if oldSource is no
                 // longer in SourceList.
-                if (ViewControl.ViewStatus == StartViewState.InvalidChannel && oldSource != null)
+                if (ViewControl.ViewStatus == StartViewState.SourceConflict && oldSource != null)
                 {
                     MainDispatcher.Invoke(() =>
                     {
@@ -415,7 +416,7 @@ namespace ValroVo.App.ViewModels
                         else
                         {
                             ViewControl.StopView();
-                            ViewControl.ViewStatus = StartViewState.NotSupportSource;
+                            ViewControl.ViewStatus = StartViewState.ViewNotSupport;
                         }
 
                         MainViewModel.Instance.LoadingHide();
@@ -438,7 +439,7 @@ namespace ValroVo.App.ViewModels
                 else
                 {
                     // The switch was accepted, so it becomes the rollback target for the next
-                    // InvalidChannel.
+                    // SourceConflict.
                     oldSource = SelectedSource;
                 }
 
@@ -456,20 +457,20 @@ namespace ValroVo.App.ViewModels
 
             if (SelectedSource.Type != SourceType.Wired && !SelectedSource.Type.ToString().ToUpper().StartsWith("HDMI"))
             {
-                if (ViewControl.ViewStatus != StartViewState.AlreadyStarted)
+                if (ViewControl.ViewStatus != StartViewState.StartCloneViewSucces)
                 {
                     ViewControl.StartView();
                 }
             }
             else
             {
-                ViewControl.ViewStatus = StartViewState.NotSupportSource;
+                ViewControl.ViewStatus = StartViewState.ViewNotSupport;
                 ViewControl.StopView();
             }
 
-            // Play is called here only for AlreadyStarted. A fresh start that returns Started does
-            // not call Play in this method.
-            if (ViewControl.ViewStatus == StartViewState.AlreadyStarted)
+            // Play is called here only for StartCloneViewSucces. A fresh start that returns
+            // StartDualViewSucces does not call Play in this method.
+            if (ViewControl.ViewStatus == StartViewState.StartCloneViewSucces)
             {
                 playerService.Play();
             }
@@ -517,7 +518,7 @@ namespace ValroVo.App.ViewModels
 
                                 return;
                             }
-                            else if (ViewControl.ViewSupport == ViewControlMode.Dual)
+                            else if (ViewControl.ViewSupport == ViewControlMode.DualView)
                             {
                                 // When a dual config exists, the second source is preferred.
                                 // Without one, the TV's main source is used. If neither matches,
@@ -548,17 +549,17 @@ namespace ValroVo.App.ViewModels
                             }
                             else
                             {
-                                ViewControl.ViewStatus = StartViewState.NotSupportSource;
+                                ViewControl.ViewStatus = StartViewState.ViewNotSupport;
                                 ViewControl.StopView();
                             }
 
                             // When the TV rejects the channel, the work falls back to the remote
                             // tab. The inner view update below then builds the remote view.
-                            if (ViewControl.ViewStatus == StartViewState.InvalidChannel)
+                            if (ViewControl.ViewStatus == StartViewState.SourceConflict)
                             {
                                 SelectedView = 1;
                             }
-                            if (ViewControl.ViewStatus == StartViewState.Started)
+                            if (ViewControl.ViewStatus == StartViewState.StartDualViewSucces)
                             {
                                 IsDualView = true;
                             }
@@ -567,7 +568,7 @@ namespace ValroVo.App.ViewModels
                                 IsDualView = false;
                             }
 
-                            if (ViewControl.ViewStatus == StartViewState.Started || ViewControl.ViewStatus == StartViewState.AlreadyStarted)
+                            if (ViewControl.ViewStatus == StartViewState.StartDualViewSucces || ViewControl.ViewStatus == StartViewState.StartCloneViewSucces)
                             {
                                 playerService.Play();
                             }
@@ -736,7 +737,7 @@ namespace ValroVo.App.ViewModels
                 {
                     SelectedSource = SourceList.FirstOrDefault(s => s.SourceInfo.Id == ViewControl.CurrentMainSource.Id && s.Type == ViewControl.CurrentMainSource.Type);
                 }
-                else if (ViewControl.ViewSupport == ViewControlMode.Dual)
+                else if (ViewControl.ViewSupport == ViewControlMode.DualView)
                 {
                     logger.Debug("Tv support DualView. ViewStatus is " + ViewControl.ViewStatus);
 
@@ -754,7 +755,7 @@ namespace ValroVo.App.ViewModels
                             }
                             else
                             {
-                                if (ViewControl.ViewStatus != StartViewState.Started && ViewControl.ViewStatus != StartViewState.AlreadyStarted)
+                                if (ViewControl.ViewStatus != StartViewState.StartDualViewSucces && ViewControl.ViewStatus != StartViewState.StartCloneViewSucces)
                                 {
                                     ViewControl.SetSecondSource(SelectedSource.SourceInfo);
                                 }
@@ -787,7 +788,7 @@ namespace ValroVo.App.ViewModels
                     if (SelectedSource.Type == SourceType.Wired || SelectedSource.Type.ToString().ToUpper().StartsWith("HDMI"))
                     {
                         ViewControl.StopView();
-                        ViewControl.ViewStatus = StartViewState.NotSupportSource;
+                        ViewControl.ViewStatus = StartViewState.ViewNotSupport;
                     }
                 }
                 else
@@ -805,7 +806,7 @@ namespace ValroVo.App.ViewModels
                                 else
                                 {
                                     ViewControl.StopView();
-                                    ViewControl.ViewStatus = StartViewState.NotSupportSource;
+                                    ViewControl.ViewStatus = StartViewState.ViewNotSupport;
                                 }
                             }
                         }
@@ -834,7 +835,7 @@ namespace ValroVo.App.ViewModels
 
             // This rollback uses oldSource without a null check. It applies only after an earlier
             // successful switch has set oldSource.
-            if (ViewControl.ViewStatus == StartViewState.InvalidChannel)
+            if (ViewControl.ViewStatus == StartViewState.SourceConflict)
             {
                 MainViewModel.Instance.LoadingRise();
                 MainDispatcher.Invoke(() =>
@@ -847,7 +848,7 @@ namespace ValroVo.App.ViewModels
                     }
                     else
                     {
-                        ViewControl.ViewStatus = StartViewState.NotSupportSource;
+                        ViewControl.ViewStatus = StartViewState.ViewNotSupport;
                     }
                 });
                 MainViewModel.Instance.LoadingHide();
@@ -871,7 +872,7 @@ namespace ValroVo.App.ViewModels
             {
                 // While the view is running, the player is told that this video has high priority.
                 // This runs even when building the inner view failed.
-                if (ViewControl.ViewStatus == StartViewState.Started || ViewControl.ViewStatus == StartViewState.AlreadyStarted)
+                if (ViewControl.ViewStatus == StartViewState.StartDualViewSucces || ViewControl.ViewStatus == StartViewState.StartCloneViewSucces)
                 {
                     playerService.VideoStatus = VideoFrameStatus.HighPriority;
                 }
@@ -895,7 +896,7 @@ namespace ValroVo.App.ViewModels
 
             if (SelectedSource.Type != SourceType.Wired && !SelectedSource.Type.ToString().ToUpper().StartsWith("HDMI"))
             {
-                if (ViewControl.ViewStatus != StartViewState.Started && ViewControl.ViewStatus != StartViewState.AlreadyStarted)
+                if (ViewControl.ViewStatus != StartViewState.StartDualViewSucces && ViewControl.ViewStatus != StartViewState.StartCloneViewSucces)
                 {
                     ViewControl.StartView();
                     playerService.Play();
@@ -904,7 +905,7 @@ namespace ValroVo.App.ViewModels
             else
             {
                 ViewControl.StopView();
-                ViewControl.ViewStatus = StartViewState.NotSupportSource;
+                ViewControl.ViewStatus = StartViewState.ViewNotSupport;
             }
         }
 
@@ -936,9 +937,9 @@ namespace ValroVo.App.ViewModels
                         case MBRDeviceType.TV:
                             {
                                 logger.Debug("Inner view is TvView");
-                                // TV and Not_Mbr views are kept when the same view type is already
-                                // shown. STB, BD and HTS views are rebuilt on every call and
-                                // rebind KeyManager to the new device.
+                                // TV and UNKNOWN_DEVICE views are kept when the same view type is
+                                // already shown. STB, BD and HTS views are rebuilt on every call
+                                // and rebind KeyManager to the new device.
                                 if (innerView is TvView == false)
                                 {
                                     InnerView = new TvView();
@@ -972,7 +973,7 @@ namespace ValroVo.App.ViewModels
                                 KeyManager.Instance.MbrDevice = mbrDevice;
                             }
                             break;
-                        case MBRDeviceType.Not_Mbr:
+                        case MBRDeviceType.UNKNOWN_DEVICE:
                             {
                                 logger.Debug("Inner view is NotMbrView");
                                 if (innerView is NotMbrView == false)
@@ -1049,7 +1050,7 @@ namespace ValroVo.App.ViewModels
                                 }
                             }
                             break;
-                        case MBRDeviceType.Not_Mbr:
+                        case MBRDeviceType.UNKNOWN_DEVICE:
                             {
                                 logger.Debug("Inner view is NotMbrRemoteView");
                                 InnerView = new NotMbrRemoteView();
@@ -1090,7 +1091,8 @@ namespace ValroVo.App.ViewModels
 
         /// <summary>
         /// TV sources always map to the TV remote. Any other source takes the type of its first
-        /// matching MBR device. When there is no match, First throws and the result is Not_Mbr.
+        /// matching MBR device. When there is no match, First throws and the result is
+        /// UNKNOWN_DEVICE.
         /// </summary>
         private MBRDeviceType GetMBRDeviceTypeBySourceType(SourceModel source)
         {
@@ -1110,7 +1112,7 @@ namespace ValroVo.App.ViewModels
                 catch
                 {
                     logger.Debug("End Get MBR Device Type By Source Type");
-                    return MBRDeviceType.Not_Mbr;
+                    return MBRDeviceType.UNKNOWN_DEVICE;
                 }
             }
         }

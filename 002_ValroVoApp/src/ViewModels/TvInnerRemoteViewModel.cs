@@ -56,7 +56,7 @@ namespace ValroVo.App.ViewModels
         private void OnChannelListShow(object obj)
         {
 
-            this.device.SendKey(RemoconKey.CHLIST);
+            this.device.SendKey(RemoconKey.REMOCON_CHLIST);
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace ValroVo.App.ViewModels
             {
                 
                 //turn off TV
-                this.device.SendKey(RemoconKey.POWEROFF);
+                this.device.SendKey(RemoconKey.REMOCON_POWER);
                 //turn off application
                 System.Windows.Application.Current.Shutdown();
                 

@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using System.Threading;
 
 using ValroVo.App.Helpers;
-using ValroVo.App.Controls.WatermarkTextBox;
 using ValroVo.App.Properties;
 using ValroVo.IvyCore.Managers;
 using ValroVo.IvyCore.Abstract;
@@ -238,34 +237,34 @@ namespace ValroVo.App.ViewModels
         {
             logger.Debug("Start player failed with exception caterogy " + category.ToString());
 
-            ViewControl.ViewStatus = StartViewState.Failed;
+            ViewControl.ViewStatus = StartViewState.StartViewFailed;
             // Clearing the message first lets the check below tell whether any case set a message;
             // unmatched categories fall through to the generic text.
             playerService.ErrorMessage = "";
 
             switch (category)
             {
-                case ExceptionCategory.PLAYER_NO_CONNECTION:
+                case ExceptionCategory.Player_Check_Cable:
                     SetVideoMessage(Resources.COM_TV_SID_CHECK_CABLE_CONNECTION);
                     break;
 
-                case ExceptionCategory.PLAYER_DATA_SERVICE:
+                case ExceptionCategory.Player_Data_Service:
                     SetVideoMessage(Resources.COM_TV_SID_DATA_SERVICE_CHANNEL);
                     break;
 
-                case ExceptionCategory.PLAYER_CHANNEL_LOCK:
+                case ExceptionCategory.Player_Locked:
                     SetVideoMessage(Resources.COM_SID_THIS_CHANNEL_LOCKED_MSG);
                     break;
 
-                case ExceptionCategory.PLAYER_NO_SIGNAL:
+                case ExceptionCategory.Player_No_Signal:
                     SetVideoMessage(Resources.COM_SID_NO_SIGNAL);
                     break;
 
-                case ExceptionCategory.PLAYER_NOT_AVAILABLE:
+                case ExceptionCategory.Player_Not_Available:
                     SetVideoMessage(Resources.COM_SID_NOTAVAILABLE_POPUP);
                     break;
 
-                case ExceptionCategory.PLAYER_SADDRM_SCRAMBLED:
+                case ExceptionCategory.Player_Scrambled_Channel:
                     SetVideoMessage(Resources.COM_THIS_CHANNEL_IS_SCRAMBLED);
                     break;
 
@@ -285,7 +284,7 @@ namespace ValroVo.App.ViewModels
         private void SetVideoMessage(string message)
         {
             logger.Debug("Start set video messages");
-            ViewControl.ViewStatus = StartViewState.Failed;
+            ViewControl.ViewStatus = StartViewState.StartViewFailed;
             // Setting VideoStatus before ErrorMessage means status listeners run before the
             // message text changes.
             playerService.VideoStatus = PlayerManager.VideoFrameStatus.MESSAGE;
@@ -300,7 +299,7 @@ namespace ValroVo.App.ViewModels
         //Viewing Status Change Listener
         private void ViewControl_ViewStatusChanged()
         {
-            if (ViewControl.ViewStatus == StartViewState.Failed)
+            if (ViewControl.ViewStatus == StartViewState.StartViewFailed)
             {
                 // Any change into Failed shows the HDMI-port text, so a failure message set
                 // earlier can be overwritten if the status changes again.
@@ -316,7 +315,7 @@ namespace ValroVo.App.ViewModels
         //Timeout Ticker (if viewing has not started within 30 seconds, it will show a warning on TV window and restart)
         private void videoFrameTimeoutTimer_Tick(object sender, EventArgs e)
         {
-            if (ViewControl.ViewStatus == StartViewState.Starting)
+            if (playerService.ViewState == ViewState.Starting)
             {
                 videoFrameTimeoutTimer.Stop();
                 playerService.VideoStatus = PlayerManager.VideoFrameStatus.MESSAGE;
@@ -337,8 +336,8 @@ namespace ValroVo.App.ViewModels
                     {
                         // Re-arms the timer only while viewing is still neither started nor idle,
                         // so a stalled start keeps retrying every 30 seconds.
-                        if (ViewControl.ViewStatus != StartViewState.Viewing &&
-                            ViewControl.ViewStatus != StartViewState.NotStarted)
+                        if (playerService.ViewState != ViewState.Started &&
+                            playerService.ViewState != ViewState.Stoped)
                         {
                             playerService.VideoStatus = PlayerManager.VideoFrameStatus.NULL;
                             videoFrameTimeoutTimer.Start();

@@ -9,6 +9,9 @@ namespace ValroVo.IvyCore.Helpers
 	StartCloneViewSucces,
 	StartViewFailed,
 	ViewNotSupport,
-	SourceConflict
+	SourceConflict,
+	None,
+	TVIsRecording,
+	BothRecording
     }
 }

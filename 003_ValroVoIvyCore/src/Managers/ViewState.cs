@@ -10,5 +10,6 @@ namespace ValroVo.IvyCore.Managers
         Restarting,
         Started,
         Faild,
+        Web,
     }
 }

@@ -24,5 +24,13 @@ namespace ValroVo.IvyCore.Models
         /// Besides true and false, this can be null, which is its value in default(DeviceInfo).
         /// </summary>
         public Nullable<bool> SupportedIvyCore;
+
+        /// <summary>
+        /// The name, as a device list shows it.
+        /// </summary>
+        public override string ToString()
+        {
+            return Name;
+        }
     }
 }

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ValroVo.App.Models.Settings;
 
 namespace ValroVo.App.Controls.Simple
 {

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ValroVo.App.Models.Tv;
 
 namespace ValroVo.App.Controls.Simple
 {

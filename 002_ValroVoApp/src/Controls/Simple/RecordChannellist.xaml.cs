@@ -1,10 +1,7 @@
 using ValroVo.App.CustomElements;
 using System.Windows;
 using System.Windows.Controls;
-using ValroVo.App.Helper;
-using ValroVo.App.Models.Tv;
 using ValroVo.App.ViewModels;
-using ValroVo.App.Views.Pages;
 
 namespace ValroVo.App.Controls.Simple
 {

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ValroVo.App.Models.Tv;
 using ValroVo.App.ViewModels;
 
 namespace ValroVo.App.Controls.Simple

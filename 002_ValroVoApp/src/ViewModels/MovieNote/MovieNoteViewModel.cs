@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 using ValroVo.App.Helpers;
-using ValroVo.App.Interfaces;
 using ValroVo.App.Models;
 
 namespace ValroVo.App.ViewModels.MovieNote
