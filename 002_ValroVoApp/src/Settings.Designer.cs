@@ -133,6 +133,14 @@ namespace ValroVo.App
 	        get { return this.GetValue<string>("CustomRemoteLayout"); }
 	        set { SetValue("CustomRemoteLayout", value); }
 	    }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("https://media.videocatalog.example")]
+	    public string MediaHubServer
+	    {
+	        get { return this.GetValue<string>("MediaHubServer"); }
+	        set { SetValue("MediaHubServer", value); }
+	    }
         
         [UserScopedSetting()]
         [DefaultSettingValue(null)]

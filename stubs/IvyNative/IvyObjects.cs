@@ -288,7 +288,7 @@ internal unsafe struct ICSchedule
             case IvyCoreBridge.ICSchedule.Property.SCHEDULE_MANUAL_REPEAT_ENUM: value = sc.Manual.Aggregate(0, (m, d) => m | (int)d); break;
             case IvyCoreBridge.ICSchedule.Property.SCHEDULE_RECORD_TYPE_ENUM: value = sc.Record; break;
             case IvyCoreBridge.ICSchedule.Property.SCHEDULE_SERIES_ID_ENUM: value = sc.SeriesId; break;
-            case IvyCoreBridge.ICSchedule.Property.SCHEDULE_RECORD_BOOL: value = sc.Recorded; break;
+            case IvyCoreBridge.ICSchedule.Property.SCHEDULE_RECORD_BOOL: value = sc.IsRecording; break;
             case IvyCoreBridge.ICSchedule.Property.SCHEDULE_VIEW_BOOL: value = sc.Record == IvyCoreBridge.ICSchedule.RecordType.TIMER_VIEWING; break;
             case IvyCoreBridge.ICSchedule.Property.SCHEDULE_PROGRAM_TITLE: value = sc.Title; break;
             case IvyCoreBridge.ICSchedule.Property.SCHEDULE_DEVICE_STR: value = sc.Channel.Device.Name; break;
@@ -405,6 +405,9 @@ internal unsafe struct ICViewControl
         NativeDevice d;
         if (!NativeCore.Device(out d))
             return null;
+        // A second TV view shows a channel of the TV's tuner, whatever the TV itself shows.
+        if (d.ViewMode == ViewMode.VIEWMODE_SECOND_TV_VIEW)
+            return Handles.Of<global::ICSource>(d.Sources.FirstOrDefault(s => s.Type == IvyCoreBridge.ICSource.SourceType.TV) ?? d.MainSource);
         return Handles.Of<global::ICSource>(d.ViewMode == ViewMode.VIEWMODE_EXTERNAL_SOURCE_VIEW ? d.ViewSource : d.MainSource);
     }
 
@@ -416,6 +419,9 @@ internal unsafe struct ICViewControl
         NativeSource s = source == null ? null : source->Data;
         if (s == null || !d.Sources.Contains(s) || !s.Connected)
             return NativeCore.Fail(IVY_ERROR_CODES.NOTOK_InvalidSrcType, "The source is not connected");
+        // The TV takes in one external source at a time: while it shows one, no other can be viewed.
+        if (s != d.MainSource && d.MainSource != null && d.MainSource.Type != IvyCoreBridge.ICSource.SourceType.TV)
+            return NativeCore.Fail(IVY_ERROR_CODES.NOTOK_SourceConflict, "The TV shows another external source");
         d.ViewMode = ViewMode.VIEWMODE_EXTERNAL_SOURCE_VIEW;
         d.ViewSource = s;
         NativeCore.RaiseView(IvyEvents.TVView.SECONDTV_SOURCE_CHANGED);
@@ -491,6 +497,13 @@ internal unsafe struct ICDeviceCommonControl
         d.MainSource = s;
         NativeCore.Log("{0} source {1}", d.Name, s.Type);
         NativeCore.RaiseView(IvyEvents.TVView.MAINTV_SOURCE_CHANGED);
+        // A clone view of the TV stops when the TV goes to a source that cannot be viewed.
+        if (d.ViewStarted && d.ViewMode == ViewMode.VIEWMODE_CLONE_VIEW && !s.TvView)
+        {
+            d.ViewStarted = false;
+            NativePlayer.Stream(false);
+            NativeCore.RaiseView(IvyEvents.TVView.VIEW_STOPPED_DISCONNECT_SOURCE);
+        }
         return true;
     }
 
@@ -523,7 +536,8 @@ internal unsafe struct ICProgramList
     private int handle;
 
     /// <summary>
-    /// The programmes of every channel whose title holds the keyword; all with an empty one.
+    /// The programmes of every channel, from the one on air, whose title holds the keyword; all
+    /// with an empty one.
     /// </summary>
     internal global::ICProgram*[] GetList(string keyword)
     {
@@ -531,7 +545,7 @@ internal unsafe struct ICProgramList
         if (!NativeCore.Device(out d))
             return null;
         return Handles.Array<global::ICProgram>(d.Channels.SelectMany(c => c.Programs)
-            .Where(p => p.Title.IndexOf(keyword, StringComparison.OrdinalIgnoreCase) >= 0)
+            .Where(p => p.End > DateTime.Now && p.Title.IndexOf(keyword, StringComparison.OrdinalIgnoreCase) >= 0)
             );
     }
 }
@@ -599,6 +613,7 @@ internal unsafe struct ICChannelList
         d.Schedules.Add(s);
         NativeCore.Log("{0} record {1}", d.Name, c.Number);
         NativeCore.RaiseView(IvyEvents.TVView.RECORD_CHANNEL_CHANGED);
+        NativeCore.RaiseView(IvyEvents.TVView.SCHEDULE_LIST_UPDATED);
         return true;
     }
 

@@ -122,7 +122,8 @@ internal unsafe struct IRemoteCommunicator
 
 /// <summary>
 /// The native player: 48 bytes, the byte at 44 tells whether it plays. A started view sends it
-/// plain 720x480 frames, one colour per channel or source, that it hands to the frame callback.
+/// plain 720x480 frames, one colour per channel or source, that it hands to the frame callback;
+/// it reports what the stream carries when the stream starts and when that changes.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 48)]
 internal unsafe struct NativePlayer
@@ -136,6 +137,7 @@ internal unsafe struct NativePlayer
 
     private static NativePlayer* player;
     private static Timer timer;
+    private static int reported;
 
     internal IntPtr SetFrameCallback(IntPtr frameCallback)
     {
@@ -151,8 +153,10 @@ internal unsafe struct NativePlayer
         if (player == null)
             return;
         player->playing = (byte)(start ? 1 : 0);
+        reported = 0;
+        // The first frame comes a frame's time after the start, as a stream does.
         if (start)
-            timer = new Timer(_ => Frame(), null, 0, 100);
+            timer = new Timer(_ => Frame(), null, 100, 100);
     }
 
     private static void Frame()
@@ -160,6 +164,15 @@ internal unsafe struct NativePlayer
         NativeDevice device = NativeCore.Connected;
         NativePlayer* p = player;
         if (device == null || p == null || p->playing == 0 || p->callback == IntPtr.Zero)
+            return;
+        IvyEvents.Player_Invalid reason;
+        IvyEvents.Player media = device.ViewMedia(out reason);
+        if ((int)media * 100 + (int)reason != reported)
+        {
+            reported = (int)media * 100 + (int)reason;
+            NativeCore.RaiseIvyEvent(IvyEvents.EventsCategory.EVENT_IVY_PLAYER, (int)media, (IVY_ERROR_CODES)reason);
+        }
+        if (media != IvyEvents.Player.PLAY_MEDIA_AUDIO_VIDEO)
             return;
         uint colour = device.ViewColour;
         uint* target = (uint*)p->pixels;

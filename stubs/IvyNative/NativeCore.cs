@@ -33,7 +33,22 @@ internal static class NativeCore
 
     static NativeCore()
     {
-        Thread thread = new Thread(() => { foreach (Action a in events.GetConsumingEnumerable()) a(); });
+        // A handler that throws is logged and the next event still comes, so that one failing
+        // handler of the app does not silence the device.
+        Thread thread = new Thread(() =>
+        {
+            foreach (Action a in events.GetConsumingEnumerable())
+            {
+                try
+                {
+                    a();
+                }
+                catch (Exception e)
+                {
+                    Log("event handler failed: {0}", e.GetBaseException().Message);
+                }
+            }
+        });
         thread.IsBackground = true;
         thread.Name = "IvyNative events";
         thread.Start();
@@ -100,6 +115,9 @@ internal static class NativeCore
     {
         Post(() =>
         {
+            // A TV's view events end with its connection: none comes after it is disconnected.
+            if (category == IvyEvents.EventsCategory.EVENT_IVY_TVVIEW && Connected == null)
+                return;
             IntPtr[] handlers;
             lock (EventHandlers) handlers = EventHandlers.ToArray();
             foreach (IntPtr h in handlers)
@@ -261,6 +279,32 @@ internal class NativeDevice
                 return 0xFF000000 | (uint)(MainSource.Type.GetHashCode() * 0x2F1B3D) & 0xFFFFFF;
             return 0xFF000000 | (uint)((channel == null ? 0 : channel.Number) * 0x51A7C3) & 0xFFFFFF;
         }
+    }
+
+    /// <summary>
+    /// What the view now sends, as the player reports it: sound and picture, sound only from a
+    /// radio channel, or no stream, with the reason, from a scrambled, locked or data channel.
+    /// </summary>
+    internal IvyEvents.Player ViewMedia(out IvyEvents.Player_Invalid reason)
+    {
+        reason = 0;
+        bool source = ViewMode == ViewMode.VIEWMODE_EXTERNAL_SOURCE_VIEW && ViewSource != null
+            || ViewMode != ViewMode.VIEWMODE_SECOND_TV_VIEW && MainSource != null && MainSource.Type != IvyCoreBridge.ICSource.SourceType.TV;
+        NativeChannel channel = ViewMode == ViewMode.VIEWMODE_SECOND_TV_VIEW ? ViewChannel : MainChannel;
+        if (source || channel == null)
+            return IvyEvents.Player.PLAY_MEDIA_AUDIO_VIDEO;
+        IvyCoreBridge.ICChannel.ChannelFormat format = channel.Format;
+        if (format.HasFlag(IvyCoreBridge.ICChannel.ChannelFormat.CHANNEL_SCRAMBLED))
+            reason = IvyEvents.Player_Invalid.INVALID_SCRAMBLED_CHANNEL;
+        else if (format.HasFlag(IvyCoreBridge.ICChannel.ChannelFormat.CHANNEL_LOCKED))
+            reason = IvyEvents.Player_Invalid.INVALID_LOCKED;
+        else if (format.HasFlag(IvyCoreBridge.ICChannel.ChannelFormat.CHANNEL_DATA_OTHER))
+            reason = IvyEvents.Player_Invalid.INVALID_DATA_SERVICE;
+        else if (format.HasFlag(IvyCoreBridge.ICChannel.ChannelFormat.CHANNEL_RADIO))
+            return IvyEvents.Player.PLAY_MEDIA_AUDIO_ONLY;
+        else
+            return IvyEvents.Player.PLAY_MEDIA_AUDIO_VIDEO;
+        return IvyEvents.Player.PLAY_MEDIA_INVALID;
     }
 
     internal NativeSchedule NewSchedule()

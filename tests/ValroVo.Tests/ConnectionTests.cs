@@ -24,7 +24,7 @@ namespace ValroVo.Tests
             var names = Core.Connections.DeviceList.Select(d => d.Name).OrderBy(n => n).ToArray();
             var tv = Core.Device(Core.TvIP);
 
-            Assert.Equal(new[] { "Bedroom Player", "Home Cinema", "Kitchen TV", "Living Room TV" }, names);
+            Assert.Equal(new[] { "Bedroom Player", "Home Cinema", "Kitchen TV", "Living Room TV", "Study Player" }, names);
             Assert.Equal("UE46ES8000", tv.ModelName);
             Assert.Equal(3, tv.ModelYear);
             Assert.Equal(1, Core.Device(Core.PlayerIP).DeviceType);

@@ -14,6 +14,7 @@ namespace ValroVo.Tests
     internal static class Core
     {
         internal const string TvIP = "127.0.0.2", PlayerIP = "127.0.0.3", KeysOnlyTvIP = "127.0.0.4";
+        internal const string HomeCinemaIP = "127.0.0.5", NotSupportedPlayerIP = "127.0.0.6";
         internal static readonly string LogFile = Path.Combine(Path.GetTempPath(), "valrovo-tests-" + Guid.NewGuid().ToString("N") + ".log");
         internal static readonly ValroVo.IvyCore.IvyCore IvyCore;
 
@@ -21,7 +22,7 @@ namespace ValroVo.Tests
         {
             Environment.SetEnvironmentVariable("IVY_LOG_FILE", LogFile);
             IvyCore = new ValroVo.IvyCore.IvyCore("en-US");
-            SpinWait.SpinUntil(() => IvyCore.ConnectionManager.DeviceList.Count == 4, 10000);
+            SpinWait.SpinUntil(() => IvyCore.ConnectionManager.DeviceList.Count == 5, 10000);
         }
 
         internal static ConnectionManager Connections

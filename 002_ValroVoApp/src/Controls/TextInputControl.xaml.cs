@@ -31,12 +31,31 @@ namespace ValroVo.App.Controls
             keyboardService.KeyboardTypeChanged += new ValroVo.IvyCore.Helpers.DeviceEvent(k_KeyboardTypeChanged);
             keyboardService.KeyboardStyleChanged += new ValroVo.IvyCore.Helpers.DeviceEvent(k_KeyboardStyleChanged);
             keyboardService.KeyboardInputEnded += new ValroVo.IvyCore.Helpers.DeviceEvent(k_KeyboardInputEnded);
+            keyboardService.KeyboardHidden += new ValroVo.IvyCore.Helpers.DeviceEvent(k_KeyboardInputEnded);
 
         }
 
+        /// <summary>
+        /// The TV ended the input or hid its keyboard: the popup closes on this control's
+        /// dispatcher.
+        /// </summary>
         private void k_KeyboardInputEnded()
         {
+            this.Dispatcher.BeginInvoke(new Action(Close));
+        }
 
+        /// <summary>
+        /// Detaches from the service before the popup goes, so a closed box no longer follows the
+        /// TV's text nor sends it back.
+        /// </summary>
+        private void Close()
+        {
+            keyboardService.KeyboardTextChanged -= k_KeyboardTextChanged;
+            keyboardService.KeyboardTypeChanged -= k_KeyboardTypeChanged;
+            keyboardService.KeyboardStyleChanged -= k_KeyboardStyleChanged;
+            keyboardService.KeyboardInputEnded -= k_KeyboardInputEnded;
+            keyboardService.KeyboardHidden -= k_KeyboardInputEnded;
+            MainViewModel.Instance.ClosePopup(this);
         }
 
         private void k_KeyboardStyleChanged()
@@ -80,9 +99,13 @@ namespace ValroVo.App.Controls
             keyboardService.KeyboardStringSend(text.Text);
         }
 
+        /// <summary>
+        /// Closing the box ends the input on the TV too, which then hides its keyboard.
+        /// </summary>
         private void OnClose(object sender, RoutedEventArgs e)
         {
-            MainViewModel.Instance.ClosePopup(this);
+            keyboardService.KeyboardInputEnd();
+            Close();
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)

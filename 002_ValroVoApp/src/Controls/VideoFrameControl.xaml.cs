@@ -134,6 +134,8 @@ namespace ValroVo.App.Controls
         public VideoFrameControl()
         {
             CanFullScreen = true;
+            // Created before the XAML is loaded: the full-screen button's binding reads it once.
+            ToggleFullScreenCommand = new Helpers.Command(ToggleFullScreen, null);
             this.InitializeComponent();
 
             ContentConteiner.MouseMove += new MouseEventHandler(ContentConteiner_MouseMove);
@@ -151,8 +153,6 @@ namespace ValroVo.App.Controls
             VolumeLevelVisibilityTimer.Interval = TimeSpan.FromSeconds(3);
 
             VolumeLevelVisibilityTimer.Tick += new EventHandler(VolumeLevelVisibilityTimer_Tick);
-
-            ToggleFullScreenCommand = new Helpers.Command(ToggleFullScreen, null);
         }
 
 

@@ -1,5 +1,6 @@
 using System.Windows.Input;
 using ValroVo.IvyCore.Abstract;
+using ValroVo.IvyCore.Helpers;
 
 namespace ValroVo.App.Helpers
 {
@@ -201,86 +202,123 @@ namespace ValroVo.App.Helpers
 
         private void OnNum0Command(object param)
         {
+            SendKey(MBRIRKey.KEY_0, RemoconKey.REMOCON_0);
         }
 
         private void OnNum1Command(object param)
         {
+            SendKey(MBRIRKey.KEY_1, RemoconKey.REMOCON_1);
         }
 
         private void OnNum2Command(object param)
         {
+            SendKey(MBRIRKey.KEY_2, RemoconKey.REMOCON_2);
         }
 
         private void OnNum3Command(object param)
         {
+            SendKey(MBRIRKey.KEY_3, RemoconKey.REMOCON_3);
         }
 
         private void OnNum4Command(object param)
         {
+            SendKey(MBRIRKey.KEY_4, RemoconKey.REMOCON_4);
         }
 
         private void OnNum5Command(object param)
         {
+            SendKey(MBRIRKey.KEY_5, RemoconKey.REMOCON_5);
         }
 
         private void OnNum6Command(object param)
         {
+            SendKey(MBRIRKey.KEY_6, RemoconKey.REMOCON_6);
         }
 
         private void OnNum7Command(object param)
         {
+            SendKey(MBRIRKey.KEY_7, RemoconKey.REMOCON_7);
         }
 
         private void OnNum8Command(object param)
         {
+            SendKey(MBRIRKey.KEY_8, RemoconKey.REMOCON_8);
         }
 
         private void OnNum9Command(object param)
         {
+            SendKey(MBRIRKey.KEY_9, RemoconKey.REMOCON_9);
         }
 
         private void OnChannelUp(object param)
         {
+            SendKey(MBRIRKey.KEY_CHUP, RemoconKey.REMOCON_CHUP);
         }
 
         private void OnChannelDown(object param)
         {
+            SendKey(MBRIRKey.KEY_CHDOWN, RemoconKey.REMOCON_CHDOWN);
         }
 
         private void OnVolumeUp(object param)
         {
+            SendKey(MBRIRKey.KEY_VOLUP, RemoconKey.REMOCON_VOLUP);
         }
 
         private void OnVolumeDown(object param)
         {
+            SendKey(MBRIRKey.KEY_VOLDOWN, RemoconKey.REMOCON_VOLDOWN);
         }
 
         private void OnMute(object param)
         {
+            SendKey(MBRIRKey.KEY_MUTE, RemoconKey.REMOCON_MUTE);
         }
 
         private void OnStop(object param)
         {
+            SendKey(MBRIRKey.KEY_STOP, RemoconKey.REMOCON_STOP);
         }
 
         private void OnPlay(object param)
         {
+            SendKey(MBRIRKey.KEY_PLAY, RemoconKey.REMOCON_PLAY);
         }
 
         private void OnPause(object param)
         {
+            SendKey(MBRIRKey.KEY_PAUSE, RemoconKey.REMOCON_PAUSE);
         }
 
         private void OnRecord(object param)
         {
+            SendKey(MBRIRKey.KEY_REC, RemoconKey.REMOCON_REC);
         }
 
         private void OnFF(object param)
         {
+            SendKey(MBRIRKey.KEY_FF, RemoconKey.REMOCON_FF);
         }
 
         private void OnRew(object param)
         {
+            SendKey(MBRIRKey.KEY_REWIND, RemoconKey.REMOCON_REW);
+        }
+
+        /// <summary>
+        /// Sends the key to the device behind the TV, by its infrared code, while one is set, and
+        /// to the connected device otherwise.
+        /// </summary>
+        private void SendKey(MBRIRKey mbrKey, RemoconKey remoconKey)
+        {
+            if (MbrDevice != null)
+            {
+                MbrDevice.SendKey(mbrKey);
+            }
+            else
+            {
+                Device.SendKey(remoconKey);
+            }
         }
     }
 }

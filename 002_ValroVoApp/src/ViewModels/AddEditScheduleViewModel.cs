@@ -251,6 +251,12 @@ namespace ValroVo.App.ViewModels
                             AddScheduleModel.StartTime.Hour, AddScheduleModel.StartTime.Minute, AddScheduleModel.StartTime.Second);
                         scheduleParamsInfo.endTime = new DateTime(AddScheduleModel.DateTime.Year, AddScheduleModel.DateTime.Month, AddScheduleModel.DateTime.Day,
                             AddScheduleModel.EndTime.Hour, AddScheduleModel.EndTime.Minute, AddScheduleModel.EndTime.Second);
+                        // A viewing shows no end time, so it keeps the hour after its start that a
+                        // new schedule gets, whatever start was picked.
+                        if (!EndTimeVisibility)
+                        {
+                            scheduleParamsInfo.endTime = scheduleParamsInfo.startTime.AddHours(1);
+                        }
 
                         scheduleParamsInfo.repeatType = AddScheduleModel.SelectedRepeatType;
                         scheduleParamsInfo.manualRepeat = AddScheduleModel.WeekDays.Where(d => d.IsPressed).Select(c => c.ManualCycle).ToList();
@@ -307,6 +313,12 @@ namespace ValroVo.App.ViewModels
                             AddScheduleModel.StartTime.Hour, AddScheduleModel.StartTime.Minute, AddScheduleModel.StartTime.Second);
                         scheduleParamsInfo.endTime = new DateTime(AddScheduleModel.DateTime.Year, AddScheduleModel.DateTime.Month, AddScheduleModel.DateTime.Day,
                             AddScheduleModel.EndTime.Hour, AddScheduleModel.EndTime.Minute, AddScheduleModel.EndTime.Second);
+                        // A viewing shows no end time, so it keeps the hour after its start that a
+                        // new schedule gets, whatever start was picked.
+                        if (!EndTimeVisibility)
+                        {
+                            scheduleParamsInfo.endTime = scheduleParamsInfo.startTime.AddHours(1);
+                        }
 
                         scheduleParamsInfo.repeatType = AddScheduleModel.SelectedRepeatType;
                         scheduleParamsInfo.manualRepeat = AddScheduleModel.WeekDays.Where(d => d.IsPressed).Select(c => c.ManualCycle).ToList();

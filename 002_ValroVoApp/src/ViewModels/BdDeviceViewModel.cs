@@ -464,8 +464,41 @@ namespace ValroVo.App.ViewModels
             MainViewModel.Instance.ShowPopup(new TvSettings());
         }
 
+        /// <summary>
+        /// Runs on the pool: the disc's video id from the player, then its movie from the
+        /// movie-notes service; the movie notes open on that movie back on the dispatcher.
+        /// </summary>
         private void OnMovieNote(object obj)
         {
+            threadPoolManager.AddAsyncWork(() =>
+            {
+                MainViewModel.Instance.LoadingRise();
+                try
+                {
+                    string videoId = bdDevice.BdManager.GetBDVideoID();
+                    var dataProvider = new MovieNote.MediaHubDataProvider(new MovieNote.MediaHubRequestUtility());
+                    var movie = dataProvider.GetMovieByDisc(videoId);
+                    MainDispatcher.Invoke(() =>
+                    {
+                        var movieNote = new MovieNote.MovieNoteViewModel(dataProvider);
+                        movieNote.SetMovie(() => movie);
+                        MainViewModel.Instance.ShowPopup(new Views.MovieNote.MovieNoteView { DataContext = movieNote });
+                    });
+                }
+                catch (IvyCoreException ex)
+                {
+                    MessageDialogForException(ex);
+                }
+                catch (Exception)
+                {
+                    ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.NotSupport);
+                }
+                finally
+                {
+                    MainViewModel.Instance.LoadingHide();
+                }
+            }, "MovieNoteClick");
+            threadPoolManager.RunByName("MovieNoteClick");
         }
 
         /// <summary>

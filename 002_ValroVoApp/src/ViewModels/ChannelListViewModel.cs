@@ -1266,8 +1266,11 @@ namespace ValroVo.App.ViewModels
             // keep a channel only when every bit of the matching data flag is set in its Format.
             switch (SelectedChannelType.ChListType)
             {
-                case ChannelListSupportType.CHLIST_SATELLITE:
-                    list = channelService.ChannelList.Where(ch => ((ChannelDataType)ch.Format & ChannelDataType.DVB_Satellite_Data) == ChannelDataType.DVB_Satellite_Data);
+                case ChannelListSupportType.CHLIST_TV:
+                    list = channelService.ChannelList.Where(ch => ((ChannelDataType)ch.Format & ChannelDataType.TV_Data) == ChannelDataType.TV_Data);
+                    break;
+                case ChannelListSupportType.CHLIST_FAVORITE:
+                    list = channelService.ChannelList.Where(ch => ((ChannelDataType)ch.Format & ChannelDataType.Favorite_Data) == ChannelDataType.Favorite_Data);
                     break;
                 case ChannelListSupportType.CHLIST_ANALOG:
                     list = channelService.ChannelList.Where(ch => ((ChannelDataType)ch.Format & ChannelDataType.Analog_Data) == ChannelDataType.Analog_Data);

@@ -94,8 +94,7 @@ namespace ValroVo.App.ViewModels
         private void OnSaveLayout(object param)
         {
             string layout = RemoteControlButtonViewModel.SerializeLayout(workspace);
-            // Only the in-memory setting is changed here; it stays unsaved until something else
-            // persists the settings.
+            // The setting saves itself when set; the custom remote reads it when it is next built.
             Settings.Default.CustomRemoteLayout = layout;
         }
 

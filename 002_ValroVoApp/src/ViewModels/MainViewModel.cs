@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Windows;
+using ValroVo.App.Controls;
 using ValroVo.App.Controls.MessageDialog;
 using ValroVo.App.Properties;
 using ValroVo.IvyCore.Abstract;
@@ -216,6 +217,21 @@ namespace ValroVo.App.ViewModels
             MainDispatcher.BeginInvoke((Action)ShowStartUp);
         }
 
+        /// <summary>
+        /// Raised on a core thread when the TV asks for text: the text box is shown over the screen
+        /// with the device's keyboard, and closes itself when the TV ends the input.
+        /// </summary>
+        private void KeyboardManager_KeyboardShown()
+        {
+            MainDispatcher.BeginInvoke((Action)(() =>
+            {
+                if (shownDevice != null)
+                {
+                    ShowPopup(new TextInputControl(shownDevice.KeyboardManager));
+                }
+            }));
+        }
+
         #endregion Event Handlers
 
         #region Private Methods
@@ -232,7 +248,7 @@ namespace ValroVo.App.ViewModels
             }
 
             currentViewModel.Clear();
-            shownDevice = device;
+            SetShownDevice(device);
             if (device is DeviceTV)
             {
                 CurrentViewModel = new TvDeviceViewModel();
@@ -251,8 +267,25 @@ namespace ValroVo.App.ViewModels
             }
 
             currentViewModel.Clear();
-            shownDevice = null;
+            SetShownDevice(null);
             CurrentViewModel = startUpViewModel;
+        }
+
+        /// <summary>
+        /// Every device's KeyboardManager hears the same app core, so the keyboard is followed only
+        /// for the device whose screen is shown.
+        /// </summary>
+        private void SetShownDevice(BaseDevice device)
+        {
+            if (shownDevice != null)
+            {
+                shownDevice.KeyboardManager.KeyboardShown -= KeyboardManager_KeyboardShown;
+            }
+            shownDevice = device;
+            if (shownDevice != null)
+            {
+                shownDevice.KeyboardManager.KeyboardShown += KeyboardManager_KeyboardShown;
+            }
         }
 
         #endregion Private Methods

@@ -396,10 +396,9 @@ namespace ValroVo.App.ViewModels
                 catch (IvyCoreException ex)
                 {
                     // MessageDialogForExceptions returns true once it has shown a message for a
-                    // known category, and then no conflict handling happens. ConflictSchedule is
-                    // one of those handled categories, so control reaches the branch below only
-                    // when that method returned false.
-                    if (MessageDialogForExceptions(ex))
+                    // known category, and then no conflict handling happens. A conflict skips it
+                    // and goes to the branch below, which offers to replace the conflicts.
+                    if (ex.Category != IvyCore.Helpers.Enums.ExceptionCategory.Conflict_Schedule_Error && MessageDialogForExceptions(ex))
                     {
                         return;
                     }

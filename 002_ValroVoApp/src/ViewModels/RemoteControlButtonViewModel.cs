@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Windows;
 using System.Xml;
 
@@ -80,13 +81,12 @@ namespace ValroVo.App.ViewModels
                 styleAttr.Value = childVm.StyleName;
 
                 XmlAttribute xPosAttr = xmlDoc.CreateAttribute("x");
-                // ToString uses the current culture, so for example 12.5 may be written as "12,5";
-                // DeserializeLayout parses with the current culture too, so the layout reads back
-                // only under a matching culture.
-                xPosAttr.Value = childVm.Position.X.ToString();
+                // Written and read in the invariant culture, so a layout saved under one interface
+                // language reads back the same under another.
+                xPosAttr.Value = childVm.Position.X.ToString(CultureInfo.InvariantCulture);
 
                 XmlAttribute yPosAttr = xmlDoc.CreateAttribute("y");
-                yPosAttr.Value = childVm.Position.Y.ToString();
+                yPosAttr.Value = childVm.Position.Y.ToString(CultureInfo.InvariantCulture);
 
                 buttonNode.Attributes.Append(commandAttr);
                 buttonNode.Attributes.Append(styleAttr);
@@ -130,8 +130,8 @@ namespace ValroVo.App.ViewModels
                         StyleName = node.Attributes["style"].Value,
                         Position = new Point()
                         {
-                            X = double.Parse(node.Attributes["x"].Value),
-                            Y = double.Parse(node.Attributes["y"].Value),
+                            X = double.Parse(node.Attributes["x"].Value, CultureInfo.InvariantCulture),
+                            Y = double.Parse(node.Attributes["y"].Value, CultureInfo.InvariantCulture),
                         }
                     });
                 }

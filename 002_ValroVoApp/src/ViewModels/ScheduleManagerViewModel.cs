@@ -578,13 +578,18 @@ namespace ValroVo.App.ViewModels
                 if (schedule.IsSelected)
                 {
                     AddEditScheduleControl addEditControl = new AddEditScheduleControl();
-                    // The edit model gets no channel and no UpdateScheduleList callback, so this
-                    // screen is refreshed only through the ScheduleListUpdated event.
+                    // The edit model gets no channel; its own schedule's channel is selected.
                     AddEditScheduleViewModel model = new AddEditScheduleViewModel(schedule, this.SelectedState, null, this.threadPoolManager);
                     addEditControl.DataContext = model;
                     model.PopUpCloseCallBack = o =>
                     {
                         MainViewModel.Instance.ClosePopup(addEditControl);
+                    };
+
+                    // As after an add, the list is reloaded when the TV does not report the change.
+                    model.UpdateScheduleList = o =>
+                    {
+                        this.ScheduleListUpdated();
                     };
 
                     MainViewModel.Instance.ShowPopup(addEditControl);

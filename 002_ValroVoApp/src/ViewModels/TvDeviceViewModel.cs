@@ -57,6 +57,7 @@ namespace ValroVo.App.ViewModels
         private FrameworkElement innerView;
         private ICommand tabCommand;
         private ICommand changedSourceCommand;
+        private ICommand settingsCommand;
         private bool isDualView;
         #endregion
 
@@ -124,6 +125,12 @@ namespace ValroVo.App.ViewModels
             set { changedSourceCommand = value; }
         }
 
+        public ICommand SettingsCommand
+        {
+            get { return settingsCommand; }
+            set { settingsCommand = value; }
+        }
+
         public bool IsDualView
         {
             get { return isDualView; }
@@ -167,10 +174,16 @@ namespace ValroVo.App.ViewModels
 
             threadPoolManager = new ThreadPoolManager(interfaceLanguage, true);
 
+            SettingsCommand = new Command(OnSettings);
+
+            // KeyManager's keys go to this TV until a device behind it is shown.
+            KeyManager.Instance.Device = baseDevice;
+            KeyManager.Instance.MbrDevice = null;
+
             // SupportedIvyCore is a nullable bool, so a null value takes the same path as false.
-            // That path shows only the plain TV remote, and none of the collections, commands or
-            // services are created for it. Clear checks the same condition before it detaches
-            // anything.
+            // That path shows only the TV remote, or the custom remote when UseCustomRemote is on,
+            // and none of the collections, services or other commands are created for it. Clear
+            // checks the same condition before it detaches anything.
             if (tvDevice.DeviceInfo.SupportedIvyCore != null && tvDevice.DeviceInfo.SupportedIvyCore == true)
             {
                 ChannelList = new ObservableCollection<ChannelModel>();
@@ -212,6 +225,10 @@ namespace ValroVo.App.ViewModels
                 // Player initialisation comes last, after every event handler is attached and the
                 // lists are filled.
                 playerService.Initialize();
+            }
+            else if (Settings.Default.UseCustomRemote)
+            {
+                InnerView = new CustomRemoteView();
             }
             else
             {
@@ -639,6 +656,11 @@ namespace ValroVo.App.ViewModels
             return true;
         }
 
+        private void OnSettings(object obj)
+        {
+            MainViewModel.Instance.ShowPopup(new TvSettings());
+        }
+
         /// <summary>
         /// These device events can arrive off the UI thread. Each one is forwarded through the
         /// dispatcher because the ObservableCollections are bound to the UI.
@@ -930,6 +952,10 @@ namespace ValroVo.App.ViewModels
 
             MainDispatcher.Invoke(() =>
             {
+                // The branches below that show a device behind the TV set it again, so KeyManager
+                // sends to the TV for any other source.
+                KeyManager.Instance.MbrDevice = null;
+
                 if (SelectedView == 0)
                 {
                     switch (mbrDeviceType)
@@ -1058,6 +1084,14 @@ namespace ValroVo.App.ViewModels
                             break;
                         default:
                             break;
+                    }
+
+                    // The custom remote takes the remote's place; its keys go to the device behind
+                    // the TV set above, or to the TV.
+                    if (Settings.Default.UseCustomRemote)
+                    {
+                        logger.Debug("Inner view is CustomRemoteView");
+                        InnerView = new CustomRemoteView();
                     }
                 }
             });

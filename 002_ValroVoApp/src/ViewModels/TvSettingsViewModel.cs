@@ -2,6 +2,7 @@ namespace ValroVo.App.ViewModels
 {
     using Helpers;
     using Models;
+    using Views;
     using ValroVo.App.Controls.MessageDialog;
     using ValroVo.App.Properties;
     using ValroVo.IvyCore.Helpers;
@@ -10,12 +11,13 @@ namespace ValroVo.App.ViewModels
     using System.Windows.Input;
 
     /// <summary>
-    /// Backs the settings dialog: touchpad sensitivity and interface language.
+    /// Backs the settings dialog: touchpad sensitivity, interface language and the custom remote.
     /// </summary>
     public class TvSettingsViewModel : BaseViewModel
     {
         private bool languageChanged;
         private double touchpadSensitivity;
+        private bool useCustomRemote;
         private LanguageData currentLanguage;
         private System.Collections.ObjectModel.ObservableCollection<LanguageData> languages;
 
@@ -26,6 +28,19 @@ namespace ValroVo.App.ViewModels
             {
                 this.touchpadSensitivity = value;
                 this.RisePropertyChanged("TouchpadSensitivity");
+            }
+        }
+
+        /// <summary>
+        /// Whether the TV's remote tab shows the custom remote; written to the settings on OK.
+        /// </summary>
+        public bool UseCustomRemote
+        {
+            get { return this.useCustomRemote; }
+            set
+            {
+                this.useCustomRemote = value;
+                this.RisePropertyChanged("UseCustomRemote");
             }
         }
 
@@ -71,6 +86,8 @@ namespace ValroVo.App.ViewModels
 
         public ICommand OkCommand { get; private set; }
 
+        public ICommand DesignerCommand { get; private set; }
+
         #endregion
 
         public TvSettingsViewModel()
@@ -78,9 +95,11 @@ namespace ValroVo.App.ViewModels
             this.InitializeLanguages();
 
             TouchpadSensitivity = Settings.Default.TouchpadSensitivity;
+            UseCustomRemote = Settings.Default.UseCustomRemote;
 
             this.OkCommand = new Command(this.OnOk);
             this.CloseCommand = new Command(this.OnClose);
+            this.DesignerCommand = new Command(this.OnDesigner);
         }
 
         /// <summary>
@@ -131,6 +150,7 @@ namespace ValroVo.App.ViewModels
             // Sensitivity is written to settings on every OK, changed or not; Save is not called
             // here.
             Settings.Default.TouchpadSensitivity = this.TouchpadSensitivity;
+            Settings.Default.UseCustomRemote = this.UseCustomRemote;
 
             if (this.languageChanged)
             {
@@ -179,6 +199,14 @@ namespace ValroVo.App.ViewModels
             }
 
             this.OnClose(obj);
+        }
+
+        /// <summary>
+        /// Opens the custom remote designer over the settings dialog.
+        /// </summary>
+        private void OnDesigner(object obj)
+        {
+            MainViewModel.Instance.ShowPopup(new DesignerView());
         }
 
         private void OnClose(object obj)

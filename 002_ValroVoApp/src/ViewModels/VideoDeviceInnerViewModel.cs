@@ -23,8 +23,8 @@ namespace ValroVo.App.ViewModels
         #region Variables
 
         /// <summary>
-        /// Fires only while viewing is still in the Starting state; a tick in any other state just
-        /// stops the timer.
+        /// Fires only while a restart has not got the view started yet (Restarting); a tick in any
+        /// other state just stops the timer.
         /// </summary>
         private readonly DispatcherTimer videoFrameTimeoutTimer = new DispatcherTimer();
         private WriteableBitmap videoFrame;
@@ -211,7 +211,7 @@ namespace ValroVo.App.ViewModels
         {
             logger.Debug("Start VideoDeviceInnerViewModel_ViewStoppedDisconnectSource()");
             // Resets the status to NULL, then restarts viewing and arms the 30-second timeout, so
-            // a restart that never produces a frame ends in the timeout message.
+            // a restart that does not get the view started ends in the timeout message.
             playerService.VideoStatus = PlayerManager.VideoFrameStatus.NULL;
             ViewControl.Restart();
             videoFrameTimeoutTimer.Start();
@@ -315,7 +315,7 @@ namespace ValroVo.App.ViewModels
         //Timeout Ticker (if viewing has not started within 30 seconds, it will show a warning on TV window and restart)
         private void videoFrameTimeoutTimer_Tick(object sender, EventArgs e)
         {
-            if (playerService.ViewState == ViewState.Starting)
+            if (playerService.ViewState == ViewState.Restarting)
             {
                 videoFrameTimeoutTimer.Stop();
                 playerService.VideoStatus = PlayerManager.VideoFrameStatus.MESSAGE;
@@ -383,6 +383,8 @@ namespace ValroVo.App.ViewModels
 
             VolumeLevel = level;
             VolumeMuted = isMuted;
+            Settings.Default.VolumeLevel = level;
+            Settings.Default.VolumeMuted = isMuted;
             logger.Debug("End player manager volume changing");
         }
         #endregion

@@ -530,8 +530,9 @@ namespace ValroVo.IvyCore.Abstract
         internal StartViewState SetSecontChannel(ICChannel newChannel)
         {
             StartViewState state = StartViewState.StartDualViewSucces; 
-            // The first call starts the DualView itself. Later calls only change the channel on
-            // the view that is already running.
+            // The first call starts the DualView itself. The TV does not take the channel of the
+            // start config, so on a started DualView, as on later calls, the channel is then
+            // changed on the view that is running.
             if (isFirstStart)
             {
                 ICViewConfig config = new ICViewConfig();
@@ -541,7 +542,7 @@ namespace ValroVo.IvyCore.Abstract
                 isFirstStart = false;
                 state = StartDualView(config);
             }
-            else
+            if (state == StartViewState.StartDualViewSucces)
             {
 
                 if (!viewControl.SetChannel(newChannel))

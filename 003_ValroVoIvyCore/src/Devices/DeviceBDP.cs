@@ -31,11 +31,12 @@ namespace ValroVo.IvyCore.Devices
                 // Type is worked out once here, and the PVR and HTS branches below are exclusive
                 // because GetDeviceType returns a single value.
                 BdType type = GetDeviceType();
+                // Every player kind plays discs, so each has the disc's video id for movie notes.
+                this.bdManager = new BdManager(ICIvyManager.GetIvyFactory().GetBDControl());
                 if (type == BdType.BD_PVR)
                 {
                     this.ScheduleManager = new ScheduleManager(ICIvyManager.GetIvyFactory().GetScheduleList());
                     this.ChannelManager = new ChannelManager(ICIvyManager.GetIvyFactory().GetChannelList(), ICIvyManager.GetIvyFactory().GetProgramList());
-                    this.bdManager = new BdManager(ICIvyManager.GetIvyFactory().GetBDControl());
 
                     // Handlers are attached before the first manual refresh so that an update
                     // raised during the initial load is not missed.
@@ -66,6 +67,7 @@ namespace ValroVo.IvyCore.Devices
                     EventManager.HtsAudioEffectChanged += HtsManager.UpdateAudioEffect;
                     EventManager.HtsSpeakerDistanceChanged += HtsManager.UpdateSpeakerDistance;
                     EventManager.HtsSpeakerLevelChanged += HtsManager.UpdateSpeakerLevel;
+                    EventManager.HtsSpeakerLayoutChanged += HtsManager.UpdateSpeakerLayout;
 
                     // Each speaker query is wrapped separately so that one failing request does
                     // not prevent the others from loading.
@@ -123,6 +125,7 @@ namespace ValroVo.IvyCore.Devices
                         EventManager.HtsAudioEffectChanged -= HtsManager.UpdateAudioEffect;
                         EventManager.HtsSpeakerDistanceChanged -= HtsManager.UpdateSpeakerDistance;
                         EventManager.HtsSpeakerLevelChanged -= HtsManager.UpdateSpeakerLevel;
+                        EventManager.HtsSpeakerLayoutChanged -= HtsManager.UpdateSpeakerLayout;
                     }
                 }
             }

@@ -139,12 +139,11 @@ namespace ValroVo.IvyCore.Managers
             bool isSucceed = scheduleControl.AddScheduleWithProgram(program, scheduleParams);
             if (!isSucceed)
             {
-                // A conflicting schedule (NOTOK_ConflictRemindInfo) is reported as a plain
-                // Exception rather than IvyCoreException, so callers that catch only
-                // IvyCoreException will not catch it, and nothing is logged for it.
+                // A conflicting schedule (NOTOK_ConflictRemindInfo) is thrown with its code, so the
+                // caller sees Conflict_Schedule_Error and reads the conflicts; nothing is logged.
                 if (ICIvyManager.GetLastErrorMessage().GetErrorCode() == (int)IVY_ERROR_CODES.NOTOK_ConflictRemindInfo)
                 {
-                    throw new Exception("Conflict Schedule!");
+                    throw new IvyCoreException(IVY_ERROR_CODES.NOTOK_ConflictRemindInfo, "Conflict Schedule!");
                 }
                 // The last error is read again for the code below; it must not be overwritten by
                 // another bridge call in between.

@@ -257,6 +257,10 @@ namespace ValroVo.IvyCore.Managers
             currConfig.viewMode = ViewMode.VIEWMODE_EXTERNAL_SOURCE_VIEW;
 
             result = viewControl.StartDualView(currConfig);
+            // The TV does not take the source of the start config, so it is set on the view that
+            // is running.
+            if (result == StartViewState.StartDualViewSucces)
+                result = viewControl.SetSecontSource(sourceInfo.currentSource);
 
             playerManager.VideoStatus = PlayerManager.VideoFrameStatus.Loading;
 

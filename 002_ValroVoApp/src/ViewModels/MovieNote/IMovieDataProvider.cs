@@ -20,6 +20,17 @@ namespace ValroVo.App.ViewModels.MovieNote
         MovieModel GetMovieById(object id);
 
         /// <summary>
+        /// Get the movie on a disc.
+        /// </summary>
+        /// <param name="discId">
+        /// Video id of the disc.
+        /// </param>
+        /// <returns>
+        /// The <see cref="MovieModel"/> object.
+        /// </returns>
+        MovieModel GetMovieByDisc(string discId);
+
+        /// <summary>
         /// Get standard MovieModel object.
         /// </summary>
         /// <param name="movie">

@@ -166,6 +166,32 @@ namespace ValroVo.App.ViewModels.MovieNote
         }
 
         /// <summary>
+        /// Gets the movie on a disc.
+        /// </summary>
+        /// <param name="discId">
+        /// Video id of the disc.
+        /// </param>
+        /// <returns>
+        /// The movie on the disc.
+        /// </returns>
+        public MovieModel GetMovieByDisc(string discId)
+        {
+            string response = this.RequestUtility.RequestDisc(discId);
+            var xml = new XmlDocument();
+            xml.LoadXml(response);
+            var nsmgr = new XmlNamespaceManager(xml.NameTable);
+            nsmgr.AddNamespace("ns", "http://openapi.quavilor.com/api/1.0");
+            XmlNode content = xml.SelectSingleNode("//ns:content", nsmgr);
+
+            if (content == null)
+            {
+                throw new ArgumentException("Specified Disc not found.");
+            }
+
+            return GetMovieById(content.Attributes["id"].Value);
+        }
+
+        /// <summary>
         /// Gets detailed description of the movie.
         /// </summary>
         /// <param name="movie">

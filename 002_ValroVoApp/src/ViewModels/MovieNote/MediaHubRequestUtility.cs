@@ -13,24 +13,36 @@ namespace ValroVo.App.ViewModels.MovieNote
     public class MediaHubRequestUtility : IMediaHubRequestUtility
     {
         /// <summary>
-        /// The main server of the service.
+        /// The main server of the service, from the settings.
         /// </summary>
-        private const string ServerUrl = "media.videocatalog.example";
+        private static string ServerUrl
+        {
+            get { return Settings.Default.MediaHubServer; }
+        }
 
         /// <summary>
         /// The service url for authentication commands.
         /// </summary>
-        private const string AuthenticationUrl = "https://media.videocatalog.example/openapi/service/allsearch/auth/seedkey";
+        private static string AuthenticationUrl
+        {
+            get { return ServerUrl + "/openapi/service/allsearch/auth/seedkey"; }
+        }
 
         /// <summary>
         /// The Media Hub main service url.
         /// </summary>
-        private const string MediaHubUrl = "https://media.videocatalog.example/openapi/service/mediahub/";
+        private static string MediaHubUrl
+        {
+            get { return ServerUrl + "/openapi/service/mediahub/"; }
+        }
 
         /// <summary>
         /// The Media Hub search service url.
         /// </summary>
-        private const string SearchUrl = "https://media.videocatalog.example/openapi/service/allsearch/";
+        private static string SearchUrl
+        {
+            get { return ServerUrl + "/openapi/service/allsearch/"; }
+        }
 
         /// <summary>
         /// The url format for disc browsing service.
@@ -712,16 +724,13 @@ namespace ValroVo.App.ViewModels.MovieNote
         /// </returns>
         public static string GetTimestamp(DateTime time)
         {
-            // The timestamp is always expressed in Korea Standard Time, whatever the local zone.
-            // FindSystemTimeZoneById throws TimeZoneNotFoundException on systems that lack this
-            // zone id.
-            var timeZone = TimeZoneInfo.FindSystemTimeZoneById("Korea Standard Time");
+            // The timestamp is always expressed in Korea Standard Time (UTC+09:00, no daylight
+            // saving), whatever the local zone and whatever zone ids the system knows.
+            var timeZone = TimeZoneInfo.CreateCustomTimeZone("Korea Standard Time", TimeSpan.FromHours(9), "Korea Standard Time", "Korea Standard Time");
             // ConvertTimeFromUtc requires its input to have Kind set to Utc or Unspecified;
             // callers pass DateTime.UtcNow.
             DateTime convertedTime = TimeZoneInfo.ConvertTimeFromUtc(time, timeZone);
-            // The offset is BaseUtcOffset, so for a zone with daylight saving this could differ
-            // from the real offset. Because the converted time has Unspecified kind, the
-            // constructor accepts any offset.
+            // Because the converted time has Unspecified kind, the constructor accepts the offset.
             var timeWithTimeZone = new DateTimeOffset(convertedTime, timeZone.BaseUtcOffset);
             // The K specifier writes the offset, for example 12:00 UTC becomes
             // "2000-01-01T21:00:00+09:00".
