@@ -60,13 +60,15 @@ namespace ValroVo.App.ViewModels
         }
 
         /// <summary>
-        /// Replaces the chosen conflicting schedule with a recording of the selected program. The
-        /// obj argument must be a ScheduleModel; anything else is ignored.
+        /// Replaces the chosen conflicting schedule with a recording of the selected program, and
+        /// closes the conflict list. The obj argument must be a ScheduleModel; anything else is
+        /// ignored.
         /// </summary>
         private void OnSelectConflictSchedule(object obj)
         {
             if (obj != null && obj is ScheduleModel)
             {
+                OnCancelConflictSchedules(null);
                 // A failed delete is swallowed so that the add is still attempted.
                 try
                 {
