@@ -98,12 +98,12 @@ namespace ValroVo.Tests
 
                 Core.Connections.connectedDevice.SendKey(RemoconKey.REMOCON_SEARCH);
                 Core.Connections.connectedDevice.SendKey(RemoconKey.REMOCON_SEARCH);
-                Assert.True(SpinWait.SpinUntil(() => events.Count(e => e.StartsWith("TextChanged")) == 2, 5000));
+                Assert.True(SpinWait.SpinUntil(() => Count(events, "TextChanged") == 2, 5000));
                 keyboard.KeyboardInputEnd();
                 Core.Connections.connectedDevice.SendKey(RemoconKey.REMOCON_SEARCH);
-                Assert.True(SpinWait.SpinUntil(() => events.Count(e => e.StartsWith("TextChanged")) == 3, 5000));
+                Assert.True(SpinWait.SpinUntil(() => Count(events, "TextChanged") == 3, 5000));
 
-                Assert.Equal(2, events.Count(e => e == "Shown"));
+                Assert.Equal(2, Count(events, "Shown"));
                 Assert.True(keyboard.IsKeyboardShow);
             }
             finally
@@ -132,9 +132,9 @@ namespace ValroVo.Tests
             lock (events) events.Add(e);
         }
 
-        private static int Count(List<string> events)
+        private static int Count(List<string> events, string prefix = "")
         {
-            lock (events) return events.Count;
+            lock (events) return events.Count(e => e.StartsWith(prefix));
         }
     }
 }
