@@ -11,14 +11,12 @@ namespace IvyCoreBridge
     {
         private Int32 intValue;
         private bool boolValue;
-        private Int32 type;
         private String stringValue;
 
         public IvyProperty(Int32 intValue, bool boolValue, Int32 type, String stringValue)
         {
             this.intValue = intValue;
             this.boolValue = boolValue;
-            this.type = type;
             this.stringValue = stringValue;
         }
 

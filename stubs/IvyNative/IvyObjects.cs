@@ -824,18 +824,6 @@ internal unsafe struct ICEventManager
         lock (NativeCore.EventHandlers)
             NativeCore.EventHandlers.Add(callback);
     }
-
-    internal void UnSubscribe(IntPtr callback)
-    {
-        lock (NativeCore.EventHandlers)
-            NativeCore.EventHandlers.Remove(callback);
-    }
-
-    internal void Clear()
-    {
-        lock (NativeCore.EventHandlers)
-            NativeCore.EventHandlers.Clear();
-    }
 }
 
 /// <summary>
@@ -861,11 +849,6 @@ internal unsafe struct ICDeviceList
         NativeCore.Log("{0} connected", d.Name);
         NativeCore.RaiseIvyEvent(IvyEvents.EventsCategory.EVENT_IVY_TV_CONNECTION, (int)IvyEvents.TVConnection.TV_CONNECTED);
         return true;
-    }
-
-    internal global::ICDevice* Device(string ip)
-    {
-        return Handles.Of<global::ICDevice>(NativeCore.Find(ip));
     }
 
     internal bool Disconnect()

@@ -132,7 +132,6 @@ internal unsafe struct NativePlayer
 
     [FieldOffset(0)] private IntPtr callback;
     [FieldOffset(8)] private IntPtr pixels;
-    [FieldOffset(16)] private int volume;
     [FieldOffset(44)] private byte playing;
 
     private static NativePlayer* player;
@@ -185,7 +184,6 @@ internal unsafe struct NativePlayer
     {
         memory->callback = IntPtr.Zero;
         memory->pixels = Marshal.AllocHGlobal(Width * Height * 4);
-        memory->volume = 100;
         memory->playing = 0;
         player = memory;
         return memory;
@@ -196,11 +194,6 @@ internal unsafe struct NativePlayer
         uint* target = (uint*)pixels;
         for (int i = 0; i < Width * Height; i++)
             target[i] = 0xFF000000;
-    }
-
-    internal void SetVolume(int level)
-    {
-        volume = level;
     }
 
     internal bool DeInitialize()
@@ -255,15 +248,11 @@ internal unsafe struct VolumeController
 }
 
 /// <summary>
-/// The native touchpad: 52 bytes holding its sensitivity, its mode and whether it moved.
+/// The native touchpad: 52 bytes holding whether it moved.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 52)]
 internal struct IRemoteTouchPad
 {
-    [FieldOffset(0)] internal int MoveCount;
-    [FieldOffset(4)] internal float X;
-    [FieldOffset(8)] internal float Y;
-    [FieldOffset(12)] internal int Mode;
     [FieldOffset(16)] internal byte Moved;
 }
 
@@ -352,17 +341,7 @@ internal static unsafe class Module1
                 device.MainChannel = device.StepChannel(device.MainChannel, key == RemoteKey.REMOCON_CHUP ? 1 : -1);
                 NativeCore.RaiseView(IvyEvents.TVView.MAINTV_CHANNEL_CHANGED);
                 break;
-            case RemoteKey.REMOCON_VOLUP:
-                device.Volume = Math.Min(100, device.Volume + 1);
-                break;
-            case RemoteKey.REMOCON_VOLDOWN:
-                device.Volume = Math.Max(0, device.Volume - 1);
-                break;
-            case RemoteKey.REMOCON_MUTE:
-                device.Muted = !device.Muted;
-                break;
             case RemoteKey.REMOCON_SEARCH:
-                device.KeyboardShown = true;
                 NativeCore.RaiseKeyboard(KeyboardEventType.SHOW, "");
                 NativeCore.RaiseKeyboard(KeyboardEventType.SET_SINGLELINE, "");
                 NativeCore.RaiseKeyboard(KeyboardEventType.SET_NORMAL, "");
@@ -391,7 +370,6 @@ internal static unsafe class Module1
         if (device == null)
             return;
         NativeCore.Log("{0} input end \"{1}\"", device.Name, device.Text);
-        device.KeyboardShown = false;
         NativeCore.RaiseKeyboard(KeyboardEventType.INPUT_END, device.Text);
         NativeCore.RaiseKeyboard(KeyboardEventType.HIDE, "");
     }
@@ -430,7 +408,6 @@ internal static unsafe class Module1
 
     internal static void cig(NativePlayer* p, int level)
     {
-        p->SetVolume(level);
     }
 
     internal static bool cic(NativePlayer* p)
@@ -440,8 +417,6 @@ internal static unsafe class Module1
 
     internal static global::IRemoteTouchPad* cfq(global::IRemoteTouchPad* memory)
     {
-        memory->MoveCount = 1;
-        memory->X = memory->Y = 1;
         return memory;
     }
 
@@ -463,18 +438,13 @@ internal static unsafe class Module1
 
     internal static void cfv(global::IRemoteTouchPad* tp, int moveCount, float x, float y)
     {
-        tp->MoveCount = moveCount;
-        tp->X = x;
-        tp->Y = y;
     }
 
     internal static void cfw(global::IRemoteTouchPad* tp)
     {
-        tp->Mode = 1;
     }
 
     internal static void cfx(global::IRemoteTouchPad* tp)
     {
-        tp->Mode = 2;
     }
 }

@@ -198,8 +198,7 @@ internal class NativeDevice
     internal NativeSource MainSource, ViewSource;
     internal IvyCoreBridge.ICChannel.AntennaMode Antenna;
     internal ViewMode ViewMode = ViewMode.VIEWMODE_CLONE_VIEW;
-    internal bool ViewStarted, Muted, KeyboardShown;
-    internal int Volume = 10;
+    internal bool ViewStarted;
     internal string Text = "";
     internal IvyPlayerDisplayArea DisplayArea;
     internal List<NativeSchedule> Conflicts = new List<NativeSchedule>();

@@ -42,10 +42,10 @@ internal static class MediaHub
     private static readonly Dictionary<string, string> Sessions = new Dictionary<string, string>();
 
     /// <summary>
-    /// "user|id" to the timestamp of the user's like, and of the user's vote with its score.
+    /// "user|id" to the timestamp of the user's like, and to the score of the user's vote.
     /// </summary>
     private static readonly Dictionary<string, string> Likes = new Dictionary<string, string>();
-    private static readonly Dictionary<string, Tuple<int, string>> Votes = new Dictionary<string, Tuple<int, string>>();
+    private static readonly Dictionary<string, int> Votes = new Dictionary<string, int>();
 
     private static XElement data;
     private static string baseUrl;
@@ -226,11 +226,8 @@ internal static class MediaHub
                     return Rsp(E("like", new XAttribute("id", id), Stamp(Likes, user, id)));
                 case "PUT user/like":
                     return Rsp(E("like", new XAttribute("id", id), E("likecount", Like(user, Find(query["TTID"] != null ? "content" : "person", id), query["timestamp"]))));
-                case "GET user/vote":
-                    Tuple<int, string> vote;
-                    return Rsp(E("vote", new XAttribute("id", id), Votes.TryGetValue(user + "|" + id, out vote) ? new[] { E("score", vote.Item1), E("timestamp", vote.Item2) } : null));
                 case "PUT user/vote":
-                    return Rsp(E("vote", new XAttribute("id", id), E("rating", Vote(user, Find("content", id), query["score"], query["timestamp"]))));
+                    return Rsp(E("vote", new XAttribute("id", id), E("rating", Vote(user, Find("content", id), query["score"]))));
                 case "GET suggest/topsearch":
                     return Rsp(E("keywords", Page(data.Elements("keyword"), query).Select(k => E("keyword", k.Value))));
                 case "GET search":
@@ -403,7 +400,7 @@ internal static class MediaHub
     /// A score of 1 to 5 joins the content's rating, the average of its votes; a user's second
     /// vote replaces the first.
     /// </summary>
-    private static string Vote(string user, XElement content, string score, string timestamp)
+    private static string Vote(string user, XElement content, string score)
     {
         int value;
         if (!int.TryParse(score, out value) || value < 1 || value > 5)
@@ -412,34 +409,32 @@ internal static class MediaHub
         }
 
         string key = user + "|" + (string)content.Attribute("id");
-        Tuple<int, string> earlier;
+        int earlier;
         int votes = (int)content.Attribute("votes");
         double total = (double)content.Attribute("rating") * votes + value;
         if (Votes.TryGetValue(key, out earlier))
         {
-            total -= earlier.Item1;
+            total -= earlier;
         }
         else
         {
             votes++;
         }
 
-        Votes[key] = Tuple.Create(value, timestamp);
+        Votes[key] = value;
         content.SetAttributeValue("votes", votes);
         content.SetAttributeValue("rating", (total / votes).ToString("0.##", CultureInfo.InvariantCulture));
         return (string)content.Attribute("rating");
     }
 
     /// <summary>
-    /// Contents of the type asked for (movie or tv) by title, or people by name; a keyword that
-    /// ends in "*" is a prefix of a word of it, otherwise the whole of it.
+    /// Contents of the type asked for (movie or tv) by title, or people by name, whose words one
+    /// begins with the keyword (its "*" at the end aside).
     /// </summary>
     private static IEnumerable<XElement> Search(NameValueCollection query)
     {
         string keyword = query["q"] ?? string.Empty, type = query["type"];
-        Func<string, bool> matches = keyword.EndsWith("*")
-            ? (Func<string, bool>)(text => (" " + text).IndexOf(" " + keyword.TrimEnd('*'), StringComparison.OrdinalIgnoreCase) >= 0)
-            : text => string.Equals(text, keyword, StringComparison.OrdinalIgnoreCase);
+        Func<string, bool> matches = text => (" " + text).IndexOf(" " + keyword.TrimEnd('*'), StringComparison.OrdinalIgnoreCase) >= 0;
         if (type == "person")
         {
             return Page(data.Elements("person").Where(p => matches((string)p.Attribute("name"))), query)

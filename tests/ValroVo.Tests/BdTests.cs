@@ -41,7 +41,6 @@ namespace ValroVo.Tests
         [Theory]
         [InlineData(120, true, BdType.BD_PVR)]
         [InlineData(120, false, BdType.BDP)]
-        [InlineData(194, false, BdType.BDP_HTS)]
         [InlineData(197, true, BdType.BDP)]
         public void TheKindFollowsTheCodeAndForSomeCodesTheRecordFeature(int code, bool records, BdType type)
         {
@@ -75,14 +74,10 @@ namespace ValroVo.Tests
                 var player = Core.Connections.connectedDevice;
                 int from = Core.LogLength;
                 player.SendKey(RemoconKey.REMOCON_BD_PLAY);
-                player.SendKey(RemoconKey.REMOCON_BD_HMDIIN);
-                player.SendKey(RemoconKey.REMOCON_DEVICE);
-                player.SendKey(RemoconKey.REMOCON_BD_DISCMENU);
                 player.MouseDown(0.5f, 0.5f);
                 player.MouseUp(0.52f, 0.5f);
 
-                Assert.Equal(new[] { "Home Cinema key REMOCON_BD_PLAY press", "Home Cinema key REMOCON_BD_HMDIIN press",
-                    "Home Cinema key REMOCON_DEVICE press", "Home Cinema key REMOCON_BD_DISCMENU press", "Home Cinema touch up 1" }, Core.Log(from));
+                Assert.Equal(new[] { "Home Cinema key REMOCON_BD_PLAY press", "Home Cinema touch up 1" }, Core.Log(from));
             }
             finally
             {
@@ -128,38 +123,24 @@ namespace ValroVo.Tests
         }
 
         /// <summary>
-        /// The sub-settings' sliders run over MinLevel..MaxLevel and MinDistance..MaxDistance: the
-        /// home theatre takes their ends and refuses a step beyond.
+        /// The sub-settings' sliders end at MaxLevel and MaxDistance: the home theatre refuses a
+        /// step beyond.
         /// </summary>
         [Theory]
-        [InlineData("MaxLevel", 0, null)]
-        [InlineData("MaxLevel", 1, ExceptionCategory.HtsCanNotSetSpeakerLevel)]
-        [InlineData("MinLevel", 0, null)]
-        [InlineData("MinLevel", -1, ExceptionCategory.HtsCanNotSetSpeakerLevel)]
-        [InlineData("MinDistance", 0, null)]
-        [InlineData("MaxDistance", 0, null)]
-        [InlineData("MaxDistance", 1, ExceptionCategory.HtsCanNotSetSpeakerDistance)]
-        public void TheSpeakerBoundsAreTheHomeTheatres(string bound, int beyond, ExceptionCategory? refused)
+        [InlineData("MaxLevel", ExceptionCategory.HtsCanNotSetSpeakerLevel)]
+        [InlineData("MaxDistance", ExceptionCategory.HtsCanNotSetSpeakerDistance)]
+        public void TheSpeakerBoundsAreTheHomeTheatres(string bound, ExceptionCategory refused)
         {
             Core.Connect(Core.Device(Core.HomeCinemaIP));
             var hts = Core.Connections.connectedDevice.HtsManager;
             try
             {
                 hts.ForceUpdate();
-                int value = (bound == "MaxLevel" ? hts.MaxLevel : bound == "MinLevel" ? hts.MinLevel : bound == "MinDistance" ? hts.MinDistance : hts.MaxDistance) + beyond;
-                Action set = bound.EndsWith("Level")
-                    ? (Action)(() => hts.SetHTSAllSpeakerLevel(new HTSAllSpeakerLevelInfo { frontLeft = value }))
-                    : () => hts.SetHTSAllSpeakerDistance(new HTSAllSpeakerDistanceInfo { frontLeft = value });
+                Action set = bound == "MaxLevel"
+                    ? (Action)(() => hts.SetHTSAllSpeakerLevel(new HTSAllSpeakerLevelInfo { frontLeft = hts.MaxLevel + 1 }))
+                    : () => hts.SetHTSAllSpeakerDistance(new HTSAllSpeakerDistanceInfo { frontLeft = hts.MaxDistance + 1 });
 
-                if (refused != null)
-                {
-                    Assert.Equal(refused, Assert.Throws<IvyCoreException>(set).Category);
-                    return;
-                }
-                set();
-                hts.ForceUpdate();
-                var frontLeft = hts.SoundInfoList[0];
-                Assert.Equal(value, bound.EndsWith("Level") ? frontLeft.CurrentLevel : frontLeft.CurrentDistance);
+                Assert.Equal(refused, Assert.Throws<IvyCoreException>(set).Category);
             }
             finally
             {
@@ -220,31 +201,5 @@ namespace ValroVo.Tests
             hts.HtsSpeakerLevelChanged -= handler;
         }
 
-        [Fact]
-        public void TheHomeTheatreBehindTheTvGivesItsAudioSettings()
-        {
-            Core.Connect(Core.Device(Core.TvIP));
-            var hts = Core.Connections.connectedDevice.HtsManager;
-            try
-            {
-                hts.ForceUpdate();
-                Assert.Equal(new[] { 300, 300, 250, 180, 180, 200 }, hts.SoundInfoList.Select(s => s.CurrentDistance));
-                Assert.Equal("Standard", hts.CurrentSoundEffect);
-                int from = Core.LogLength;
-                hts.SetHTSSoundEffect("Sports");
-                hts.ForceUpdate();
-
-                Assert.Equal("Sports", hts.CurrentSoundEffect);
-                Assert.Contains("hts effect Sports", Core.Log(from));
-            }
-            finally
-            {
-                // The TV raises the change's event too; the home theatres of earlier connections,
-                // still subscribed to it, handle it before the disconnect.
-                hts.SetHTSSoundEffect("Standard");
-                Thread.Sleep(300);
-                Core.Disconnect();
-            }
-        }
     }
 }

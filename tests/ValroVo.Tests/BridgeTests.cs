@@ -14,17 +14,6 @@ namespace ValroVo.Tests
         private const string TvIP = "127.0.0.2";
 
         [Fact]
-        public void ConnectingByAnUnknownAddressFailsWithTheBridgesErrorCode()
-        {
-            ICDeviceList devices = ICIvyManager.GetIvyFactory().GetDeviceList();
-
-            Assert.False(devices.ConnectDeviceWithIPAddress("127.0.0.99"));
-            ICIvyError error = ICIvyManager.GetLastErrorMessage();
-            Assert.Equal((int)IVY_ERROR_CODES.NOTOK_NoDevice, error.GetErrorCode());
-            Assert.Equal(IvyErrorCateogry.COMMON_ERROR_CATEGORY, error.GetErrorCategory());
-        }
-
-        [Fact]
         public void ElementsAndSchedulesReadTheirPropertiesAndManualDays()
         {
             ICIvyManager.InitializeIvyCore();

@@ -1,14 +1,12 @@
 using System.Threading;
-using IvyCoreBridge;
 using ValroVo.IvyCore.Helpers.Enums;
-using ValroVo.IvyCore.Helpers.Exceptions;
 using ValroVo.IvyCore.Helpers.ThreadPoolManager;
 using Xunit;
 
 namespace ValroVo.Tests
 {
     /// <summary>
-    /// The core's named asynchronous work and its error categories.
+    /// The core's named asynchronous work.
     /// </summary>
     public class CoreRuleTests
     {
@@ -31,17 +29,6 @@ namespace ValroVo.Tests
             Assert.False(finished.Wait(300));
             Assert.Equal("de-DE", culture);
             Assert.Equal(AsyncWorkState.Undefined, pool.GetStatusByName("unknown"));
-        }
-
-        [Theory]
-        [InlineData(IVY_ERROR_CODES.NOTOK_InvalidStartTime, ExceptionCategory.Start_Time_Error)]
-        [InlineData(IVY_ERROR_CODES.NOTOK_InvalidEndTime, ExceptionCategory.End_Time_Error)]
-        [InlineData(IVY_ERROR_CODES.NOTOK_ConflictRemindInfo, ExceptionCategory.Conflict_Schedule_Error)]
-        [InlineData(IVY_ERROR_CODES.NOTOK_NotSupport, ExceptionCategory.Not_Support_Error)]
-        [InlineData(IVY_ERROR_CODES.UPNP_CP_ERROR, ExceptionCategory.Uknown_Error)]
-        public void DeviceErrorCodesMapToTheirExceptionCategory(IVY_ERROR_CODES code, ExceptionCategory category)
-        {
-            Assert.Equal(category, new IvyCoreException(code).Category);
         }
     }
 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using ValroVo.IvyCore.Abstract;
+using ValroVo.App.Helpers;
 using ValroVo.IvyCore.Devices;
 using ValroVo.IvyCore.Helpers;
 using ValroVo.IvyCore.Managers;
@@ -16,21 +16,6 @@ namespace ValroVo.Tests
     [Collection("Device")]
     public class KeyboardTests
     {
-        /// <summary>
-        /// KeyManager's 21 commands, each as the key it sends to the TV and the infrared key it
-        /// sends to a device behind the TV.
-        /// </summary>
-        private static readonly (RemoconKey Tv, MBRIRKey Ir)[] KeyManagerKeys =
-        {
-            (RemoconKey.REMOCON_0, MBRIRKey.KEY_0), (RemoconKey.REMOCON_1, MBRIRKey.KEY_1), (RemoconKey.REMOCON_2, MBRIRKey.KEY_2),
-            (RemoconKey.REMOCON_3, MBRIRKey.KEY_3), (RemoconKey.REMOCON_4, MBRIRKey.KEY_4), (RemoconKey.REMOCON_5, MBRIRKey.KEY_5),
-            (RemoconKey.REMOCON_6, MBRIRKey.KEY_6), (RemoconKey.REMOCON_7, MBRIRKey.KEY_7), (RemoconKey.REMOCON_8, MBRIRKey.KEY_8),
-            (RemoconKey.REMOCON_9, MBRIRKey.KEY_9), (RemoconKey.REMOCON_CHUP, MBRIRKey.KEY_CHUP), (RemoconKey.REMOCON_CHDOWN, MBRIRKey.KEY_CHDOWN),
-            (RemoconKey.REMOCON_VOLUP, MBRIRKey.KEY_VOLUP), (RemoconKey.REMOCON_VOLDOWN, MBRIRKey.KEY_VOLDOWN), (RemoconKey.REMOCON_MUTE, MBRIRKey.KEY_MUTE),
-            (RemoconKey.REMOCON_STOP, MBRIRKey.KEY_STOP), (RemoconKey.REMOCON_PLAY, MBRIRKey.KEY_PLAY), (RemoconKey.REMOCON_PAUSE, MBRIRKey.KEY_PAUSE),
-            (RemoconKey.REMOCON_REC, MBRIRKey.KEY_REC), (RemoconKey.REMOCON_FF, MBRIRKey.KEY_FF), (RemoconKey.REMOCON_REW, MBRIRKey.KEY_REWIND),
-        };
-
         [Fact]
         public void KeyManagersKeysReachTheTvAndByInfraredTheSetTopBoxBehindIt()
         {
@@ -38,21 +23,26 @@ namespace ValroVo.Tests
             try
             {
                 var tv = Assert.IsType<DeviceTV>(Core.Connections.connectedDevice);
-                BaseMBRDevice stb = new MBRDeviceSTB { mbrDeviceList = tv.MBRDeviceList.Single(m => m.DeviceType == MBRDeviceType.STB) };
+                IKeyManager keys = KeyManager.Instance;
+                keys.Device = tv;
+                keys.MbrDevice = null;
                 int from = Core.LogLength;
 
-                foreach (var key in KeyManagerKeys)
-                {
-                    tv.SendKey(key.Tv);
-                    stb.SendKey(key.Ir);
-                }
-                tv.SendKey(RemoconKey.REMOCON_MUTE);
+                keys.ChannelUpCommand.Execute(null);
+                keys.ChannelDownCommand.Execute(null);
+                keys.MbrDevice = new MBRDeviceSTB { mbrDeviceList = tv.MBRDeviceList.Single(m => m.DeviceType == MBRDeviceType.STB) };
+                keys.Num5Command.Execute(null);
+                keys.RewCommand.Execute(null);
 
-                var expected = KeyManagerKeys.SelectMany(k => new[] { "Living Room TV key " + k.Tv + " press", "Living Room TV ir STB 1 " + k.Ir });
-                Assert.Equal(expected.Concat(new[] { "Living Room TV key REMOCON_MUTE press" }), Core.Log(from));
+                Assert.Equal(new[]
+                {
+                    "Living Room TV key REMOCON_CHUP press", "Living Room TV key REMOCON_CHDOWN press",
+                    "Living Room TV ir STB 1 KEY_5", "Living Room TV ir STB 1 KEY_REWIND"
+                }, Core.Log(from));
             }
             finally
             {
+                KeyManager.Instance = null;
                 Core.Disconnect();
             }
         }

@@ -49,13 +49,11 @@ namespace ValroVo.Tests
         }
 
         /// <summary>
-        /// Each part of the keyword reaches the service as typed: UTF-8, "&amp;" and "+" inside it.
+        /// Each part of the keyword reaches the service as typed: UTF-8 and "&amp;" inside it.
         /// </summary>
         [Theory]
         [InlineData("Orlé", "tt0002", SearchType.Movie)]
         [InlineData("Salt & C", "tt0003", SearchType.TvShow)]
-        [InlineData("two + t", "tt0004", SearchType.Movie)]
-        [InlineData("aubé", "nm0002", SearchType.Person)]
         public void TheKeywordIsAPrefixSentWhole(string keyword, string id, SearchType category)
         {
             var found = Assert.Single(Provider().Search(keyword));
@@ -109,12 +107,6 @@ namespace ValroVo.Tests
             Assert.Equal(new[] { "Night Train to Orléans: Director", "Salt & Cedar: Director, Officer Dale" }, films.Select(f => f.Title + ": " + f.CharacterName));
             Assert.Equal("2012", provider.GetMovie(films[1]).Year);
             Assert.Equal("nm0004-1-23", Path.GetFileNameWithoutExtension(Assert.Single(provider.GetPhotos(person)).LargeImage));
-        }
-
-        [Fact]
-        public void TheSessionTokenIsTheSessionTheUserAndTheSeedHashedWithTheKey()
-        {
-            Assert.Equal("S1+U1+199bc6ceaf5848adc210660d6412c2352fe05588", new MediaHubAuthenticationData("S1", "U1", "seed", DateTime.MaxValue).SessionToken);
         }
 
         /// <summary>

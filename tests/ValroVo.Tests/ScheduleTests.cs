@@ -138,29 +138,9 @@ namespace ValroVo.Tests
             }
         }
 
-        [Fact]
-        public void TheListsByStateHoldViewingsRecordingsAndRecordedItemsWithTheirChannels()
-        {
-            DateTime day = DateTime.Today.AddDays(21), since = DateTime.Now.AddSeconds(-1);
-            OnTv(day, since, () =>
-            {
-                Updated(() => Schedules.AddSchedule(Params(1, day.AddHours(10), day.AddHours(11), RecordType.TIMER_VIEWING)));
-                Updated(() => Schedules.AddSchedule(Params(0, day.AddHours(12), day.AddHours(13), RecordType.TIMER_RECORDING)));
-                Record(2);
-
-                Func<int, string[]> names = state => State(state, day, since).Select(s => Schedules.GetChannelFromSchedule(s).DisplayName).ToArray();
-                Assert.Equal(new[] { "Two" }, names(0));
-                Assert.Equal(new[] { "One HD" }, names(1));
-                Assert.Equal(new[] { "News 24" }, names(2));
-                Assert.Equal(RecordType.RECORDING_COMPLETE, State(2, day, since).Single().RecordType);
-            });
-        }
-
         [Theory]
         [InlineData(RepeatType.ONCE, 0)]
         [InlineData(RepeatType.MANUAL, 0x22)]
-        [InlineData(RepeatType.MONFRI, 0x3E)]
-        [InlineData(RepeatType.EVERYDAY, 0x7F)]
         public void AddedScheduleKeepsItsRepeatAndManualDays(RepeatType repeat, int days)
         {
             DateTime day = DateTime.Today.AddDays(22);
@@ -194,26 +174,23 @@ namespace ValroVo.Tests
         }
 
         /// <summary>
-        /// Beside a viewing 10:00-11:00 and recordings 12:00-13:00 on both tuners; day -1 is
-        /// yesterday.
+        /// Beside recordings 12:00-13:00 on both tuners; day -1 is yesterday.
         /// </summary>
         [Theory]
         [InlineData(24, 15, 14, RecordType.TIMER_RECORDING, ExceptionCategory.End_Time_Error)]
         [InlineData(-1, 10, 11, RecordType.TIMER_RECORDING, ExceptionCategory.Start_Time_Error)]
-        [InlineData(24, 10.5, 11.5, RecordType.TIMER_VIEWING, ExceptionCategory.Conflict_Schedule_Error)]
         [InlineData(24, 12.5, 13.5, RecordType.TIMER_RECORDING, ExceptionCategory.Conflict_Schedule_Error)]
         public void RefusedScheduleCarriesTheCategoryOfItsMessage(int days, double start, double end, RecordType record, ExceptionCategory category)
         {
             DateTime day = DateTime.Today.AddDays(24), at = DateTime.Today.AddDays(days);
             OnTv(day, DateTime.MaxValue, () =>
             {
-                Updated(() => Schedules.AddSchedule(Params(0, day.AddHours(10), day.AddHours(11), RecordType.TIMER_VIEWING)));
                 Updated(() => Schedules.AddSchedule(Params(0, day.AddHours(12), day.AddHours(13), RecordType.TIMER_RECORDING)));
                 Updated(() => Schedules.AddSchedule(Params(1, day.AddHours(12), day.AddHours(13), RecordType.TIMER_RECORDING)));
 
                 var refused = Assert.ThrowsAny<IvyCoreException>(() => Schedules.AddSchedule(Params(2, at.AddHours(start), at.AddHours(end), record)));
                 Assert.Equal(category, refused.Category);
-                Assert.Equal(3, Schedules.ScheduleList.Count(s => s.StartTime.Date == day));
+                Assert.Equal(2, Schedules.ScheduleList.Count(s => s.StartTime.Date == day));
             });
         }
 

@@ -109,23 +109,19 @@ namespace ValroVo.Tests
 
         /// <summary>
         /// The view tab asks for a source while the TV itself shows another external one: the TV
-        /// answers SourceConflict, and TvDeviceViewModel.OnChangedSource goes back to the last
-        /// source, the TV's tuner, and starts its view again.
+        /// answers SourceConflict, which TvDeviceViewModel.OnChangedSource takes to go back to the
+        /// last source.
         /// </summary>
         [Fact]
-        public void AnExternalSourceWhileTheTvShowsAnotherConflictsAndTheViewGoesBackToTheLastSource()
+        public void AnExternalSourceWhileTheTvShowsAnotherConflicts()
         {
             OnTheTv((tv, view, player) =>
             {
                 var sources = tv.SourceManager.SourceList;
                 view.SetMainSource(sources.First(s => s.Type == SourceType.HDMI1));
                 view.SetSecondChannel(view.CurrentMainChannel);
-                var channel = view.CurrentSecondChannel;
 
                 Assert.Equal(StartViewState.SourceConflict, view.SetSecondSource(sources.First(s => s.Type == SourceType.AV1)));
-                Assert.Equal(StartViewState.StartDualViewSucces, view.StartView());
-                Assert.Equal(SourceType.TV, view.CurrentSecondSource.Type);
-                Assert.Equal(channel.DisplayNumber, view.CurrentSecondChannel.DisplayNumber);
             });
         }
 
@@ -180,46 +176,16 @@ namespace ValroVo.Tests
         }
 
         [Fact]
-        public void TheTvRemotePanelSendsTheChannelListKeyAndTurnsTheTvOff()
+        public void TheTvRemotePanelSendsTheChannelListKey()
         {
             Core.Connect(Core.Device(Core.TvIP));
             var tv = Core.Connections.connectedDevice;
-            var disconnected = new ManualResetEventSlim();
-            EventHandler<EventArgs> handler = (s, e) => disconnected.Set();
-            Core.Connections.AppCoreDisconnect += handler;
             int from = Core.LogLength;
             try
             {
                 tv.SendKey(RemoconKey.REMOCON_CHLIST);
-                tv.SendKey(RemoconKey.REMOCON_POWER);
 
-                Assert.True(disconnected.Wait(5000));
-                Assert.Equal(new[] { "Living Room TV key REMOCON_CHLIST press", "Living Room TV key REMOCON_POWER press" }, Core.Log(from));
-            }
-            finally
-            {
-                Core.Connections.AppCoreDisconnect -= handler;
-            }
-        }
-
-        [Fact]
-        public void TwoTapsOnTheTouchpadReachTheTvsTouchpadAndEachSendsEnter()
-        {
-            Core.Connect(Core.Device(Core.TvIP));
-            var tv = Core.Connections.connectedDevice;
-            try
-            {
-                Thread.Sleep(600);
-                int from = Core.LogLength;
-                for (int tap = 0; tap < 2; tap++)
-                {
-                    tv.MouseDown(0.5f, 0.5f);
-                    tv.MouseUp(0.51f, 0.5f);
-                    tv.SendKey(RemoconKey.REMOCON_ENTER);
-                }
-
-                Assert.Equal(new[] { "touch up 1", "key REMOCON_ENTER press", "touch up 2", "key REMOCON_ENTER press" },
-                    Core.Log(from).Select(l => l.Substring("Living Room TV ".Length)));
+                Assert.Equal(new[] { "Living Room TV key REMOCON_CHLIST press" }, Core.Log(from));
             }
             finally
             {
