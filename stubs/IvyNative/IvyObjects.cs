@@ -469,10 +469,13 @@ internal unsafe struct ICDeviceCommonControl
         NativeChannel c = channel == null ? null : channel->Data;
         if (c == null || !d.Channels.Contains(c))
             return NativeCore.Fail(IVY_ERROR_CODES.NOTOK_InvalidCh, "The channel is not on this TV");
+        if (d.Refuses(c))
+            return true;
         d.MainChannel = c;
         d.MainSource = d.Sources.FirstOrDefault(s => s.Type == IvyCoreBridge.ICSource.SourceType.TV) ?? d.MainSource;
         NativeCore.Log("{0} channel {1}", d.Name, c.Number);
         NativeCore.RaiseView(IvyEvents.TVView.MAINTV_CHANNEL_CHANGED);
+        NativeCore.RaiseAVOff();
         return true;
     }
 
@@ -504,6 +507,7 @@ internal unsafe struct ICDeviceCommonControl
             NativePlayer.Stream(false);
             NativeCore.RaiseView(IvyEvents.TVView.VIEW_STOPPED_DISCONNECT_SOURCE);
         }
+        NativeCore.RaiseAVOff();
         return true;
     }
 

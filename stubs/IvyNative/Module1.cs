@@ -349,8 +349,12 @@ internal static unsafe class Module1
         {
             case RemoteKey.REMOCON_CHUP:
             case RemoteKey.REMOCON_CHDOWN:
-                device.MainChannel = device.StepChannel(device.MainChannel, key == RemoteKey.REMOCON_CHUP ? 1 : -1);
+                NativeChannel next = device.StepChannel(device.MainChannel, key == RemoteKey.REMOCON_CHUP ? 1 : -1);
+                if (device.Refuses(next))
+                    break;
+                device.MainChannel = next;
                 NativeCore.RaiseView(IvyEvents.TVView.MAINTV_CHANNEL_CHANGED);
+                NativeCore.RaiseAVOff();
                 break;
             case RemoteKey.REMOCON_VOLUP:
                 device.Volume = Math.Min(100, device.Volume + 1);

@@ -134,6 +134,16 @@ internal static class NativeCore
             RaiseIvyEvent(IvyEvents.EventsCategory.EVENT_IVY_TVVIEW, (int)e);
     }
 
+    /// <summary>
+    /// The TV's answer to a main channel or source change of the full core: AV-off success, or
+    /// AV-off failed with the error.
+    /// </summary>
+    internal static void RaiseAVOff(IVY_ERROR_CODES error = IVY_ERROR_CODES.SUCCESS_NOERROR)
+    {
+        if (Connected != null)
+            RaiseIvyEvent(IvyEvents.EventsCategory.EVENT_IVY_SET_ACTION_RESULT, (int)(error == IVY_ERROR_CODES.SUCCESS_NOERROR ? IvyEvents.SetActions.SET_AVOFF_SUCCESS : IvyEvents.SetActions.SET_AVOFF_FAILED), error);
+    }
+
     internal static unsafe void RaiseDiscovery(IntPtr callback, NativeDevice device)
     {
         if (callback == IntPtr.Zero)
@@ -263,6 +273,19 @@ internal class NativeDevice
             return from;
         int i = list.IndexOf(from);
         return list[((i < 0 ? 0 : i + step) % list.Count + list.Count) % list.Count];
+    }
+
+    /// <summary>
+    /// Whether the TV refuses to go to the channel because every tuner records another one; it then
+    /// answers with AV-off failed, NOTOK_Recording.
+    /// </summary>
+    internal bool Refuses(NativeChannel c)
+    {
+        if (Channels.Count(x => x.Recording != null && x != c) < Tuners)
+            return false;
+        NativeCore.Log("{0} channel {1} refused: every tuner is recording", Name, c.Number);
+        NativeCore.RaiseAVOff(IVY_ERROR_CODES.NOTOK_Recording);
+        return true;
     }
 
     /// <summary>

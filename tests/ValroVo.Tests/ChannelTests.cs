@@ -158,6 +158,35 @@ namespace ValroVo.Tests
             }
         }
 
+        /// <summary>
+        /// The TV refuses to go to a third channel while both tuners record: ChannelListViewModel's
+        /// AvOffFailed gets Record_Error and asks which recording to stop.
+        /// </summary>
+        [Fact]
+        public void AChannelChangeWhileEveryTunerRecordsIsRefusedWithARecordError()
+        {
+            var tv = Connect();
+            var view = tv.GetViewControl();
+            var category = ExceptionCategory.Uknown_Error;
+            var refused = new ManualResetEventSlim();
+            DeviceEventWithParam handler = c => { category = c; refused.Set(); };
+            view.AVOffFailed += handler;
+            var since = DateTime.Now.AddSeconds(-1);
+            try
+            {
+                tv.ChannelManager.StartInstantRecording(Channel(tv, "One HD"));
+                tv.ChannelManager.StartInstantRecording(Channel(tv, "Two"));
+                view.SetMainChannel(Channel(tv, "News 24"));
+                Assert.True(refused.Wait(5000));
+                Assert.Equal(ExceptionCategory.Record_Error, category);
+            }
+            finally
+            {
+                view.AVOffFailed -= handler;
+                DeleteRecordings(tv, since);
+            }
+        }
+
         [Fact]
         public void TheGuideSchedulesAViewingOfAProgrammeAndCancelsIt()
         {
