@@ -129,18 +129,21 @@ namespace ValroVo.App.ViewModels
 
         /// <summary>
         /// A popup built on DisposableUserControl is disposed, which clears its view model; closing
-        /// a popup that is not open does nothing.
+        /// a popup that is not open does nothing; callable from any thread.
         /// </summary>
         public void ClosePopup(FrameworkElement popup)
         {
-            if (PopUpsList.Remove(popup))
+            MainDispatcher.Invoke((Action)(() =>
             {
-                var disposable = popup as IDisposable;
-                if (disposable != null)
+                if (PopUpsList.Remove(popup))
                 {
-                    disposable.Dispose();
+                    var disposable = popup as IDisposable;
+                    if (disposable != null)
+                    {
+                        disposable.Dispose();
+                    }
                 }
-            }
+            }));
         }
 
         /// <summary>
