@@ -8,9 +8,11 @@ namespace ValroVo.App.Controls
         #region ControlMode
 
         /// <summary>
-        /// Defaults to View, so the pane is in view mode until a binding or setter changes it.
+        /// Defaults to View, so the pane is in view mode until a binding or setter changes it. In
+        /// RemoteControl mode the pane offers no channel list: the remote has its CH LIST key, and
+        /// a TV without the full core, which shows only the remote, has no channel list.
         /// </summary>
-        public static readonly DependencyProperty ControlModeProperty = DependencyProperty.Register("ControlMode", typeof(ControlModes), typeof(SideSlidePaneControlTV), new PropertyMetadata(ControlModes.View));
+        public static readonly DependencyProperty ControlModeProperty = DependencyProperty.Register("ControlMode", typeof(ControlModes), typeof(SideSlidePaneControlTV), new PropertyMetadata(ControlModes.View, OnControlModeChanged));
 
         public ControlModes ControlMode
         {
@@ -18,6 +20,11 @@ namespace ValroVo.App.Controls
             set { SetValue(ControlModeProperty, value); }
         }
 
+        private static void OnControlModeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            SideSlidePaneControlTV pane = (SideSlidePaneControlTV)d;
+            pane.ChannelListButton.Visibility = pane.ControlMode == ControlModes.View ? Visibility.Visible : Visibility.Collapsed;
+        }
 
         /// <summary>
         /// The pane has only these two modes; View is the registered default.
