@@ -269,6 +269,10 @@ namespace ValroVo.App.ViewModels
 
             // Unsubscribed in Clear. Without that, the static event keeps this panel alive.
             Settings.SensitivityChanged += SensitivityChanged;
+
+            // Runs once so the thresholds are set before the first gesture, not only after the
+            // setting changes.
+            SensitivityChanged();
         }
 
         /// <summary>
