@@ -103,10 +103,23 @@ namespace ValroVo.App.ViewModels
             }
         }
 
+        /// <summary>
+        /// A replaced inner view built on DisposableUserControl is disposed, which clears its view
+        /// model, as MainViewModel.ClosePopup does for a closed popup.
+        /// </summary>
         public FrameworkElement InnerView
         {
             get { return innerView; }
-            set { innerView = value; RisePropertyChanged("InnerView"); }
+            set
+            {
+                var disposable = innerView as IDisposable;
+                if (disposable != null)
+                {
+                    disposable.Dispose();
+                }
+                innerView = value;
+                RisePropertyChanged("InnerView");
+            }
         }
 
         public ObservableCollection<ChannelModel> ChannelList { get; set; }
