@@ -138,9 +138,6 @@ namespace ValroVo.App.Controls
             ToggleFullScreenCommand = new Helpers.Command(ToggleFullScreen, null);
             this.InitializeComponent();
 
-            ContentConteiner.MouseMove += new MouseEventHandler(ContentConteiner_MouseMove);
-            ContentConteiner.MouseUp += new MouseButtonEventHandler(ContentConteiner_MouseUp);
-
             ContentControlTimer = new DispatcherTimer();
             // The overlay hides 5 s after the last left click or counted mouse move.
             ContentControlTimer.Interval = TimeSpan.FromSeconds(5);
