@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using IvyCoreBridge;
 using ValroVo.IvyCore.Abstract;
@@ -45,6 +46,34 @@ namespace ValroVo.Tests
             {
                 channels.ChannelListUpdated -= handler;
                 channels.SetAntennaMode(AntennaMode.AIR);
+                Disconnect();
+            }
+        }
+
+        /// <summary>
+        /// A first load whose handler reads the list, as TvDeviceViewModel's does, fetches and
+        /// announces the list once, for the channels and the schedules alike.
+        /// </summary>
+        [Fact]
+        public void AHandlerReadingTheListOnItsFirstLoadGetsItWithoutAnotherLoad()
+        {
+            Connect();
+            try
+            {
+                var factory = ICIvyManager.GetIvyFactory();
+                var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                var channels = (ChannelManager)Activator.CreateInstance(typeof(ChannelManager), flags, null, new object[] { factory.GetChannelList(), factory.GetProgramList() }, null);
+                var schedules = (ScheduleManager)Activator.CreateInstance(typeof(ScheduleManager), flags, null, new object[] { factory.GetScheduleList() }, null);
+                int channelLoads = 0, scheduleLoads = 0;
+                channels.ChannelListUpdated += () => { if (++channelLoads == 1) Assert.NotEmpty(channels.ChannelList); };
+                schedules.ScheduleListUpdated += () => { if (++scheduleLoads == 1) Assert.NotNull(schedules.ScheduleList); };
+
+                Assert.NotEmpty(channels.ChannelList);
+                Assert.NotNull(schedules.ScheduleList);
+                Assert.Equal(new[] { 1, 1 }, new[] { channelLoads, scheduleLoads });
+            }
+            finally
+            {
                 Disconnect();
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using ValroVo.IvyCore.Helpers;
@@ -152,6 +153,33 @@ namespace ValroVo.Tests
                 Assert.Equal(repeat, added.RepeatType);
                 Assert.Equal((ManualCycle)days, added.ManualRepeat);
                 Assert.Equal(day.AddHours(9), added.StartTime);
+            });
+        }
+
+        /// <summary>
+        /// The times reach the TV in the one format it reads, under a culture that writes them
+        /// otherwise.
+        /// </summary>
+        [Fact]
+        public void AScheduleAddedUnderAnotherTimeSeparatorKeepsItsTimes()
+        {
+            DateTime day = DateTime.Today.AddDays(26);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture, dotted = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            dotted.DateTimeFormat.TimeSeparator = ".";
+            OnTv(day, DateTime.MaxValue, () =>
+            {
+                Thread.CurrentThread.CurrentCulture = dotted;
+                try
+                {
+                    Updated(() => Schedules.AddSchedule(Params(0, day.AddHours(9), day.AddHours(10), RecordType.TIMER_RECORDING)));
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                }
+
+                ScheduleInfo added = State(1, day, DateTime.MaxValue).Single();
+                Assert.Equal(new[] { day.AddHours(9), day.AddHours(10) }, new[] { added.StartTime, added.EndTime });
             });
         }
 

@@ -53,7 +53,7 @@ namespace ValroVo.IvyCore.Abstract
             EventManager = EventManager.Instance;
             // These handlers are added to the EventManager singleton. The singleton keeps this
             // object reachable through them, so the finalizer that removes them does not run while
-            // they stay attached.
+            // they stay attached; Release removes them when the device is replaced.
             EventManager.MainConfigUpdate += new EventManager.IvyCoreEvent(UpdateMainConfig);
             EventManager.SecondConfigUpdate += new EventManager.IvyCoreEvent(UpdateSecondConfig);
             EventManager.ViewDisconnectPriority += new EventManager.IvyCoreEvent(ViewDisconnectPriority);
@@ -70,6 +70,19 @@ namespace ValroVo.IvyCore.Abstract
         /// matches these, so the handlers added in the constructor are removed.
         /// </summary>
         ~ViewControl()
+        {
+            EventManager.MainConfigUpdate -= new EventManager.IvyCoreEvent(UpdateMainConfig);
+            EventManager.SecondConfigUpdate -= new EventManager.IvyCoreEvent(UpdateSecondConfig);
+            EventManager.ViewDisconnectPriority -= new EventManager.IvyCoreEvent(ViewDisconnectPriority);
+            EventManager.AVOffFailed -= new EventManager.IvyCoreEventWithParam(EventManager_AVOffFailed);
+            EventManager.AVOffSuccess -= new EventManager.IvyCoreEvent(EventManager_AVOffSuccess);
+        }
+
+        /// <summary>
+        /// Removes the handlers added in the constructor, so a replaced device's control no longer
+        /// reacts to events and can be collected.
+        /// </summary>
+        internal void Release()
         {
             EventManager.MainConfigUpdate -= new EventManager.IvyCoreEvent(UpdateMainConfig);
             EventManager.SecondConfigUpdate -= new EventManager.IvyCoreEvent(UpdateSecondConfig);
@@ -337,7 +350,7 @@ namespace ValroVo.IvyCore.Abstract
                 // is left unchanged.
                 if (newChannel != null)
                     pipConfig.channelPtr = newChannel;
-                pipConfig.viewMode = ViewMode.VIEWMODE_SECOND_TV_VIEW;
+                pipConfig.viewMode = ViewMode.VIEWMODE_FORCED_SECOND_TV_VIEW;
                 pipConfig.forceView = ForceViewType.FORCEVIEW_FORCED;
 
                 if (!viewControl.StartView(out pipConfig))
@@ -354,6 +367,7 @@ namespace ValroVo.IvyCore.Abstract
                             logger.Debug("Failed StartCloneView " + error.GetDescription());
                             return StartViewState.StartViewFailed;
                         }
+                        Url = pipConfig.viewURL;
                         logger.Debug("Succes StartCloneView");
                         return StartViewState.StartCloneViewSucces;
                     }
@@ -367,6 +381,7 @@ namespace ValroVo.IvyCore.Abstract
                     }
                     return StartViewState.StartViewFailed;
                 }
+                Url = pipConfig.viewURL;
                 logger.Debug("Succes StartDualView");
                 return StartViewState.StartDualViewSucces;
             }
@@ -401,6 +416,7 @@ namespace ValroVo.IvyCore.Abstract
                     logger.Debug("Failed StartCloneView " + error.GetDescription());
                     return StartViewState.StartViewFailed;
                 }
+                Url = cloneConfig.viewURL;
                 logger.Debug("Succes StartCloneView");
                 return StartViewState.StartCloneViewSucces;
             }
@@ -805,6 +821,7 @@ namespace ValroVo.IvyCore.Abstract
                     }
                     else
                     {
+                        Url = config.viewURL;
                         logger.Debug("End StartDualView");
                         return StartViewState.StartDualViewSucces;
                     }
@@ -849,9 +866,6 @@ namespace ValroVo.IvyCore.Abstract
                     logger.Debug("Failed StartDualView " + error.GetDescription());
                     return StartViewState.StartViewFailed;
                 }
-                error = ICIvyManager.GetLastErrorMessage();
-                logger.Debug("Failed StartDualView " + error.GetDescription());
-                return StartViewState.StartViewFailed;
                 }
                 Url = config.viewURL;
                 logger.Debug("End StartDualView");

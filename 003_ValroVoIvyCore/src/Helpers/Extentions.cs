@@ -192,8 +192,8 @@ namespace ValroVo.IvyCore.Helpers
             return new ScheduleParams
            {
                channel = schedule.channel.currentChannel,
-               startTime = schedule.startTime.ToString("yyyy-MM-ddTHH:mm:ss"),
-               endTime = schedule.endTime.ToString("yyyy-MM-ddTHH:mm:ss"),
+               startTime = schedule.startTime.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture),
+               endTime = schedule.endTime.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture),
                manualRepeat = schedule.manualRepeat.ToNative().ToArray(),
                recordType = schedule.recordType.ToNative(),
                repeatType = schedule.repeatType.ToNative()

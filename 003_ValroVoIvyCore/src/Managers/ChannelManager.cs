@@ -79,11 +79,11 @@ namespace ValroVo.IvyCore.Managers
                 var errorMessage = ICIvyManager.GetLastErrorMessage().GetDescription();
                 throw new IvyCoreException("Can't get channel list " + errorMessage);
             }
-            // Listeners are raised before the initialized flag is set, so a handler that reads
-            // ChannelList will fetch the list a second time.
+            // The initialized flag is set before listeners are raised, so a handler that reads
+            // ChannelList gets this list and does not fetch it again.
+            isInitialize = true;
             if (ChannelListUpdated != null)
                 ChannelListUpdated();
-            isInitialize = true;
         }
 
         #region ------------ Common Get Functions ------------

@@ -48,6 +48,7 @@ namespace ValroVo.IvyCore.Managers
             get
             {
                 if (connectionState == ConnectionState.Connected_to_AppCore ||
+                    connectionState == ConnectionState.Connected_to_IvyCore ||
                     connectionState == ConnectionState.Connected)
                 {
                     return _deviceInfo;
@@ -75,13 +76,14 @@ namespace ValroVo.IvyCore.Managers
 
         private DeviceInfo _deviceInfo;
         private List<TVInfo> deviceList;
+        private readonly object deviceListLock = new object();
         public List<DeviceInfo> DeviceList
         {
             get
             {
                 // The copy is made under the lock so callers never enumerate the live list while
                 // discovery handlers change it.
-                lock (deviceList)
+                lock (deviceListLock)
                 {
                     return deviceList.Select(d => d.ToManaged()).ToList();
                 }
@@ -145,9 +147,14 @@ namespace ValroVo.IvyCore.Managers
 
             eventManager.AppCore.StartDeviceDiscovery();
 
+            // StopDiscovery keeps these two, so they are removed first to be added only once.
+            eventManager.IvyCoreDeviceConnected -= EventManager_IvyCoreDeviceConnected;
+            eventManager.TVConectionException -= ConnectionFail;
             eventManager.IvyCoreDeviceConnected += EventManager_IvyCoreDeviceConnected;
             eventManager.TVConectionException += ConnectionFail;
 
+            // A token cancelled by OnCancel would end every later compose at once.
+            TokenSource = new CancellationTokenSource();
             // Run a task to compose an aggregated deviceList
             threadPoolManager.AddAsyncWork(() =>
             {
@@ -160,10 +167,10 @@ namespace ValroVo.IvyCore.Managers
                         return;
                 }
 
-                lock (deviceList)
+                lock (deviceListLock)
                 {
-                    // The field is replaced, not filled, so the lock guards the old list while new
-                    // readers lock the new one.
+                    // The field is replaced, not filled, so the lock is taken on deviceListLock,
+                    // which every reader and writer of the field shares.
                     deviceList = eventManager.AppCore.GetTVList();
                 }
                 if (DeviceListChanged != null)
@@ -233,7 +240,11 @@ namespace ValroVo.IvyCore.Managers
             logger.Debug("Starting connect");
             // TVInfo is a struct here: no match yields a default with an empty IP, which is what
             // the next check tests.
-            TVInfo tv = deviceList.FirstOrDefault(tvInfo => tvInfo.IP == _deviceInfo.IP);
+            TVInfo tv;
+            lock (deviceListLock)
+            {
+                tv = deviceList.FirstOrDefault(tvInfo => tvInfo.IP == _deviceInfo.IP);
+            }
 
             if (String.IsNullOrEmpty(tv.IP))
             {
@@ -449,7 +460,7 @@ namespace ValroVo.IvyCore.Managers
 
         protected void AppCore_OnTvAdded(IAppCore sender, DiscoveryEventArgs args)
         {
-            lock (deviceList)
+            lock (deviceListLock)
             {
                 // Duplicate announcements of the same TV are ignored; equality is whatever TVInfo
                 // defines.
@@ -465,7 +476,7 @@ namespace ValroVo.IvyCore.Managers
 
         protected void AppCore_OnTvDeleted(IAppCore sender, DiscoveryEventArgs args)
         {
-            lock (deviceList)
+            lock (deviceListLock)
             {
                 deviceList.Remove(args.TV);
             }
@@ -531,13 +542,18 @@ namespace ValroVo.IvyCore.Managers
                         ICDeviceInfo ivyDevice;
                         ivyDevices.GetCurrentDeviceInformation(out ivyDevice);
 
+                        // The previous device's view control stops following the events.
+                        if (connectedDevice != null && connectedDevice.ViewManager != null)
+                            connectedDevice.ViewManager.viewControl.Release();
                         // Device type 0 is built as a TV and 1 as a disc player; any other value
-                        // leaves connectedDevice from the previous connection, or null, which the
-                        // catch turns into a connection failure.
+                        // leaves connectedDevice null, which the catch turns into a connection
+                        // failure.
                         if (connectedDeviceAppCore.DeviceType == 0) //TV
                             connectedDevice = new DeviceTV(_deviceInfo.SupportedIvyCore);
                         else if (connectedDeviceAppCore.DeviceType == 1) // BD
                             connectedDevice = new DeviceBDP(_deviceInfo.SupportedIvyCore);
+                        else
+                            connectedDevice = null;
                         // The device info is copied out, changed and stored back, which keeps the
                         // change even if DeviceInfo is a struct.
                         var di = connectedDevice.DeviceInfo;
@@ -613,7 +629,7 @@ namespace ValroVo.IvyCore.Managers
             // Run a task to compose an aggregated deviceList
             threadPoolManager.AddAsyncWork(() =>
             {
-                lock (deviceList)
+                lock (deviceListLock)
                 {
                     deviceList = eventManager.AppCore.GetTVList();
                 }

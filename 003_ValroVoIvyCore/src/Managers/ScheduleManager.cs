@@ -88,13 +88,13 @@ namespace ValroVo.IvyCore.Managers
                 logger.Error(errDesc);
                 throw new IvyCoreException((IVY_ERROR_CODES)ICIvyManager.GetLastErrorMessage().GetErrorCode(), errDesc);
             }
-            // Handlers run before isInitialize is set, so a handler reading ScheduleList triggers
-            // one more fetch.
+            // isInitialize is set before handlers run, so a handler reading ScheduleList gets this
+            // list and does not fetch it again.
+            isInitialize = true;
             if (ScheduleListUpdated != null)
             {
                 ScheduleListUpdated();
             }
-            isInitialize = true;
             logger.Debug("End UpdateScheduleList");            
         }
 

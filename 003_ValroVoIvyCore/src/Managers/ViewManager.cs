@@ -202,6 +202,10 @@ namespace ValroVo.IvyCore.Managers
                 {
                     ViewStatus = StartViewState.StartCloneViewSucces;
                 }
+                else
+                {
+                    ViewStatus = StartViewState.StartViewFailed;
+                }
             }
             else
             {
@@ -228,6 +232,10 @@ namespace ValroVo.IvyCore.Managers
                 if (viewControl.SetMainChannel(newChannel.currentChannel))
                 {
                     ViewStatus = StartViewState.StartCloneViewSucces;
+                }
+                else
+                {
+                    ViewStatus = StartViewState.StartViewFailed;
                 }
             }
             else
