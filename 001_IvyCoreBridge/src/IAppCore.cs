@@ -165,8 +165,8 @@ namespace IvyCoreBridge
         }
 
         /// <summary>
-        /// Only three handles are released here, and the keyboard handle is left as it is. The
-        /// IsAllocated checks let this run safely more than once.
+        /// Releases the four callback handles. The IsAllocated checks let this run safely more
+        /// than once.
         /// </summary>
         private void OnFinalize()
         {
@@ -181,6 +181,10 @@ namespace IvyCoreBridge
             if (delegateHandle_deleted.IsAllocated)
             {
                 delegateHandle_deleted.Free();
+            }
+            if (delegateHandle_keyboard.IsAllocated)
+            {
+                delegateHandle_keyboard.Free();
             }
         }
         #endregion
@@ -225,9 +229,9 @@ namespace IvyCoreBridge
 
         unsafe public void SendChar(sbyte c)
         {
-            // The char goes through a sign-extending cast, so bytes above 127 reach the native
-            // side as values from 0xFF80 upward.
-            Module1.cge(Module1.cfy(), (ushort)c);
+            // The char is read as an unsigned byte, so bytes above 127 reach the native side as
+            // 0x80 to 0xFF rather than sign-extended.
+            Module1.cge(Module1.cfy(), (ushort)(byte)c);
         }
 
         unsafe public void SendKeyInputEnd()
@@ -253,12 +257,9 @@ namespace IvyCoreBridge
         [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            // Native handles are released only on the finalizer path. Dispose(true) frees nothing
-            // and suppresses finalization.
-            if (!disposing)
-            {
-                OnFinalize();
-            }
+            // Native handles are released on both paths, since Dispose(true) suppresses
+            // finalization.
+            OnFinalize();
         }
 
         public void Dispose()
