@@ -17,7 +17,10 @@ namespace ValroVo.App.Controls
             InitializeComponent();
             // Subscribed before any selection arrives, so the first selection is always caught.
             this.ChannelListBox.SelectionChanged += this.ChannelListBox_SelectionChanged;
-            ChannelListViewModel.ChannelListSorted += this.ChannelListSorted;
+            // The static sort event is held only while the control is shown, so a closed control
+            // is not kept alive by it.
+            this.Loaded += (s, e) => ChannelListViewModel.ChannelListSorted += this.ChannelListSorted;
+            this.Unloaded += (s, e) => ChannelListViewModel.ChannelListSorted -= this.ChannelListSorted;
         }
 
         /// <summary>

@@ -414,8 +414,8 @@ namespace ValroVo.App.Models
         }
 
         /// <summary>
-        /// The number appears twice, because FullName already begins with FullNumber. For example,
-        /// it can give "AIR 7 - 2 7 - 2 News", where the first part is the antenna mode name.
+        /// The antenna mode name followed by FullName, which already begins with FullNumber. For
+        /// example, it gives "AIR 7 - 2 News".
         /// </summary>
         public string FullNameWithAntenna
         {
@@ -423,7 +423,7 @@ namespace ValroVo.App.Models
             {
                 // Enum.GetName returns null for a value that has no named member. The format then
                 // leaves that slot empty.
-                return string.Format("{0} {1} {2}", Enum.GetName(typeof(AntennaMode), this.AntennaMode), this.FullNumber, this.FullName);
+                return string.Format("{0} {1}", Enum.GetName(typeof(AntennaMode), this.AntennaMode), this.FullName);
             }
         }
     }

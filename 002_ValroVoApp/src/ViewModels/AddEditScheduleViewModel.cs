@@ -245,12 +245,16 @@ namespace ValroVo.App.ViewModels
 
                         // Only the calendar day comes from DateTime and only hour, minute and
                         // second from StartTime and EndTime. For a date of 5 March, a start of
-                        // 22:00 and an end of 01:00, both land on 5 March, so the end comes before
-                        // the start.
+                        // 22:00 and an end of 01:00, the end earlier than the start moves to
+                        // 6 March.
                         scheduleParamsInfo.startTime = new DateTime(AddScheduleModel.DateTime.Year, AddScheduleModel.DateTime.Month, AddScheduleModel.DateTime.Day,
                             AddScheduleModel.StartTime.Hour, AddScheduleModel.StartTime.Minute, AddScheduleModel.StartTime.Second);
                         scheduleParamsInfo.endTime = new DateTime(AddScheduleModel.DateTime.Year, AddScheduleModel.DateTime.Month, AddScheduleModel.DateTime.Day,
                             AddScheduleModel.EndTime.Hour, AddScheduleModel.EndTime.Minute, AddScheduleModel.EndTime.Second);
+                        if (scheduleParamsInfo.endTime < scheduleParamsInfo.startTime)
+                        {
+                            scheduleParamsInfo.endTime = scheduleParamsInfo.endTime.AddDays(1);
+                        }
                         // A viewing shows no end time, so it keeps the hour after its start that a
                         // new schedule gets, whatever start was picked.
                         if (!EndTimeVisibility)
@@ -287,6 +291,7 @@ namespace ValroVo.App.ViewModels
                     {
                         logger.Error(ex2);
                         MainViewModel.Instance.LoadingHide();
+                        ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.UnknownError);
                     }
                     finally
                     {
@@ -313,6 +318,10 @@ namespace ValroVo.App.ViewModels
                             AddScheduleModel.StartTime.Hour, AddScheduleModel.StartTime.Minute, AddScheduleModel.StartTime.Second);
                         scheduleParamsInfo.endTime = new DateTime(AddScheduleModel.DateTime.Year, AddScheduleModel.DateTime.Month, AddScheduleModel.DateTime.Day,
                             AddScheduleModel.EndTime.Hour, AddScheduleModel.EndTime.Minute, AddScheduleModel.EndTime.Second);
+                        if (scheduleParamsInfo.endTime < scheduleParamsInfo.startTime)
+                        {
+                            scheduleParamsInfo.endTime = scheduleParamsInfo.endTime.AddDays(1);
+                        }
                         // A viewing shows no end time, so it keeps the hour after its start that a
                         // new schedule gets, whatever start was picked.
                         if (!EndTimeVisibility)
@@ -347,6 +356,7 @@ namespace ValroVo.App.ViewModels
                     {
                         MainViewModel.Instance.LoadingHide();
                         logger.Error(ex2);
+                        ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.UnknownError);
                     }
                     finally
                     {
@@ -410,9 +420,8 @@ namespace ValroVo.App.ViewModels
             }                
             
             // When editing, the scheduled channel is chosen again if its type matches the selected
-            // channel; otherwise the first entry of the sorted list is taken. SelectedChannel must
-            // not be null when an edited schedule's channel is found.
-            if(chNo != null && chNo.Type == addScheduleModel.SelectedChannel.Type)
+            // antenna; otherwise the first entry of the sorted list is taken.
+            if(chNo != null && chNo.Type == addScheduleModel.SelectedAntenna.Key)
             {
                 // Channels are matched on display name and major number, the same rule the
                 // constructors use; the result is null if nothing matches.

@@ -614,15 +614,15 @@ namespace ValroVo.App.ViewModels
 
                             try
                             {
-                                // The overlay is hidden only after a successful start or a generic
-                                // failure. An IvyCoreException goes to the message dialog and
-                                // leaves the overlay as it is.
+                                // The overlay is hidden after a successful start and after any
+                                // failure; an IvyCoreException also goes to the message dialog.
                                 channelService.StartInstantRecording(chManagerViewModel.Channel.ChannelInfo);
                                 MainViewModel.Instance.LoadingHide();
                                 StartRecord();
                             }
                             catch (IvyCoreException ex)
                             {
+                                MainViewModel.Instance.LoadingHide();
                                 MessageDialogForExceptions(ex);
                                 logger.Error(ex.Message);
                             }
@@ -916,7 +916,7 @@ namespace ValroVo.App.ViewModels
                 if (channelService.ChannelList.Count == 0)
                 {
                     ChannelList = new List<ChannelModel>();
-                    ChannelTypeList.Clear();
+                    MainDispatcher.Invoke(new Action(() => ChannelTypeList.Clear()));
                     MainViewModel.Instance.LoadingHide();
                     return;
                 }
@@ -1352,11 +1352,12 @@ namespace ValroVo.App.ViewModels
         }
 
         /// <summary>
-        /// Detaches the device event handlers. The detach from ScheduleListUpdated pairs with no
-        /// attach in the constructor, and AppCoreDisconnect is detached only in the finalizer.
+        /// Detaches the device event handlers and the connection manager's AppCoreDisconnect. The
+        /// detach from ScheduleListUpdated pairs with no attach in the constructor.
         /// </summary>
         public override void Clear()
         {
+            connectionManager.AppCoreDisconnect -= Cancel;
             channelService.ChannelListUpdated -= new DeviceEvent(ChannelListUpdated);
             scheduleService.ScheduleListUpdated -= new DeviceEvent(ChannelListUpdated);
             ViewControl.MainConfigUpdated -= new DeviceEvent(UpdateCurrentChannel);

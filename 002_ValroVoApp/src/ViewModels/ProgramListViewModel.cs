@@ -110,21 +110,26 @@ namespace ValroVo.App.ViewModels
         }
 
         /// <summary>
-        /// The programList field must already be assigned. Before LoadProgramList has set it, the
-        /// foreach would throw.
+        /// Does nothing until LoadProgramList has set the programList field, which it never does
+        /// for a channel with no programs today.
         /// </summary>
         private void UpdateProgramState()
         {
+            if (this.programList == null)
+            {
+                return;
+            }
+
             foreach (var program in this.programList)
             {
+                // Both flags are reset before the schedules are compared, and the inner loop
+                // stops at the first schedule that matches this program by title and start hour
+                // and minute.
+                program.IsScheduleViewed = false;
+                program.IsScheduleRecorded = false;
+
                 foreach (var schedule in scheduleService.ScheduleList)
                 {
-                    // Both flags are reset before each schedule is compared, and the inner loop
-                    // stops at the first schedule that matches this program by title and start
-                    // hour and minute.
-                    program.IsScheduleViewed = false;
-                    program.IsScheduleRecorded = false;
-
                     if (program.Title == schedule.ProgramTitle)
                     {
                         // Only the hour and minute of the start time are compared, not the date or
@@ -233,23 +238,24 @@ namespace ValroVo.App.ViewModels
             this.HighlightSelectedItem = true;
             this.programView = new ProgramManagerControl();
             LoadScheduleState();
-            this.programView.DataContext = this;
-            MainViewModel.Instance.ShowPopup(this.programView);
             // The action commands are created only when the popup is opened, so their properties
-            // are null until this method first runs.
+            // are null until this method first runs. They are set before the DataContext, because
+            // the bindings read them then and no change notice follows.
             this.scheduleViewingCommand = new Command(OnScheduleViewing);
             this.scheduleRecordingCommand = new Command(OnScheduleRecording);
             this.cancelScheduleCommand = new Command(OnCancelSchedule);
             this.informationCommand = new Command(OnInformationCommand);
             this.cancelCommand = new Command(OnCancel);
+            this.programView.DataContext = this;
+            MainViewModel.Instance.ShowPopup(this.programView);
             logger.Debug("End Change Select Program");
         }
 
         private void OnInformationCommand(object obj)
         {
             this.programInfoView = new ProgramInformationControl();
-            this.programInfoView.DataContext = this;
             this.informationOkCommand = new Command(OnInformationOk);
+            this.programInfoView.DataContext = this;
             MainViewModel.Instance.ShowPopup(programInfoView);
         }
 
@@ -440,7 +446,7 @@ namespace ValroVo.App.ViewModels
                                             catch (IvyCoreException ex2)
                                             {
                                                 logger.Error(ex2.Message);
-                                                MessageDialogForExceptions(ex);
+                                                MessageDialogForExceptions(ex2);
                                             }
                                             catch (Exception ex3)
                                             {

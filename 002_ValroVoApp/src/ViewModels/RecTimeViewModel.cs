@@ -161,14 +161,15 @@ namespace ValroVo.App.ViewModels
                 Time = 10;
                 userControl = new UserRecTimeControl();
 
-                // The popup binds Time, TimePlusTenCommand, TimeMinusTenCommand, UserOkCommand and
-                // UserCancelCommand from this view model, so these must exist before ShowPopup.
-                userControl.DataContext = this;
-
-                // These two commands are created only here, after the properties could first be
-                // read, so UserOkCommand and UserCancelCommand are null until User is chosen.
+                // These two commands are created only here, so UserOkCommand and UserCancelCommand
+                // are null until User is chosen.
                 userOkCommand = new Command(OnUserOk);
                 userCancelCommand = new Command(OnUserCancel);
+
+                // The popup binds Time, TimePlusTenCommand, TimeMinusTenCommand, UserOkCommand and
+                // UserCancelCommand from this view model, so these must exist before the
+                // DataContext is set: no change notice follows for the commands.
+                userControl.DataContext = this;
                 MainViewModel.Instance.ShowPopup(userControl);
 
 
