@@ -169,8 +169,9 @@ internal static class MediaHub
     }
 
     /// <summary>
-    /// The answer to one request. The query and a PUT body are form-encoded UTF-8; every request
-    /// but the authentication carries the AppKey and the MHToken of a session given out.
+    /// The answer to one request. The query and a PUT body are form-encoded UTF-8, the body with
+    /// the form's Content-Type; every request but the authentication carries the AppKey and the
+    /// MHToken of a session given out.
     /// </summary>
     private static XElement Answer(string method, string target, IDictionary<string, string> headers, string body)
     {
@@ -179,6 +180,12 @@ internal static class MediaHub
         NameValueCollection query = HttpUtility.ParseQueryString(mark < 0 ? string.Empty : target.Substring(mark + 1), Encoding.UTF8);
         if (method == "PUT")
         {
+            string type;
+            if (!headers.TryGetValue("Content-Type", out type) || !type.StartsWith("application/x-www-form-urlencoded"))
+            {
+                throw new HttpException(415, "A PUT body must be a form");
+            }
+
             query = HttpUtility.ParseQueryString(body, Encoding.UTF8);
         }
 

@@ -416,7 +416,18 @@ namespace ValroVo.App.ViewModels
                     }
                     finally
                     {
-                        htsService.ForceUpdate();
+                        try
+                        {
+                            htsService.ForceUpdate();
+                        }
+                        catch (IvyCoreException ex)
+                        {
+                            MessageDialogForExceptions(ex);
+                        }
+                        catch (Exception e)
+                        {
+                            logger.Error(e);
+                        }
                         UpdateHtsAudioEffect();
                         UpdateHtsSpeaker();
                     }

@@ -509,11 +509,11 @@ namespace ValroVo.App.ViewModels
         {
             threadPoolManager.AddAsyncWork(() =>
             {
-                // The loading indicator is only hidden in the finally below, which runs only when
-                // htsService is set; on the other path it stays shown.
-                MainViewModel.Instance.LoadingRise();
+                // The loading indicator is shown only while htsService refreshes, and the finally
+                // below hides it.
                 if (htsService != null)
                 {
+                    MainViewModel.Instance.LoadingRise();
                     try
                     {
                         htsService.ForceUpdate();

@@ -318,13 +318,12 @@ namespace ValroVo.App.ViewModels
         }
 
         /// <summary>
-        /// Channel up sends the media box settings key, not an up key, unlike channel down, which
-        /// sends KEY_JOYSTICK_DOWN.
+        /// Channel up sends KEY_JOYSTICK_UP, as channel down sends KEY_JOYSTICK_DOWN.
         /// </summary>
         private void OnChannelUp(object obj)
         {
             logger.Debug("Start Channel Up");
-            mbrDevice.SendKey(MBRIRKey.KEY_MENU);
+            mbrDevice.SendKey(MBRIRKey.KEY_JOYSTICK_UP);
             logger.Debug("End Channel Up");
         }
         /// <summary>

@@ -431,7 +431,7 @@ namespace ValroVo.App.ViewModels
 
                 // The TV rejected the channel, so the previous source is restored on the UI thread
                 // and the view is restarted for it. FirstOrDefault returns null if oldSource is no
-                // longer in SourceList.
+                // longer in SourceList, and then the view is stopped.
                 if (ViewControl.ViewStatus == StartViewState.SourceConflict && oldSource != null)
                 {
                     MainDispatcher.Invoke(() =>
@@ -439,7 +439,7 @@ namespace ValroVo.App.ViewModels
                         MainViewModel.Instance.LoadingRise();
                         SelectedSource = SourceList.FirstOrDefault(s => s.SourceInfo.Id == oldSource.Id && s.Type == oldSource.Type);
                                                 
-                        if (SelectedSource.Type != SourceType.Wired && !SelectedSource.Type.ToString().ToUpper().StartsWith("HDMI"))
+                        if (SelectedSource != null && SelectedSource.Type != SourceType.Wired && !SelectedSource.Type.ToString().ToUpper().StartsWith("HDMI"))
                         {
                             ViewControl.StartView();
                         }
@@ -557,18 +557,18 @@ namespace ValroVo.App.ViewModels
                                 {
                                     if (ViewControl.CurrentSecondSource != null)
                                     {
-                                        SelectedSource = SourceList.FirstOrDefault(s => s.SourceInfo.Id == ViewControl.CurrentSecondSource.Id && s.Type == ViewControl.CurrentSecondSource.Type);
+                                        MainDispatcher.Invoke(() => SelectedSource = SourceList.FirstOrDefault(s => s.SourceInfo.Id == ViewControl.CurrentSecondSource.Id && s.Type == ViewControl.CurrentSecondSource.Type));
                                     }
                                 }
                                 else if (ViewControl.CurrentMainSource != null)
                                 {
-                                    SelectedSource = SourceList.FirstOrDefault(s => s.SourceInfo.Id == ViewControl.CurrentMainSource.Id && s.Type == ViewControl.CurrentMainSource.Type);
+                                    MainDispatcher.Invoke(() => SelectedSource = SourceList.FirstOrDefault(s => s.SourceInfo.Id == ViewControl.CurrentMainSource.Id && s.Type == ViewControl.CurrentMainSource.Type));
                                 }
                             }
 
                             if (SelectedSource == null)
                             {
-                                SelectedSource = SourceList.FirstOrDefault();
+                                MainDispatcher.Invoke(() => SelectedSource = SourceList.FirstOrDefault());
                             }
 
                             if (SelectedSource.Type != SourceType.Wired && !SelectedSource.Type.ToString().ToUpper().StartsWith("HDMI"))
@@ -615,11 +615,11 @@ namespace ValroVo.App.ViewModels
 
                             if (ViewControl.CurrentMainSource == null)
                             {
-                                SelectedSource = SourceList.FirstOrDefault();
+                                MainDispatcher.Invoke(() => SelectedSource = SourceList.FirstOrDefault());
                             }
                             else
                             {
-                                SelectedSource = SourceList.FirstOrDefault(s => s.SourceInfo.Id == ViewControl.CurrentMainSource.Id && s.Type == ViewControl.CurrentMainSource.Type);
+                                MainDispatcher.Invoke(() => SelectedSource = SourceList.FirstOrDefault(s => s.SourceInfo.Id == ViewControl.CurrentMainSource.Id && s.Type == ViewControl.CurrentMainSource.Type));
                             }
                         }
                     }
@@ -636,7 +636,7 @@ namespace ValroVo.App.ViewModels
                     // first one in the list is chosen, which is null when the list is empty.
                     if (SelectedSource == null)
                     {
-                        SelectedSource = SourceList.FirstOrDefault();
+                        MainDispatcher.Invoke(() => SelectedSource = SourceList.FirstOrDefault());
                     }
                     else
                     {
@@ -785,7 +785,7 @@ namespace ValroVo.App.ViewModels
 
                             if (SelectedSource.Type == SourceType.TV)
                             {
-                                logger.Debug($"Try SetSecondChannel from CurrentSecondChannel to {ViewControl.CurrentSecondChannel.DisplayName} channel");
+                                logger.Debug($"Try SetSecondChannel from CurrentSecondChannel to {ViewControl.CurrentSecondChannel?.DisplayName} channel");
                                 logger.Debug("....................ViewStatus is " + ViewControl.ViewStatus);
                             }
                             else
@@ -877,7 +877,7 @@ namespace ValroVo.App.ViewModels
                 {
                     SelectedSource = SourceList.FirstOrDefault(s => s.SourceInfo.Id == oldSource.Id && s.Type == oldSource.Type);
 
-                    if (SelectedSource.Type != SourceType.Wired && !SelectedSource.Type.ToString().ToUpper().StartsWith("HDMI"))
+                    if (SelectedSource != null && SelectedSource.Type != SourceType.Wired && !SelectedSource.Type.ToString().ToUpper().StartsWith("HDMI"))
                     {
                         ViewControl.StartView();
                     }
@@ -1206,8 +1206,7 @@ namespace ValroVo.App.ViewModels
 
         /// <summary>
         /// This detaches from the device and stops background work. It is only needed when
-        /// Initialize took the IvyCore branch. The AVOff and ViewStoppedDisconnectSource handlers
-        /// are not detached here.
+        /// Initialize took the IvyCore branch.
         /// </summary>
         public override void Clear()
         {
@@ -1218,8 +1217,11 @@ namespace ValroVo.App.ViewModels
                 channelService.ChannelListUpdated -= device_ChannelListUpdated;
                 sourceService.SourceListUpdated -= device_SourceListUpdated;
                 tvDevice.MBRDeviceListUpdated -= device_MBRDeviceListUpdated;
+                tvDevice.ViewStoppedDisconnectSource -= tvDevice_ViewStoppedDisconnectSource;
 
                 ViewControl.VideoLowPriority -= VideoLowPriority;
+                ViewControl.AVOffFailed -= AVOffFailed;
+                ViewControl.AVOffSuccess -= AvOffSuccess;
 
                 threadPoolManager.StopAll();
             }

@@ -44,6 +44,8 @@ namespace ValroVo.App.ViewModels
 
         private string videoMessage = "";
 
+        private bool isCleared = false;
+
         private ICommand volumeUpCommand;
 
         private ICommand volumeDownCommand;
@@ -276,7 +278,7 @@ namespace ValroVo.App.ViewModels
             if (playerService.ErrorMessage == "")
             {
                 SetVideoMessage(Resources.SomethingWrong);
-                playerService.ErrorMessage = "Something wrong.";
+                playerService.ErrorMessage = Resources.SomethingWrong;
             }
             logger.Debug("End player failed with exception caterogy " + category.ToString());
         }
@@ -335,8 +337,8 @@ namespace ValroVo.App.ViewModels
                     MainDispatcher.Invoke((Action)(() =>
                     {
                         // Re-arms the timer only while viewing is still neither started nor idle,
-                        // so a stalled start keeps retrying every 30 seconds.
-                        if (playerService.ViewState != ViewState.Started &&
+                        // so a stalled start keeps retrying every 30 seconds, until Clear.
+                        if (!isCleared && playerService.ViewState != ViewState.Started &&
                             playerService.ViewState != ViewState.Stoped)
                         {
                             playerService.VideoStatus = PlayerManager.VideoFrameStatus.NULL;
@@ -445,11 +447,13 @@ namespace ValroVo.App.ViewModels
         #endregion
 
         /// <summary>
-        /// timeout_handler is not detached here; it detaches itself on the first frame.
+        /// timeout_handler is detached here too, in case no frame has arrived to detach it.
         /// </summary>
         public override void Clear()
         {
+            isCleared = true;
             playerService.FrameChanged -= tvDevice_VideoFrameChanged;
+            playerService.FrameChanged -= timeout_handler;
             playerService.VolumeChanged -= PlayerManager_VolumeChanged;
             ViewControl.ViewStatusChanged -= ViewControl_ViewStatusChanged;
             playerService.MessageChanged -= ViewControl_MessageChanged;

@@ -37,6 +37,7 @@ namespace ValroVo.App.ViewModels.MovieNote
             SHA1 sha1 = SHA1.Create();
             string tokenValue = string.Format(@"{0}+{1}", SeedKey, securityKey);
             byte[] buffer = sha1.ComputeHash(Encoding.UTF8.GetBytes(tokenValue));
+            sha1.Dispose();
             for (int i = 0; i < buffer.Length; i++)
             {
                 // Adding 0x100 and dropping the first digit pads to two hex characters; for

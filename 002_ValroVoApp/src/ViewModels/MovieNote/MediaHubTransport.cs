@@ -33,7 +33,7 @@ namespace ValroVo.App.ViewModels.MovieNote
         /// Send a put request and return the response.
         /// </summary>
         /// <param name="url">URL to call.</param>
-        /// <param name="putData">XML data to write in the body of the request.</param>
+        /// <param name="putData">Form-encoded data to write in the body of the request.</param>
         /// <param name="parameters">Dictionary of name value pairs to use as headers.</param>
         /// <returns>The response from the server.</returns>
         public virtual string SendPutRequest(string url, string putData, IDictionary<string, string> parameters)
@@ -48,7 +48,7 @@ namespace ValroVo.App.ViewModels.MovieNote
             // The length is set from the encoded bytes so it matches the body exactly; a count of
             // characters would be wrong for non-ASCII text.
             request.ContentLength = encodedData.Length;
-            request.ContentType = "encoding=\"UTF-8\"";
+            request.ContentType = "application/x-www-form-urlencoded; charset=UTF-8";
             using (Stream dataStream = request.GetRequestStream()) {
                 dataStream.Write(encodedData, 0, encodedData.Length);
             } 
