@@ -65,22 +65,15 @@ namespace ValroVo.IvyCore.Abstract
 
         #region Destructors (1) 
 
-        /// <summary>
-        /// Each removal builds a new delegate from the same target and method. Delegate equality
-        /// matches these, so the handlers added in the constructor are removed.
-        /// </summary>
         ~ViewControl()
         {
-            EventManager.MainConfigUpdate -= new EventManager.IvyCoreEvent(UpdateMainConfig);
-            EventManager.SecondConfigUpdate -= new EventManager.IvyCoreEvent(UpdateSecondConfig);
-            EventManager.ViewDisconnectPriority -= new EventManager.IvyCoreEvent(ViewDisconnectPriority);
-            EventManager.AVOffFailed -= new EventManager.IvyCoreEventWithParam(EventManager_AVOffFailed);
-            EventManager.AVOffSuccess -= new EventManager.IvyCoreEvent(EventManager_AVOffSuccess);
+            Release();
         }
 
         /// <summary>
-        /// Removes the handlers added in the constructor, so a replaced device's control no longer
-        /// reacts to events and can be collected.
+        /// Each removal builds a new delegate from the same target and method. Delegate equality
+        /// matches these, so the handlers added in the constructor are removed, and a replaced
+        /// device's control no longer reacts to events and can be collected.
         /// </summary>
         internal void Release()
         {
