@@ -112,5 +112,14 @@ namespace ValroVo.App.Controls
         {
             text.Focus();
         }
+
+        /// <summary>
+        /// A popup taken away by other means, such as the list cleared on a core disconnect, lets
+        /// go of the service too; after Close this only repeats the removals.
+        /// </summary>
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
     }
 }
