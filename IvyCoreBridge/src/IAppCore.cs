@@ -43,39 +43,39 @@ namespace IvyCoreBridge
         KeyboardEventDelegate nativeCallback_keyboard;
         #endregion
         #region Public Methods
-        protected void raise_ConnectionEvent(IAppCore value0, ConnectionEventArgs value1)
+        protected void raise_ConnectionEvent(IAppCore sender, ConnectionEventArgs args)
         {
             ConnectionEventHandler handler = ConnectionEvent;
             if (handler != null)
             {
-                handler(value0, value1);
+                handler(sender, args);
             }
         }
 
-        protected void raise_TVAddedEvent(IAppCore value0, DiscoveryEventArgs value1)
+        protected void raise_TVAddedEvent(IAppCore sender, DiscoveryEventArgs args)
         {
             DiscoveryEventHandler handler = TVAddedEvent;
             if (handler != null)
             {
-                handler(value0, value1);
+                handler(sender, args);
             }
         }
 
-        protected void raise_TVDeletedEvent(IAppCore value0, DiscoveryEventArgs value1)
+        protected void raise_TVDeletedEvent(IAppCore sender, DiscoveryEventArgs args)
         {
             DiscoveryEventHandler handler = TVDeletedEvent;
             if (handler != null)
             {
-                handler(value0, value1);
+                handler(sender, args);
             }
         }
 
-        protected void raise_KeyboardEvent(IAppCore value0, KeyboardEventArgs value1)
+        protected void raise_KeyboardEvent(IAppCore sender, KeyboardEventArgs args)
         {
             KeyboardEventHandler handler = KeyboardEvent;
             if (handler != null)
             {
-                handler(value0, value1);
+                handler(sender, args);
             }
         }
 

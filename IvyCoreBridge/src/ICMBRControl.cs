@@ -26,14 +26,14 @@ namespace IvyCoreBridge
             /// <summary>
             /// The arguments are stored in order: source, type, activity index, brand, model, ID.
             /// </summary>
-            public MBRDeviceList(ICSource.SourceType s, MBRDeviceType d, string a, string b, string m, string i)
+            public MBRDeviceList(ICSource.SourceType sourceType, MBRDeviceType deviceType, string activityIndex, string brandName, string modelNumber, string id)
             { 
-                sourceType = s; 
-                deviceType = d; 
-                activityIndex = a;
-                brandName = b;
-                modelNumber = m;
-                ID = i;
+                this.sourceType = sourceType; 
+                this.deviceType = deviceType; 
+                this.activityIndex = activityIndex;
+                this.brandName = brandName;
+                this.modelNumber = modelNumber;
+                ID = id;
             }
             public MBRDeviceList()
             { 

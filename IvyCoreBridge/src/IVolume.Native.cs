@@ -7,7 +7,7 @@ namespace IvyCoreBridge
     {
         public unsafe IVolume()
         {
-            del = new ReceivedDelegate(catcher);
+            del = new ReceivedDelegate(VolumeReceived);
             m_impl = VolumeController.Create(Marshal.GetFunctionPointerForDelegate(del));
         }
 

@@ -124,24 +124,24 @@ namespace IvyCoreBridge
             VolumeController_DeInit(m_impl);
         }
 
-        public void AddVolumeEventCallback(VolumeEvent paint)
+        public void AddVolumeEventCallback(VolumeEvent handler)
         {
-            // A null handler is accepted here, and catcher skips it when raising events.
-            handlers.Add(paint);	
+            // A null handler is accepted here, and VolumeReceived skips it when raising events.
+            handlers.Add(handler);	
         }
 
         /// <summary>
         /// Calls every registered handler in the order added; if a handler throws, the later
         /// handlers are not called.
         /// </summary>
-        private void catcher(float lev, [MarshalAs(UnmanagedType.U1)] bool muted)
+        private void VolumeReceived(float level, [MarshalAs(UnmanagedType.U1)] bool muted)
         {
             // The list is indexed without a lock, so adding a handler while this loop runs can
             // race with it.
             for (int i = 0; i < handlers.Count; i++)
             {
                 if (handlers[i] != null)
-                    handlers[i](lev, muted);
+                    handlers[i](level, muted);
             }
         }
         #endregion
