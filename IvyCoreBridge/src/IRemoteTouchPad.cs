@@ -7,7 +7,7 @@ namespace IvyCoreBridge
         #region Constants
         /// <summary>
         /// The touchpad maps onto the hardware box from LEFT,TOP to RIGHT,BOTTOM, a 750 by 780
-        /// area; CENTER_X and CENTER_Y are not read in the code shown here.
+        /// area; CENTER_X and CENTER_Y are not read.
         /// </summary>
         private static int CENTER_X = 525;
         private static int CENTER_Y = 550;
@@ -41,11 +41,11 @@ namespace IvyCoreBridge
         {
             double hyPercent, hxPercent, x_value, y_value;
 
-            x_value = ((double)x) / ((double)SENSITIVITY);
-            hxPercent = ((double)WIDTH_OF_DISPLAY) * x_value;
+            x_value = x / (double)SENSITIVITY;
+            hxPercent = WIDTH_OF_DISPLAY * x_value;
             *newx = (float)(LEFT + hxPercent);
-            y_value = ((double)y) / ((double)SENSITIVITY);
-            hyPercent = ((double)HEIGHT_OF_DISPLAY) * y_value;
+            y_value = y / (double)SENSITIVITY;
+            hyPercent = HEIGHT_OF_DISPLAY * y_value;
             *newy = (float)(TOP + hyPercent);
         }
         #endregion
