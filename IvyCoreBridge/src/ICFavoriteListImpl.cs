@@ -37,8 +37,8 @@ namespace IvyCoreBridge
 
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            // Native release runs only on explicit disposal; with no finalizer shown, an
-            // undisposed wrapper does not release the native object.
+            // Native release runs only on explicit disposal; with no finalizer, an undisposed
+            // wrapper does not release the native object.
             if (disposing)
             {
                 ReleaseImpl();
@@ -48,8 +48,7 @@ namespace IvyCoreBridge
         public void Dispose()
         {
             Dispose(true);
-            // No finalizer is declared in this part, so this call only matters if another part of
-            // the class adds one.
+            // No finalizer is declared, so this call only matters if a derived class adds one.
             GC.SuppressFinalize(this);
         }
 		#endregion

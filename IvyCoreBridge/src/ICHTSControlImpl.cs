@@ -35,8 +35,7 @@ namespace IvyCoreBridge
 
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            // Native release runs only on explicit disposal; finalization does nothing in this
-            // part.
+            // Native release runs only on explicit disposal; finalization does nothing.
             if (disposing)
             {
                 ReleaseImpl();
