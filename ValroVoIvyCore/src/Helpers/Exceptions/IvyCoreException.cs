@@ -39,7 +39,7 @@ namespace ValroVo.IvyCore.Helpers.Exceptions
         /// </summary>
         public IvyCoreException(IVY_ERROR_CODES ivyCoreCode)
         {
-            this.ivyCoreCode = (IVY_ERROR_CODES?)ivyCoreCode;
+            this.ivyCoreCode = ivyCoreCode;
             this.category = CreateCategory(ivyCoreCode);
         }
 
@@ -52,7 +52,7 @@ namespace ValroVo.IvyCore.Helpers.Exceptions
         public IvyCoreException(IVY_ERROR_CODES ivyCoreCode, string message)
             : this(message)
         {
-            this.ivyCoreCode = (IVY_ERROR_CODES?)ivyCoreCode;
+            this.ivyCoreCode = ivyCoreCode;
             this.category = CreateCategory(ivyCoreCode);
         }
 
