@@ -164,8 +164,7 @@ namespace ValroVo.IvyCore.Managers
 
         public bool SetMainChannel(ChannelInfo newChannel)
         {
-            bool result = viewControl.SetMainChannel(newChannel.currentChannel);
-            return result;
+            return viewControl.SetMainChannel(newChannel.currentChannel);
         }
 
         public void SetMainSource(SourceInfo newSource)
