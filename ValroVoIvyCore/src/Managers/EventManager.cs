@@ -448,9 +448,9 @@ namespace ValroVo.IvyCore.Managers
 							// For player errors the error field is read as a Player_Invalid value,
 							// not as an IVY_ERROR_CODES value as in the AV-off case, and it is
 							// mapped to a category through a new IvyCoreException.
-							var call = (IvyEvents.Player_Invalid)e.ivyError;
+							var playerError = (IvyEvents.Player_Invalid)e.ivyError;
 							if (PlayerErrorEvent != null)
-								PlayerErrorEvent(new IvyCoreException(call).Category);
+								PlayerErrorEvent(new IvyCoreException(playerError).Category);
 							break;
 						case IvyEvents.Player.PLAY_MEDIA_AUDIO_ONLY:
 							if (PlayerNoViewEvent != null)
