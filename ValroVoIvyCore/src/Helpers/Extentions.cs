@@ -134,16 +134,16 @@ namespace ValroVo.IvyCore.Helpers
                 IsOverlapped = schedule[ICSchedule.Property.SCHEDULE_OVERLAPPED_BOOL].GetBool(),
             };
 
-            var mc = schedule.GetManualCycle();
-            var mc1 = default(ICSchedule.ManualCycle);
+            var manualCycles = schedule.GetManualCycle();
+            var manualRepeat = default(ICSchedule.ManualCycle);
             // The native schedule reports the manual repeat days as a list, but the managed
             // ManualCycle holds them as one combined value. So each entry is OR-ed into a single
             // value. An empty list leaves the zero value.
-            foreach (var m in mc) mc1 |= m;
+            foreach (var m in manualCycles) manualRepeat |= m;
             // Enum.Parse accepts the comma-separated name list that ToString gives for a combined
             // flags value. This works only while every member name also exists in the managed
             // ManualCycle.
-            output.ManualRepeat = mc1.ToManaged();
+            output.ManualRepeat = manualRepeat.ToManaged();
 
             // Date, StartTime and EndTime are parsed separately so that one bad or missing string
             // leaves only that field at its default (DateTime.MinValue unless ScheduleInfo sets
