@@ -327,24 +327,24 @@ namespace ValroVo.IvyCore.Helpers
         }
 
         //ICSource
-        internal static ICSource.CloneViewOtherModeType ToNative(this CloneViewOtherModeType sourceType)
+        internal static ICSource.CloneViewOtherModeType ToNative(this CloneViewOtherModeType cloneViewOtherModeType)
         {
-            return (ICSource.CloneViewOtherModeType)Enum.Parse(typeof(ICSource.CloneViewOtherModeType), sourceType.ToString());
+            return (ICSource.CloneViewOtherModeType)Enum.Parse(typeof(ICSource.CloneViewOtherModeType), cloneViewOtherModeType.ToString());
         }
 
-        internal static ICSource.SourceDeviceCategory ToNative(this SourceDeviceCategory sourceType)
+        internal static ICSource.SourceDeviceCategory ToNative(this SourceDeviceCategory sourceDeviceCategory)
         {
-            return (ICSource.SourceDeviceCategory)Enum.Parse(typeof(ICSource.SourceDeviceCategory), sourceType.ToString());
+            return (ICSource.SourceDeviceCategory)Enum.Parse(typeof(ICSource.SourceDeviceCategory), sourceDeviceCategory.ToString());
         }
 
-        internal static ICSource.SourceFavoriteFolder ToNative(this SourceFavoriteFolder sourceType)
+        internal static ICSource.SourceFavoriteFolder ToNative(this SourceFavoriteFolder sourceFavoriteFolder)
         {
-            return (ICSource.SourceFavoriteFolder)Enum.Parse(typeof(ICSource.SourceFavoriteFolder), sourceType.ToString());
+            return (ICSource.SourceFavoriteFolder)Enum.Parse(typeof(ICSource.SourceFavoriteFolder), sourceFavoriteFolder.ToString());
         }
 
-        internal static ICSource.SourceNameType ToNative(this SourceNameType sourceType)
+        internal static ICSource.SourceNameType ToNative(this SourceNameType sourceNameType)
         {
-            return (ICSource.SourceNameType)Enum.Parse(typeof(ICSource.SourceNameType), sourceType.ToString());
+            return (ICSource.SourceNameType)Enum.Parse(typeof(ICSource.SourceNameType), sourceNameType.ToString());
         }
 
         internal static ICSource.SourceType ToNative(this SourceType sourceType)
@@ -352,9 +352,9 @@ namespace ValroVo.IvyCore.Helpers
             return (ICSource.SourceType)Enum.Parse(typeof(ICSource.SourceType), sourceType.ToString());
         }
 
-        internal static CloneViewOtherModeType ToManaged(this ICSource.CloneViewOtherModeType sourceType)
+        internal static CloneViewOtherModeType ToManaged(this ICSource.CloneViewOtherModeType cloneViewOtherModeType)
         {
-            return (CloneViewOtherModeType)Enum.Parse(typeof(CloneViewOtherModeType), sourceType.ToString());
+            return (CloneViewOtherModeType)Enum.Parse(typeof(CloneViewOtherModeType), cloneViewOtherModeType.ToString());
         }
 
         internal static SourceType ToManaged(this ICSource.SourceType sourceType)
@@ -362,9 +362,9 @@ namespace ValroVo.IvyCore.Helpers
             return (SourceType)Enum.Parse(typeof(SourceType), sourceType.ToString());
         }
 
-        internal static SourceNameType ToManaged(this ICSource.SourceNameType sourceType)
+        internal static SourceNameType ToManaged(this ICSource.SourceNameType sourceNameType)
         {
-            return (SourceNameType)Enum.Parse(typeof(SourceNameType), sourceType.ToString());
+            return (SourceNameType)Enum.Parse(typeof(SourceNameType), sourceNameType.ToString());
         }
 
         internal static SourceDeviceCategory ToManaged(this ICSource.SourceDeviceCategory sourceDeviceCategory)
@@ -526,14 +526,14 @@ namespace ValroVo.IvyCore.Helpers
             };
         }
 
-        internal static SupportChannelLock ToManaged(this ICDevice.SupportChannelLock sourceType)
+        internal static SupportChannelLock ToManaged(this ICDevice.SupportChannelLock supportChannelLock)
         {
-            return (SupportChannelLock)Enum.Parse(typeof(SupportChannelLock), sourceType.ToString());
+            return (SupportChannelLock)Enum.Parse(typeof(SupportChannelLock), supportChannelLock.ToString());
         }
 
-        internal static PossibleChannelInfo ToManaged(this ICDevice.PossibleChannelInfo sourceType)
+        internal static PossibleChannelInfo ToManaged(this ICDevice.PossibleChannelInfo possibleChannelInfo)
         {
-            return (PossibleChannelInfo)Enum.Parse(typeof(PossibleChannelInfo), sourceType.ToString());
+            return (PossibleChannelInfo)Enum.Parse(typeof(PossibleChannelInfo), possibleChannelInfo.ToString());
         }
 
         //ICDeviceInfo
@@ -578,54 +578,54 @@ namespace ValroVo.IvyCore.Helpers
             };
         }
 
-        internal static IvyCoreBridge.ViewMode ToNative(this ViewModeInfo sourceType)
+        internal static IvyCoreBridge.ViewMode ToNative(this ViewModeInfo viewMode)
         {
-            return (IvyCoreBridge.ViewMode)Enum.Parse(typeof(IvyCoreBridge.ViewMode), sourceType.ToString());
+            return (IvyCoreBridge.ViewMode)Enum.Parse(typeof(IvyCoreBridge.ViewMode), viewMode.ToString());
         }
 
-        internal static IvyCoreBridge.ForceViewType ToNative(this ForceViewTypeInfo sourceType)
+        internal static IvyCoreBridge.ForceViewType ToNative(this ForceViewTypeInfo forceView)
         {
-            return (IvyCoreBridge.ForceViewType)Enum.Parse(typeof(IvyCoreBridge.ForceViewType), sourceType.ToString());
+            return (IvyCoreBridge.ForceViewType)Enum.Parse(typeof(IvyCoreBridge.ForceViewType), forceView.ToString());
         }
 
-        internal static IvyCoreBridge.DRMType ToNative(this DRMTypeInfo sourceType)
+        internal static IvyCoreBridge.DRMType ToNative(this DRMTypeInfo drmType)
         {
-            return (IvyCoreBridge.DRMType)Enum.Parse(typeof(IvyCoreBridge.DRMType), sourceType.ToString());
+            return (IvyCoreBridge.DRMType)Enum.Parse(typeof(IvyCoreBridge.DRMType), drmType.ToString());
         }
 
-        internal static IvyCoreBridge.ViewAuxInfo ToNative(this ViewAuxInfoInfo sourceType)
+        internal static IvyCoreBridge.ViewAuxInfo ToNative(this ViewAuxInfoInfo viewAuxInfo)
         {
-            return (IvyCoreBridge.ViewAuxInfo)Enum.Parse(typeof(IvyCoreBridge.ViewAuxInfo), sourceType.ToString());
+            return (IvyCoreBridge.ViewAuxInfo)Enum.Parse(typeof(IvyCoreBridge.ViewAuxInfo), viewAuxInfo.ToString());
         }
 
-        internal static IvyCoreBridge.TVCommnMode ToNative(this TVCommnModeInfo sourceType)
+        internal static IvyCoreBridge.TVCommnMode ToNative(this TVCommnModeInfo tvCommnMode)
         {
-            return (IvyCoreBridge.TVCommnMode)Enum.Parse(typeof(IvyCoreBridge.TVCommnMode), sourceType.ToString());
+            return (IvyCoreBridge.TVCommnMode)Enum.Parse(typeof(IvyCoreBridge.TVCommnMode), tvCommnMode.ToString());
         }
 
-        internal static ViewModeInfo ToManaged(this IvyCoreBridge.ViewMode sourceType)
+        internal static ViewModeInfo ToManaged(this IvyCoreBridge.ViewMode viewMode)
         {
-            return (ViewModeInfo)Enum.Parse(typeof(ViewModeInfo), sourceType.ToString());
+            return (ViewModeInfo)Enum.Parse(typeof(ViewModeInfo), viewMode.ToString());
         }
 
-        internal static ForceViewTypeInfo ToManaged(this IvyCoreBridge.ForceViewType sourceType)
+        internal static ForceViewTypeInfo ToManaged(this IvyCoreBridge.ForceViewType forceView)
         {
-            return (ForceViewTypeInfo)Enum.Parse(typeof(ForceViewTypeInfo), sourceType.ToString());
+            return (ForceViewTypeInfo)Enum.Parse(typeof(ForceViewTypeInfo), forceView.ToString());
         }
 
-        internal static DRMTypeInfo ToManaged(this IvyCoreBridge.DRMType sourceType)
+        internal static DRMTypeInfo ToManaged(this IvyCoreBridge.DRMType drmType)
         {
-            return (DRMTypeInfo)Enum.Parse(typeof(DRMTypeInfo), sourceType.ToString());
+            return (DRMTypeInfo)Enum.Parse(typeof(DRMTypeInfo), drmType.ToString());
         }
 
-        internal static ViewAuxInfoInfo ToManaged(this IvyCoreBridge.ViewAuxInfo sourceType)
+        internal static ViewAuxInfoInfo ToManaged(this IvyCoreBridge.ViewAuxInfo viewAuxInfo)
         {
-            return (ViewAuxInfoInfo)Enum.Parse(typeof(ViewAuxInfoInfo), sourceType.ToString());
+            return (ViewAuxInfoInfo)Enum.Parse(typeof(ViewAuxInfoInfo), viewAuxInfo.ToString());
         }
 
-        internal static TVCommnModeInfo ToManaged(this IvyCoreBridge.TVCommnMode sourceType)
+        internal static TVCommnModeInfo ToManaged(this IvyCoreBridge.TVCommnMode tvCommnMode)
         {
-            return (TVCommnModeInfo)Enum.Parse(typeof(TVCommnModeInfo), sourceType.ToString());
+            return (TVCommnModeInfo)Enum.Parse(typeof(TVCommnModeInfo), tvCommnMode.ToString());
         }
 
         internal static ViewConfigInfo ToManaged(this ICViewConfig viewConfig)
