@@ -80,8 +80,7 @@ namespace ValroVo.IvyCore.Managers
             logger.Debug("Start UpdateScheduleList");
             // An empty property array asks for the list with no filter options.
             IvyProperty[] config = {};
-            bool isSucceed = scheduleControl.GetList(config, out scheduleList);
-            if (!isSucceed)
+            if (!scheduleControl.GetList(config, out scheduleList))
             {
                 string err = ICIvyManager.GetLastErrorMessage().GetDescription();
                 string errDesc = "Can't get schedule list " + err;
@@ -122,8 +121,7 @@ namespace ValroVo.IvyCore.Managers
         public void AddSchedule(ScheduleParams scheduleParams)
         {
             logger.Debug("Start AddSchedule");
-            bool isSucceed = scheduleControl.AddSchedule(scheduleParams);
-            if (!isSucceed)
+            if (!scheduleControl.AddSchedule(scheduleParams))
             {
                 string err = ICIvyManager.GetLastErrorMessage().GetDescription();
                 string errDesc = "Can't add new schedule. Description: " + err;
@@ -136,8 +134,7 @@ namespace ValroVo.IvyCore.Managers
         public void AddScheduleWithProgram(ScheduleParams scheduleParams, ICProgram program)
         {
             logger.Debug("Start AddScheduleWithProgram");
-            bool isSucceed = scheduleControl.AddScheduleWithProgram(program, scheduleParams);
-            if (!isSucceed)
+            if (!scheduleControl.AddScheduleWithProgram(program, scheduleParams))
             {
                 // A conflicting schedule (NOTOK_ConflictRemindInfo) is thrown with its code, so the
                 // caller sees Conflict_Schedule_Error and reads the conflicts; nothing is logged.
@@ -158,8 +155,7 @@ namespace ValroVo.IvyCore.Managers
         public void ChangeSchedule(ICSchedule schedule, ScheduleParams scheduleParams)
         {
             logger.Debug("Start ChangeSchedule");
-            bool isSucceed = scheduleControl.ChangeSchedule(schedule, scheduleParams);
-            if (!isSucceed)
+            if (!scheduleControl.ChangeSchedule(schedule, scheduleParams))
             {
                 string err = ICIvyManager.GetLastErrorMessage().GetDescription();
                 string errDesc = "Can't change schedule " + err;
@@ -172,8 +168,7 @@ namespace ValroVo.IvyCore.Managers
         public void DeleteSchedule(ICSchedule[] schedules)
         {
             logger.Debug("Start DeleteSchedule");
-            bool isSucceed = scheduleControl.DeleteSchedule(schedules);
-            if (!isSucceed)
+            if (!scheduleControl.DeleteSchedule(schedules))
             {
                 string err = ICIvyManager.GetLastErrorMessage().GetDescription();
                 string errDesc = "Can't delete schedules " + err;
@@ -186,8 +181,7 @@ namespace ValroVo.IvyCore.Managers
         public void DeleteRecordedItem(ICSchedule[] schedules)
         {
             logger.Debug("Start DeleteRecordedItem");
-            bool isSucceed = scheduleControl.DeleteRecordedItem(schedules);
-            if (!isSucceed)
+            if (!scheduleControl.DeleteRecordedItem(schedules))
             {
                 string err = ICIvyManager.GetLastErrorMessage().GetDescription();
                 string errDesc = "Can't delete recorded item " + err;
@@ -204,8 +198,7 @@ namespace ValroVo.IvyCore.Managers
         public void GetConflictScheduleList(out ICSchedule[] schedules)
         {
             logger.Debug("Start GetConflictScheduleList");
-            bool isSucceed = scheduleControl.GetConflictScheduleList(out schedules);
-            if (!isSucceed)
+            if (!scheduleControl.GetConflictScheduleList(out schedules))
             {
                 string err = ICIvyManager.GetLastErrorMessage().GetDescription();
                 string errDesc = "Can't get conflict schedule list " + err;
@@ -218,8 +211,7 @@ namespace ValroVo.IvyCore.Managers
         public void PlayRecordedItemAtTV(ICSchedule schedule)
         {
             logger.Debug("Start PlayRecordedItemAtTV");
-            bool isSucceed = scheduleControl.PlayRecordedItemAtTV(schedule);
-            if (!isSucceed)
+            if (!scheduleControl.PlayRecordedItemAtTV(schedule))
             {
                 string err = ICIvyManager.GetLastErrorMessage().GetDescription();
                 string errDesc = "Can't play recorded item " + err;

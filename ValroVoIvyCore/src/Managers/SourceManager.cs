@@ -72,8 +72,7 @@ namespace ValroVo.IvyCore.Managers
             // A single fixed property is passed as the list filter for the source request.
             IvyProperty[] config = new IvyProperty[1];
             config[0] = new IvyProperty(3, false, 1, "");
-            bool isSucceed = sourceListControl.GetList(config, out sourceList);
-            if (!isSucceed)
+            if (!sourceListControl.GetList(config, out sourceList))
             {
                 string err = ICIvyManager.GetLastErrorMessage().GetDescription();
                 logger.Error("Can't get source list " + err);
