@@ -376,7 +376,7 @@ namespace ValroVo.App.Models
         public bool IsAnalog
         {
             get {
-                return ((ChannelFormat)Format).HasFlag(ChannelFormat.CHANNEL_ANALOG);
+                return Format.HasFlag(ChannelFormat.CHANNEL_ANALOG);
             }
         }
 
