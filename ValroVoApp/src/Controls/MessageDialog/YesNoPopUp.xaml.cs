@@ -74,7 +74,7 @@ namespace ValroVo.App.Controls.MessageDialog
             if(ck!=null)
             {
                 ck(new MessageDialogEventArgs(){SenderType =  MessageDialogType.YesNo,
-                    ButtonPressed =  MessageDialogButtons.Yes,NotShowAgain =  (bool)(check.IsChecked ?? false)});
+                    ButtonPressed =  MessageDialogButtons.Yes,NotShowAgain =  check.IsChecked ?? false});
             }
 
 
@@ -92,7 +92,7 @@ namespace ValroVo.App.Controls.MessageDialog
                 {
                     SenderType = MessageDialogType.YesNo,
                     ButtonPressed = MessageDialogButtons.No,
-                    NotShowAgain = (bool)(check.IsChecked ?? false)
+                    NotShowAgain = check.IsChecked ?? false
                 });
             }
 
