@@ -11,7 +11,7 @@ namespace ValroVo.App.Controls.MessageDialog
     /// </summary>
     public partial class YesNoPopUp : UserControl
     {
-        private Action<MessageDialogEventArgs> ck;
+        private Action<MessageDialogEventArgs> callbacks;
 
         public YesNoPopUp()
         {
@@ -25,18 +25,18 @@ namespace ValroVo.App.Controls.MessageDialog
         {
             Text = text;
             IsCheckBoxVisible = isCheckVisible;
-            ck = callback;
+            callbacks = callback;
             InitializeComponent();
         }
 
         /// <summary>
-        /// callBack wraps ck, so the constructor callback and added handlers share one delegate and
-        /// run in the order they were added.
+        /// callBack wraps callbacks, so the constructor callback and added handlers share one
+        /// delegate and run in the order they were added.
         /// </summary>
         public event Action<MessageDialogEventArgs> callBack
         {
-            add { ck += value; }
-            remove { ck -= value; }
+            add { callbacks += value; }
+            remove { callbacks -= value; }
         }
         /// <summary>
         /// Text
@@ -71,9 +71,9 @@ namespace ValroVo.App.Controls.MessageDialog
         /// </summary>
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
-            if(ck!=null)
+            if(callbacks!=null)
             {
-                ck(new MessageDialogEventArgs(){SenderType =  MessageDialogType.YesNo,
+                callbacks(new MessageDialogEventArgs(){SenderType =  MessageDialogType.YesNo,
                     ButtonPressed =  MessageDialogButtons.Yes,NotShowAgain =  check.IsChecked ?? false});
             }
 
@@ -86,9 +86,9 @@ namespace ValroVo.App.Controls.MessageDialog
         /// </summary>
         private void Button_Click_2(object sender, RoutedEventArgs e)
         {
-            if (ck != null)
+            if (callbacks != null)
             {
-                ck(new MessageDialogEventArgs()
+                callbacks(new MessageDialogEventArgs()
                 {
                     SenderType = MessageDialogType.YesNo,
                     ButtonPressed = MessageDialogButtons.No,
