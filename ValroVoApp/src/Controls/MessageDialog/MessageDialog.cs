@@ -59,8 +59,7 @@ namespace ValroVo.App.Controls.MessageDialog
                 };
                 // The two-button dialog gets its message, button captions and callback only
                 // through this view model as DataContext.
-                var popup = new TwoButtonCustomDialog { DataContext = vm };
-                MainViewModel.Instance.ShowPopup(popup);
+                MainViewModel.Instance.ShowPopup(new TwoButtonCustomDialog { DataContext = vm });
             });
         }
 

@@ -62,13 +62,12 @@ namespace ValroVo.App.Controls.MessageDialog
         {
             if (callBack != null)
             {
-                MessageDialogEventArgs ms = new MessageDialogEventArgs()
+                callBack(new MessageDialogEventArgs()
                 {
                     SenderType = MessageDialogType.Ok,
                     ButtonPressed = MessageDialogButtons.Ok,
                     NotShowAgain = check.IsChecked ?? false
-                };
-                callBack(ms);
+                });
             }
             MainViewModel.Instance.ClosePopup(this);
         }
