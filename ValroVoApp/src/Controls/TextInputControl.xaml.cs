@@ -27,11 +27,11 @@ namespace ValroVo.App.Controls
             // The box starts with the service's current message, so text typed before the popup
             // opened is kept.
             this.text.Text = keyboardService.Message;
-            keyboardService.KeyboardTextChanged += new ValroVo.IvyCore.Helpers.DeviceEvent(k_KeyboardTextChanged);
-            keyboardService.KeyboardTypeChanged += new ValroVo.IvyCore.Helpers.DeviceEvent(k_KeyboardTypeChanged);
-            keyboardService.KeyboardStyleChanged += new ValroVo.IvyCore.Helpers.DeviceEvent(k_KeyboardStyleChanged);
-            keyboardService.KeyboardInputEnded += new ValroVo.IvyCore.Helpers.DeviceEvent(k_KeyboardInputEnded);
-            keyboardService.KeyboardHidden += new ValroVo.IvyCore.Helpers.DeviceEvent(k_KeyboardInputEnded);
+            keyboardService.KeyboardTextChanged += new ValroVo.IvyCore.Helpers.DeviceEvent(keyboardService_KeyboardTextChanged);
+            keyboardService.KeyboardTypeChanged += new ValroVo.IvyCore.Helpers.DeviceEvent(keyboardService_KeyboardTypeChanged);
+            keyboardService.KeyboardStyleChanged += new ValroVo.IvyCore.Helpers.DeviceEvent(keyboardService_KeyboardStyleChanged);
+            keyboardService.KeyboardInputEnded += new ValroVo.IvyCore.Helpers.DeviceEvent(keyboardService_KeyboardInputEnded);
+            keyboardService.KeyboardHidden += new ValroVo.IvyCore.Helpers.DeviceEvent(keyboardService_KeyboardInputEnded);
 
         }
 
@@ -39,7 +39,7 @@ namespace ValroVo.App.Controls
         /// The TV ended the input or hid its keyboard: the popup closes on this control's
         /// dispatcher.
         /// </summary>
-        private void k_KeyboardInputEnded()
+        private void keyboardService_KeyboardInputEnded()
         {
             this.Dispatcher.BeginInvoke(new Action(Close));
         }
@@ -50,25 +50,25 @@ namespace ValroVo.App.Controls
         /// </summary>
         private void Close()
         {
-            keyboardService.KeyboardTextChanged -= k_KeyboardTextChanged;
-            keyboardService.KeyboardTypeChanged -= k_KeyboardTypeChanged;
-            keyboardService.KeyboardStyleChanged -= k_KeyboardStyleChanged;
-            keyboardService.KeyboardInputEnded -= k_KeyboardInputEnded;
-            keyboardService.KeyboardHidden -= k_KeyboardInputEnded;
+            keyboardService.KeyboardTextChanged -= keyboardService_KeyboardTextChanged;
+            keyboardService.KeyboardTypeChanged -= keyboardService_KeyboardTypeChanged;
+            keyboardService.KeyboardStyleChanged -= keyboardService_KeyboardStyleChanged;
+            keyboardService.KeyboardInputEnded -= keyboardService_KeyboardInputEnded;
+            keyboardService.KeyboardHidden -= keyboardService_KeyboardInputEnded;
             MainViewModel.Instance.ClosePopup(this);
         }
 
-        private void k_KeyboardStyleChanged()
+        private void keyboardService_KeyboardStyleChanged()
         {
 
         }
 
-        private void k_KeyboardTypeChanged()
+        private void keyboardService_KeyboardTypeChanged()
         {
 
         }
 
-        private void k_KeyboardTextChanged()
+        private void keyboardService_KeyboardTextChanged()
         {
             // Invoke runs the update on this control's dispatcher and blocks the raising thread
             // until it finishes, so device events may come from any thread.
