@@ -124,7 +124,7 @@ namespace ValroVo.App.ViewModels
             this.threadPoolManager = threadPoolManager;
 
             scheduleService = baseDevice.ScheduleManager;
-            channelService = (IChannelBehavior)baseDevice.ChannelManager;
+            channelService = baseDevice.ChannelManager;
 
             AddScheduleModel = new AddScheduleModel();
 
@@ -180,7 +180,7 @@ namespace ValroVo.App.ViewModels
 
             // If the channel of the stored schedule cannot be found, the antenna and channel
             // chosen by the add constructor stay in place.
-            ChannelInfo channel = ((IScheduleBehavior)baseDevice.ScheduleManager).GetChannelFromSchedule(schedule.ScheduleInfo);
+            ChannelInfo channel = baseDevice.ScheduleManager.GetChannelFromSchedule(schedule.ScheduleInfo);
 
             if (channel != null)
             {
@@ -416,7 +416,7 @@ namespace ValroVo.App.ViewModels
             ChannelInfo chNo = null;
             if (schedule != null)
             {
-                chNo = ((IScheduleBehavior)baseDevice.ScheduleManager).GetChannelFromSchedule(schedule.ScheduleInfo);
+                chNo = baseDevice.ScheduleManager.GetChannelFromSchedule(schedule.ScheduleInfo);
             }                
             
             // When editing, the scheduled channel is chosen again if its type matches the selected

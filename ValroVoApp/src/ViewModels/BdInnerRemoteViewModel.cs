@@ -331,7 +331,7 @@ namespace ValroVo.App.ViewModels
         /// </summary>
         private void OnMute(object obj)
         {
-            ((BaseDevice)device).SendKey(RemoconKey.REMOCON_MUTE);//device volume mute
+            device.SendKey(RemoconKey.REMOCON_MUTE);//device volume mute
         }
 
         /// <summary>

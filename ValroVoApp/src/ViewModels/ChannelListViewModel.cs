@@ -905,7 +905,6 @@ namespace ValroVo.App.ViewModels
 
         private void ChannelListUpdated()
         {
-            Guid myGUID = Guid.NewGuid();
             int asyncId = threadPoolManager.AddAsyncWork(new Action(() =>
             {
                 logger.Debug("Start ChannelList Updated");

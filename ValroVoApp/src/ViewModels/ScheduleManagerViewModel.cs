@@ -338,8 +338,7 @@ namespace ValroVo.App.ViewModels
             // not shown over it.
             this.OnBack(null);
 
-            string tempStr = Resources.COM_SID_DO_YOU_WANT_TO_CANCEL_SCHEDULING;
-            MessageDialog.Show(tempStr + "?", false, MessageDialogType.YesNo, this.DeleteCallback);
+            MessageDialog.Show(Resources.COM_SID_DO_YOU_WANT_TO_CANCEL_SCHEDULING + "?", false, MessageDialogType.YesNo, this.DeleteCallback);
 
             this.logger.Debug("End OnShowDeleteDialog");
         }

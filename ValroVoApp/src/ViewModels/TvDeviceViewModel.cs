@@ -754,8 +754,7 @@ namespace ValroVo.App.ViewModels
                         mbrType = true;
                     }
 
-                    var temp = new SourceModel() { SourceInfo = source, IsMbrSource = mbrType, Mbr = mbr };
-                    SourceList.Add(temp);
+                    SourceList.Add(new SourceModel() { SourceInfo = source, IsMbrSource = mbrType, Mbr = mbr });
                 }
                 MainViewModel.Instance.LoadingHide();
             }

@@ -74,8 +74,6 @@ namespace ValroVo.App.ViewModels
         {
             get 
             {
-                Assembly current = Assembly.GetExecutingAssembly();
-
                 return Resources.ProgramVersion + "1.0";
             }
         }
