@@ -15,7 +15,7 @@ namespace ValroVo.App.ViewModels.MovieNote
         /// <summary>
         /// Delegate used to check whether we should trust the certificate from the media hub.
         /// </summary>
-        private static System.Net.Security.RemoteCertificateValidationCallback dp;
+        private static System.Net.Security.RemoteCertificateValidationCallback certificateValidationCallback;
 
         /// <summary>
         /// Send a get request and return the response.
@@ -68,9 +68,9 @@ namespace ValroVo.App.ViewModels.MovieNote
         {
             // Replaces the process-wide callback on every request, so it also applies to every
             // other HTTPS call in the app; only certificates with no policy errors pass.
-            ServicePointManager.ServerCertificateValidationCallback = (param0, param1, param2, param3) =>
+            ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, sslPolicyErrors) =>
             {
-                return param3 == SslPolicyErrors.None;
+                return sslPolicyErrors == SslPolicyErrors.None;
             };
 
 
