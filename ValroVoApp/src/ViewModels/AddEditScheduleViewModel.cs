@@ -287,9 +287,9 @@ namespace ValroVo.App.ViewModels
                         MainViewModel.Instance.LoadingHide();
                         MessageDialogForExceptions(ex);
                     }
-                    catch (Exception ex2)
+                    catch (Exception ex)
                     {
-                        logger.Error(ex2);
+                        logger.Error(ex);
                         MainViewModel.Instance.LoadingHide();
                         ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.UnknownError);
                     }
@@ -352,10 +352,10 @@ namespace ValroVo.App.ViewModels
                         MainViewModel.Instance.LoadingHide();
                         MessageDialogForExceptions(ex);
                     }
-                    catch (Exception ex2)
+                    catch (Exception ex)
                     {
                         MainViewModel.Instance.LoadingHide();
-                        logger.Error(ex2);
+                        logger.Error(ex);
                         ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.UnknownError);
                     }
                     finally

@@ -443,15 +443,15 @@ namespace ValroVo.App.ViewModels
                                                 MainViewModel.Instance.LoadingHide();
                                                 MessageDialog.Show(Resources.COM_TV_SID_RECORDING_HAS_BEEN_SCHEDULED_KR_BLANK);
                                             }
-                                            catch (IvyCoreException ex2)
+                                            catch (IvyCoreException retryEx)
                                             {
-                                                logger.Error(ex2.Message);
-                                                MessageDialogForExceptions(ex2);
+                                                logger.Error(retryEx.Message);
+                                                MessageDialogForExceptions(retryEx);
                                             }
-                                            catch (Exception ex3)
+                                            catch (Exception retryEx)
                                             {
                                                 MainViewModel.Instance.LoadingHide();
-                                                logger.Error(ex3.Message);
+                                                logger.Error(retryEx.Message);
                                             }
                                         }
                                     });
