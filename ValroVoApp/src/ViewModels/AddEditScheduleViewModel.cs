@@ -413,19 +413,19 @@ namespace ValroVo.App.ViewModels
                 }     
             }
 
-            ChannelInfo chNo = null;
+            ChannelInfo scheduleChannel = null;
             if (schedule != null)
             {
-                chNo = baseDevice.ScheduleManager.GetChannelFromSchedule(schedule.ScheduleInfo);
+                scheduleChannel = baseDevice.ScheduleManager.GetChannelFromSchedule(schedule.ScheduleInfo);
             }                
             
             // When editing, the scheduled channel is chosen again if its type matches the selected
             // antenna; otherwise the first entry of the sorted list is taken.
-            if(chNo != null && chNo.Type == addScheduleModel.SelectedAntenna.Key)
+            if(scheduleChannel != null && scheduleChannel.Type == addScheduleModel.SelectedAntenna.Key)
             {
                 // Channels are matched on display name and major number, the same rule the
                 // constructors use; the result is null if nothing matches.
-                AddScheduleModel.SelectedChannel = AddScheduleModel.SortChannelList.FirstOrDefault(c => c.ChannelInfo.DisplayName == chNo.DisplayName && c.ChannelInfo.MajorNumber == chNo.MajorNumber);
+                AddScheduleModel.SelectedChannel = AddScheduleModel.SortChannelList.FirstOrDefault(c => c.ChannelInfo.DisplayName == scheduleChannel.DisplayName && c.ChannelInfo.MajorNumber == scheduleChannel.MajorNumber);
             }
             else
             {

@@ -322,11 +322,11 @@ namespace ValroVo.App.ViewModels
                     if (s.RecordType == RecordType.TIMER_RECORDING ||
                         s.RecordType == RecordType.TIMER_VIEWING)
                     {
-                        ChannelInfo tmpChannelInfo = scheduleService.GetChannelFromSchedule(s);
+                        ChannelInfo scheduleChannel = scheduleService.GetChannelFromSchedule(s);
 
-                        if (this.selectedChannel.DisplayName == tmpChannelInfo.DisplayName
-                            && this.selectedChannel.MajorNumber == tmpChannelInfo.MajorNumber
-                            && this.selectedChannel.MinorNumber == tmpChannelInfo.MinorNumber)
+                        if (this.selectedChannel.DisplayName == scheduleChannel.DisplayName
+                            && this.selectedChannel.MajorNumber == scheduleChannel.MajorNumber
+                            && this.selectedChannel.MinorNumber == scheduleChannel.MinorNumber)
                         {
                             isSchedule = true;
                         }
@@ -602,12 +602,12 @@ namespace ValroVo.App.ViewModels
                 ProgramInfo program = channelService.GetCurrentProgram(selectedChannel.ChannelInfo);
                 if (program != null)
                 {
-                    ProgramModel tmpProgram = programList.FirstOrDefault(pr => pr.StartTime == program.StartTime && pr.EndTime == program.EndTime && pr.Title == program.Title);
+                    ProgramModel currentProgram = programList.FirstOrDefault(pr => pr.StartTime == program.StartTime && pr.EndTime == program.EndTime && pr.Title == program.Title);
 
-                    if (tmpProgram != null)
+                    if (currentProgram != null)
                     {
-                        tmpProgram.IsCurrent = true;
-                        SelectedProgram = tmpProgram;
+                        currentProgram.IsCurrent = true;
+                        SelectedProgram = currentProgram;
                     }
                 }
             }
