@@ -369,7 +369,7 @@ namespace ValroVo.App.ViewModels
 
         }
 
-        void context_ReturnCallBack(AudioSettingsModel newValue, AudioSettingsModel oldValue)
+        void context_ReturnCallBack(AudioSettingsModel originalModel, AudioSettingsModel editedModel)
         {
             threadPoolManager.AddAsyncWork(
                 new Action(() =>
@@ -380,13 +380,13 @@ namespace ValroVo.App.ViewModels
                     //re-check new unit to current unit
                     MainDispatcher.Invoke(new Action(() =>
                     {
-                        // The entry equal to newValue is replaced by oldValue, and every entry
-                        // then takes oldValue's unit. The chosen unit is stored in settings so it
-                        // stays the same for all speakers and across sessions. This runs on the
-                        // dispatcher because the collection is bound to the view.
-                        AudioSettingsButtonCollection[AudioSettingsButtonCollection.IndexOf(newValue)] = oldValue;
-                        AudioSettingsButtonCollection.ToList().ForEach(audio => audio.SelectedUnit = oldValue.SelectedUnit);
-                        Settings.Default.UnitsDimenssion = oldValue.SelectedUnit;   //save settied option
+                        // The entry equal to originalModel is replaced by editedModel, and every
+                        // entry then takes editedModel's unit. The chosen unit is stored in
+                        // settings so it stays the same for all speakers and across sessions. This
+                        // runs on the dispatcher because the collection is bound to the view.
+                        AudioSettingsButtonCollection[AudioSettingsButtonCollection.IndexOf(originalModel)] = editedModel;
+                        AudioSettingsButtonCollection.ToList().ForEach(audio => audio.SelectedUnit = editedModel.SelectedUnit);
+                        Settings.Default.UnitsDimenssion = editedModel.SelectedUnit;   //save settied option
 
                     }));
 
