@@ -129,11 +129,11 @@ namespace ValroVo.App.ViewModels
                 Point to = pos;
                 pos = lastPos;
 
-                bool b = true;
+                bool beforeTarget = true;
 
                 // Replays the path one pixel at a time from lastPos to the target so the device
                 // sees a continuous drag; a 40-pixel move sends about 41 MouseMove calls.
-                while (b)
+                while (beforeTarget)
                 {
                     X = (float)(pos.X / width);
                     Y = (float)(pos.Y / height);
@@ -145,7 +145,7 @@ namespace ValroVo.App.ViewModels
 
                     if ((deltaX > 0 && pos.X > to.X) || (deltaX < 0 && pos.X < to.X)
                         || (deltaY > 0 && pos.Y > to.Y) || (deltaY < 0 && pos.Y < to.Y))
-                        b = false;
+                        beforeTarget = false;
                 }
 
                 // Ends one pixel past the target, which is where the next move is measured from.
