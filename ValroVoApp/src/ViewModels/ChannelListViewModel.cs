@@ -1181,9 +1181,9 @@ namespace ValroVo.App.ViewModels
                 // does not appear.
                 ShowDialogRecList(ChannelList.FindAll(ch =>
                                                             {
-                                                                var ch1 = IsEqualeChannels(channel1, ch.ChannelInfo);
-                                                                var ch2 = IsEqualeChannels(channel2, ch.ChannelInfo);
-                                                                return (ch1 || ch2);
+                                                                var matchesChannel1 = IsEqualeChannels(channel1, ch.ChannelInfo);
+                                                                var matchesChannel2 = IsEqualeChannels(channel2, ch.ChannelInfo);
+                                                                return (matchesChannel1 || matchesChannel2);
                                                             }).ToList());
             }
             else if (channel1 == null && channel2 == null)

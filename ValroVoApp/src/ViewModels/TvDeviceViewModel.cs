@@ -745,16 +745,16 @@ namespace ValroVo.App.ViewModels
                 SourceList.Clear();
                 foreach (var source in tvDevice.SourceManager.SourceList)
                 {
-                    var mbrType = false;
+                    var isMbrSource = false;
                     // A source is tagged as MBR when some MBR device matches it. With ModelYear 2
                     // only the type is compared. Otherwise both the type and the Id must match.
-                    var mbr = MBRDeviceList.FirstOrDefault(mbrTemp => IsMbrTypeSource(mbrTemp, source));
+                    var mbr = MBRDeviceList.FirstOrDefault(device => IsMbrTypeSource(device, source));
                     if (mbr != null)
                     {
-                        mbrType = true;
+                        isMbrSource = true;
                     }
 
-                    SourceList.Add(new SourceModel() { SourceInfo = source, IsMbrSource = mbrType, Mbr = mbr });
+                    SourceList.Add(new SourceModel() { SourceInfo = source, IsMbrSource = isMbrSource, Mbr = mbr });
                 }
                 MainViewModel.Instance.LoadingHide();
             }
