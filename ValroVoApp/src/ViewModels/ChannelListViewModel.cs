@@ -322,10 +322,10 @@ namespace ValroVo.App.ViewModels
             threadPoolManager.AddAsyncWork(new Action(() =>
             {
                 Thread.Sleep(15000);
-                // This polls the state of "tempName", which is the name ChannelListUpdated gives
+                // This polls the state of "ChannelListUpdated", the name ChannelListUpdated gives
                 // its work, not "ChangeAntenna". After 15 seconds the loading overlay is hidden
                 // unless that channel-list refresh has reached Complited.
-                if (threadPoolManager.GetStatusByName("tempName") != AsyncWorkState.Complited)
+                if (threadPoolManager.GetStatusByName("ChannelListUpdated") != AsyncWorkState.Complited)
                 {
                     MainViewModel.Instance.LoadingHide();
                 }
@@ -987,12 +987,12 @@ namespace ValroVo.App.ViewModels
                 ChannelListSelectedType();
                 MainViewModel.Instance.LoadingHide();
                 logger.Debug("End ChannelList Updated");
-            }), "tempName");
+            }), "ChannelListUpdated");
             if (asyncId == 0)
             {
                 logger.Debug("thread did not add to threadPoolManager");
             }
-            threadPoolManager.RunByName("tempName");
+            threadPoolManager.RunByName("ChannelListUpdated");
         }
 
         private void SetCurrentChannel()
