@@ -114,9 +114,9 @@ namespace ValroVo.IvyCore.Helpers
             return (RepeatType)Enum.Parse(typeof(RepeatType), e.ToString());
         }
 
-        internal static IEnumerable<ICSchedule.ManualCycle> ToNative(this IEnumerable<ManualCycle> sourceList)
+        internal static IEnumerable<ICSchedule.ManualCycle> ToNative(this IEnumerable<ManualCycle> manualCycles)
         {
-            return sourceList.Select(s => s.ToNative());
+            return manualCycles.Select(c => c.ToNative());
         }
 
         internal static ScheduleInfo ToManaged(this ICSchedule schedule)
