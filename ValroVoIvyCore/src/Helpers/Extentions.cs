@@ -316,14 +316,14 @@ namespace ValroVo.IvyCore.Helpers
             };
         }
 
-        internal static IEnumerable<ChannelListTypeInfo> ToManaged(this IEnumerable<ICChannelList.ChannelListType> channelListType)
+        internal static IEnumerable<ChannelListTypeInfo> ToManaged(this IEnumerable<ICChannelList.ChannelListType> channelListTypes)
         {
-            if (channelListType == null)
+            if (channelListTypes == null)
             {
                 return new List<ChannelListTypeInfo>();
             }
 
-            return channelListType.Select(ch => ch.ToManaged());
+            return channelListTypes.Select(ch => ch.ToManaged());
         }
 
         //ICSource
