@@ -17,12 +17,12 @@ namespace ValroVo.App.Helpers
         /// The loading indicator is always hidden first, even for categories that show no dialog,
         /// so a failed request never leaves it on screen.
         /// </summary>
-        public static void ShowErrorMessage(ExceptionMessageCategory ex)
+        public static void ShowErrorMessage(ExceptionMessageCategory category)
         {
             MainViewModel.Instance.LoadingHide();
             // A category with no case here shows no dialog, but the loading indicator has already
             // been hidden.
-            switch (ex)
+            switch (category)
             {
                 // A missing device and an invalid device error both show the same prompt to check
                 // the connection and try again.
