@@ -208,7 +208,7 @@ namespace ValroVo.App.Models
             antennaList = new Dictionary<ChannelType, string>();
             // Distinct keeps Dictionary.Add from throwing ArgumentException on a repeated channel
             // type, giving one antenna entry per type.
-            this.ChannelList.Select(c => c.Type).Distinct().ToList().ForEach(a => antennaList.Add(a, Helpers.ChannelTypeAntennaTypeConverter.GetAntennaTypeFromChannelType(a)));
+            this.ChannelList.Select(c => c.Type).Distinct().ToList().ForEach(channelType => antennaList.Add(channelType, Helpers.ChannelTypeAntennaTypeConverter.GetAntennaTypeFromChannelType(channelType)));
             // Built before SelectedRepeatType is set below, because that setter needs all seven
             // entries in Sun to Sat order.
             WeekDays = new WeekDayModel[7];
