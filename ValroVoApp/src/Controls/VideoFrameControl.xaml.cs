@@ -170,13 +170,13 @@ namespace ValroVo.App.Controls
         /// </summary>
         private static void OnVolumeLevelChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var v = d as VideoFrameControl;
-            if (v != null)
+            var control = d as VideoFrameControl;
+            if (control != null)
             {
-                v.IsVolumeLevelVisible = true;
+                control.IsVolumeLevelVisible = true;
                 // Stop then Start restarts the countdown, so the 3 s run from the latest change.
-                v.VolumeLevelVisibilityTimer.Stop();
-                v.VolumeLevelVisibilityTimer.Start();
+                control.VolumeLevelVisibilityTimer.Stop();
+                control.VolumeLevelVisibilityTimer.Start();
             }
         }
 
