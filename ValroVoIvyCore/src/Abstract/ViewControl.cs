@@ -97,29 +97,29 @@ namespace ValroVo.IvyCore.Abstract
         {
             add
             {
-                DeviceEvent tmpEvent = _AVOffSuccess;
-                DeviceEvent newEvent;
+                DeviceEvent currentEvent = _AVOffSuccess;
+                DeviceEvent expectedEvent;
 
                 do
                 {
-                    newEvent = tmpEvent;
-                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Combine(newEvent, value);
-                    tmpEvent = System.Threading.Interlocked.CompareExchange(ref _AVOffSuccess, combinedEvent, newEvent);
+                    expectedEvent = currentEvent;
+                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Combine(expectedEvent, value);
+                    currentEvent = System.Threading.Interlocked.CompareExchange(ref _AVOffSuccess, combinedEvent, expectedEvent);
                 }
-                while (tmpEvent != newEvent);
+                while (currentEvent != expectedEvent);
             }
             remove
             {
-                DeviceEvent tmpEvent = _AVOffSuccess;
-                DeviceEvent newEvent;
+                DeviceEvent currentEvent = _AVOffSuccess;
+                DeviceEvent expectedEvent;
 
                 do
                 {
-                    newEvent = tmpEvent;
-                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Remove(newEvent, value);
-                    tmpEvent = System.Threading.Interlocked.CompareExchange(ref _AVOffSuccess, combinedEvent, newEvent);
+                    expectedEvent = currentEvent;
+                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Remove(expectedEvent, value);
+                    currentEvent = System.Threading.Interlocked.CompareExchange(ref _AVOffSuccess, combinedEvent, expectedEvent);
                 }
-                while (tmpEvent != newEvent);
+                while (currentEvent != expectedEvent);
             }
         }
 
@@ -127,29 +127,29 @@ namespace ValroVo.IvyCore.Abstract
         {
             add
             {
-                DeviceEventWithParam tmpEvent = _AVOffFailed;
-                DeviceEventWithParam newEvent;
+                DeviceEventWithParam currentEvent = _AVOffFailed;
+                DeviceEventWithParam expectedEvent;
 
                 do
                 {
-                    newEvent = tmpEvent;
-                    DeviceEventWithParam combinedEvent = (DeviceEventWithParam)Delegate.Combine(newEvent, value);
-                    tmpEvent = System.Threading.Interlocked.CompareExchange(ref _AVOffFailed, combinedEvent, newEvent);
+                    expectedEvent = currentEvent;
+                    DeviceEventWithParam combinedEvent = (DeviceEventWithParam)Delegate.Combine(expectedEvent, value);
+                    currentEvent = System.Threading.Interlocked.CompareExchange(ref _AVOffFailed, combinedEvent, expectedEvent);
                 }
-                while (tmpEvent != newEvent);
+                while (currentEvent != expectedEvent);
             }
             remove
             {
-                DeviceEventWithParam tmpEvent = _AVOffFailed;
-                DeviceEventWithParam newEvent;
+                DeviceEventWithParam currentEvent = _AVOffFailed;
+                DeviceEventWithParam expectedEvent;
 
                 do
                 {
-                    newEvent = tmpEvent;
-                    DeviceEventWithParam combinedEvent = (DeviceEventWithParam)Delegate.Remove(newEvent, value);
-                    tmpEvent = System.Threading.Interlocked.CompareExchange(ref _AVOffFailed, combinedEvent, newEvent);
+                    expectedEvent = currentEvent;
+                    DeviceEventWithParam combinedEvent = (DeviceEventWithParam)Delegate.Remove(expectedEvent, value);
+                    currentEvent = System.Threading.Interlocked.CompareExchange(ref _AVOffFailed, combinedEvent, expectedEvent);
                 }
-                while (tmpEvent != newEvent);
+                while (currentEvent != expectedEvent);
             }
         }
 
@@ -160,29 +160,29 @@ namespace ValroVo.IvyCore.Abstract
         {
             add
             {
-                DeviceEvent tmpEvent = _ConfigUpdated;
-                DeviceEvent newEvent;
+                DeviceEvent currentEvent = _ConfigUpdated;
+                DeviceEvent expectedEvent;
 
                 do
                 {
-                    newEvent = tmpEvent;
-                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Combine(newEvent, value);
-                    tmpEvent = System.Threading.Interlocked.CompareExchange(ref _ConfigUpdated, combinedEvent, newEvent);
+                    expectedEvent = currentEvent;
+                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Combine(expectedEvent, value);
+                    currentEvent = System.Threading.Interlocked.CompareExchange(ref _ConfigUpdated, combinedEvent, expectedEvent);
                 }
-                while (tmpEvent != newEvent);
+                while (currentEvent != expectedEvent);
             }
             remove
             {
-                DeviceEvent tmpEvent = _ConfigUpdated;
-                DeviceEvent newEvent;
+                DeviceEvent currentEvent = _ConfigUpdated;
+                DeviceEvent expectedEvent;
 
                 do
                 {
-                    newEvent = tmpEvent;
-                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Remove(newEvent, value);
-                    tmpEvent = System.Threading.Interlocked.CompareExchange(ref _ConfigUpdated, combinedEvent, newEvent);
+                    expectedEvent = currentEvent;
+                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Remove(expectedEvent, value);
+                    currentEvent = System.Threading.Interlocked.CompareExchange(ref _ConfigUpdated, combinedEvent, expectedEvent);
                 }
-                while (tmpEvent != newEvent);
+                while (currentEvent != expectedEvent);
             }
         }
 
@@ -193,29 +193,29 @@ namespace ValroVo.IvyCore.Abstract
         {
             add
             {
-                DeviceEvent tmpEvent = _MainConfigUpdated;
-                DeviceEvent newEvent;
+                DeviceEvent currentEvent = _MainConfigUpdated;
+                DeviceEvent expectedEvent;
 
                 do
                 {
-                    newEvent = tmpEvent;
-                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Combine(newEvent, value);
-                    tmpEvent = System.Threading.Interlocked.CompareExchange(ref _MainConfigUpdated, combinedEvent, newEvent);
+                    expectedEvent = currentEvent;
+                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Combine(expectedEvent, value);
+                    currentEvent = System.Threading.Interlocked.CompareExchange(ref _MainConfigUpdated, combinedEvent, expectedEvent);
                 }
-                while (tmpEvent != newEvent);
+                while (currentEvent != expectedEvent);
             }
             remove
             {
-                DeviceEvent tmpEvent = _MainConfigUpdated;
-                DeviceEvent newEvent;
+                DeviceEvent currentEvent = _MainConfigUpdated;
+                DeviceEvent expectedEvent;
 
                 do
                 {
-                    newEvent = tmpEvent;
-                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Remove(newEvent, value);
-                    tmpEvent = System.Threading.Interlocked.CompareExchange(ref _MainConfigUpdated, combinedEvent, newEvent);
+                    expectedEvent = currentEvent;
+                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Remove(expectedEvent, value);
+                    currentEvent = System.Threading.Interlocked.CompareExchange(ref _MainConfigUpdated, combinedEvent, expectedEvent);
                 }
-                while (tmpEvent != newEvent);
+                while (currentEvent != expectedEvent);
             }
         }
 
@@ -226,29 +226,29 @@ namespace ValroVo.IvyCore.Abstract
         {
             add
             {
-                DeviceEvent tmpEvent = _ViewLowtPriority;
-                DeviceEvent newEvent;
+                DeviceEvent currentEvent = _ViewLowtPriority;
+                DeviceEvent expectedEvent;
 
                 do
                 {
-                    newEvent = tmpEvent;
-                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Combine(newEvent, value);
-                    tmpEvent = System.Threading.Interlocked.CompareExchange(ref _ViewLowtPriority, combinedEvent, newEvent);
+                    expectedEvent = currentEvent;
+                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Combine(expectedEvent, value);
+                    currentEvent = System.Threading.Interlocked.CompareExchange(ref _ViewLowtPriority, combinedEvent, expectedEvent);
                 }
-                while (tmpEvent != newEvent);
+                while (currentEvent != expectedEvent);
             }
             remove
             {
-                DeviceEvent tmpEvent = _ViewLowtPriority;
-                DeviceEvent newEvent;
+                DeviceEvent currentEvent = _ViewLowtPriority;
+                DeviceEvent expectedEvent;
 
                 do
                 {
-                    newEvent = tmpEvent;
-                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Remove(newEvent, value);
-                    tmpEvent = System.Threading.Interlocked.CompareExchange(ref _ViewLowtPriority, combinedEvent, newEvent);
+                    expectedEvent = currentEvent;
+                    DeviceEvent combinedEvent = (DeviceEvent)Delegate.Remove(expectedEvent, value);
+                    currentEvent = System.Threading.Interlocked.CompareExchange(ref _ViewLowtPriority, combinedEvent, expectedEvent);
                 }
-                while (tmpEvent != newEvent);
+                while (currentEvent != expectedEvent);
             }
         }
 
