@@ -520,15 +520,15 @@ namespace ValroVo.IvyCore.Abstract
 
             // Success is assumed unless SetSource fails. The banner is refreshed on either path,
             // so the second config follows what the TV reports.
-            StartViewState type = StartViewState.StartDualViewSucces;
+            StartViewState state = StartViewState.StartDualViewSucces;
 
             if (!viewControl.SetSource(newSource))
             {
-                type = Errors(null);
+                state = Errors(null);
             }
 
             UpdateSecondConfig();
-            return type;
+            return state;
         }
         
         /// <summary>
@@ -572,11 +572,11 @@ namespace ValroVo.IvyCore.Abstract
         /// <param name="newChannel"></param>
         internal bool SetMainChannel(ICChannel newChannel)
         {
-            ICChannelList.ChannelListType list;
+            ICChannelList.ChannelListType listType;
             // The main channel is set within the TV's current main channel list type, so that list
             // type is read first.
-            if (!channelList.GetCurrentMainTVChannelListType(out list)) return false;
-            if (!deviceCommonControl.SetChannel(newChannel, list.chListType_)) return false;
+            if (!channelList.GetCurrentMainTVChannelListType(out listType)) return false;
+            if (!deviceCommonControl.SetChannel(newChannel, listType.chListType_)) return false;
             currentMainChannel = newChannel;
             return true;
         }
@@ -696,8 +696,8 @@ namespace ValroVo.IvyCore.Abstract
             // tried.
             if (!viewControl.SetPlayerDisplayArea(ref area))
             {
-                string e = ICIvyManager.GetLastErrorMessage().GetDescription();
-                logger.Debug("Failed StartCloneView " + e);
+                string description = ICIvyManager.GetLastErrorMessage().GetDescription();
+                logger.Debug("Failed StartCloneView " + description);
                 return StartViewState.StartViewFailed;
             }
             if (!viewControl.StartCloneView(out config))
