@@ -105,17 +105,17 @@ namespace ValroVo.IvyCore.Abstract
                 logger.Debug("GetAvailableActions return true. This is wunderfull");
                 var newFeatures = new List<string>();
 
-                foreach (var a in actions)
+                foreach (var action in actions)
                 {
                     try
                     {
                         // Enum.Parse throws for names it does not know; the catch turns that into
                         // a logged entry instead of failing construction.
-                        Features.Add((AvailableFeatures)Enum.Parse(typeof(AvailableFeatures), a));
+                        Features.Add((AvailableFeatures)Enum.Parse(typeof(AvailableFeatures), action));
                     }
                     catch
                     {
-                        newFeatures.Add(a);
+                        newFeatures.Add(action);
                     }
                 }
 
