@@ -261,9 +261,9 @@ namespace ValroVo.IvyCore.Managers
             {
                 throw new ScheduleException("schedules is null or schedules is empty");
             }
-            foreach (var s in schedules)
+            foreach (var schedule in schedules)
             {
-                CheckScheduleInfo(s);
+                CheckScheduleInfo(schedule);
             }
             DeleteSchedule(schedules.ToNative().ToArray());
         }
@@ -277,9 +277,9 @@ namespace ValroVo.IvyCore.Managers
             {
                 throw new ScheduleException("schedules is null or schedules is empty");
             }
-            foreach (var s in schedules)
+            foreach (var schedule in schedules)
             {
-                CheckScheduleInfo(s);
+                CheckScheduleInfo(schedule);
             }
             DeleteRecordedItem(schedules.ToNative().ToArray());
         }
