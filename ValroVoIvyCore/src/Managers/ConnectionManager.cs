@@ -360,9 +360,9 @@ namespace ValroVo.IvyCore.Managers
                     eventManager.AppCore.Connect(tvConnection);
                     logger.Debug("AppCore connected request was sending");
                 }, "AppCoreConnect", null, null,
-                (str, ex) =>
+                (workName, ex) =>
                 {
-                    logger.Error(str, ex);
+                    logger.Error(workName, ex);
                     ConnectionFail(this, new ConnectionFailEventArgs(Resources.COM_NETWORK_CONNECTION_FAILED));
                 }
                 );
@@ -556,9 +556,9 @@ namespace ValroVo.IvyCore.Managers
                             connectedDevice = null;
                         // The device info is copied out, changed and stored back, which keeps the
                         // change even if DeviceInfo is a struct.
-                        var di = connectedDevice.DeviceInfo;
-                        di.SupportedIvyCore = _deviceInfo.SupportedIvyCore;
-                        connectedDevice.DeviceInfo = di;
+                        var connectedDeviceInfo = connectedDevice.DeviceInfo;
+                        connectedDeviceInfo.SupportedIvyCore = _deviceInfo.SupportedIvyCore;
+                        connectedDevice.DeviceInfo = connectedDeviceInfo;
                         connectionState = ConnectionState.Connected;
                         if (DeviceConnected != null)
                             DeviceConnected();
