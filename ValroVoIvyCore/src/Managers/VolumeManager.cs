@@ -7,7 +7,7 @@ using log4net;
 namespace ValroVo.IvyCore.Managers
 {
     /// <summary>
-    /// The level bounds are declared here but not used by the shown import.
+    /// The level bounds are declared here but not used by the WaveOutSetVolume import.
     /// </summary>
     public class VolumeManager 
     {
