@@ -50,10 +50,10 @@ namespace ValroVo.App.ViewModels
             {
                 switch (state)
                 {
-                    case 0:
+                    case (int)RecordType.TIMER_VIEWING:
                         return schedule != null ? Resources.COM_SID_EDIT_SCHEDULE_VIEWING : Resources.COM_MAPP_ADD_SCHEDULE_VIEWING;
 
-                    case 1:
+                    case (int)RecordType.TIMER_RECORDING:
                         return schedule != null ? Resources.COM_SID_EDIT_SCHEDULE_RECORDING : Resources.COM_SID_ADD_SCHEDULE_RECORDING;
 
                     default:
@@ -266,7 +266,7 @@ namespace ValroVo.App.ViewModels
                         scheduleParamsInfo.manualRepeat = AddScheduleModel.WeekDays.Where(d => d.IsPressed).Select(c => c.ManualCycle).ToList();
                         // The state value 0 means viewing; every other value is sent as a
                         // recording.
-                        scheduleParamsInfo.recordType = state == 0 ? RecordType.TIMER_VIEWING : RecordType.TIMER_RECORDING;
+                        scheduleParamsInfo.recordType = state == (int)RecordType.TIMER_VIEWING ? RecordType.TIMER_VIEWING : RecordType.TIMER_RECORDING;
 
                         // Check for Manual repeat 
 
@@ -331,7 +331,7 @@ namespace ValroVo.App.ViewModels
 
                         scheduleParamsInfo.repeatType = AddScheduleModel.SelectedRepeatType;
                         scheduleParamsInfo.manualRepeat = AddScheduleModel.WeekDays.Where(d => d.IsPressed).Select(c => c.ManualCycle).ToList();
-                        scheduleParamsInfo.recordType = state == 0 ? RecordType.TIMER_VIEWING : RecordType.TIMER_RECORDING;
+                        scheduleParamsInfo.recordType = state == (int)RecordType.TIMER_VIEWING ? RecordType.TIMER_VIEWING : RecordType.TIMER_RECORDING;
 
                         if (AddScheduleModel.SelectedRepeatType == RepeatType.MANUAL && scheduleParamsInfo.manualRepeat.Count == 0)
                         {
