@@ -403,11 +403,11 @@ namespace ValroVo.App.ViewModels
         {
             if (obj is KeyValuePair<ChannelType, string>)
             {
-                var channelType = (KeyValuePair<ChannelType, string>)obj;
+                var antenna = (KeyValuePair<ChannelType, string>)obj;
                 // Only acts when the antenna passed in is the one currently selected; any other
                 // KeyValuePair returns without touching the channel. An argument of another type
                 // skips this check.
-                if (channelType.Key != addScheduleModel.SelectedAntenna.Key)
+                if (antenna.Key != addScheduleModel.SelectedAntenna.Key)
                 {
                     return;
                 }     
