@@ -245,20 +245,18 @@ namespace ValroVo.App.ViewModels
         private void UpdateHtsSpeaker()
         {
             // The list is built off the UI thread and only the finished collection is swapped in
-            // on the dispatcher, so bound views never see a half-filled list. The local name
-            // shadows the property on purpose; the assignment below uses this. to reach the
-            // property.
-            ObservableCollection<AudioSettingsModel> AudioSettingsButtonCollection = new ObservableCollection<AudioSettingsModel>();
+            // on the dispatcher, so bound views never see a half-filled list.
+            ObservableCollection<AudioSettingsModel> speakerButtons = new ObservableCollection<AudioSettingsModel>();
             htsService.SoundInfoList.ForEach(s =>
             {
-                AudioSettingsButtonCollection.Add(new AudioSettingsModel(s.SpeakerType, s.CurrentDistance, s.CurrentLevel, this.htsService.MaxLevel, this.htsService.MinLevel, this.htsService.MaxDistance, this.htsService.MinDistance));
+                speakerButtons.Add(new AudioSettingsModel(s.SpeakerType, s.CurrentDistance, s.CurrentLevel, this.htsService.MaxLevel, this.htsService.MinLevel, this.htsService.MaxDistance, this.htsService.MinDistance));
             });
             // The collection is bound to the view, so the property is set on the dispatcher
             // thread.
             MainDispatcher.Invoke(
             new Action(() =>
             {
-                this.AudioSettingsButtonCollection = AudioSettingsButtonCollection;
+                this.AudioSettingsButtonCollection = speakerButtons;
             }));
         }
 
