@@ -205,8 +205,7 @@ namespace ValroVo.App.ViewModels
 
         public ChannelListViewModel()
         {
-            var lang = Settings.Default.InterfaceLanguage;
-            threadPoolManager = new ThreadPoolManager(lang, true);
+            threadPoolManager = new ThreadPoolManager(Settings.Default.InterfaceLanguage, true);
             connectionManager.AppCoreDisconnect += Cancel;
 
             MainViewModel.Instance.LoadingRise();
