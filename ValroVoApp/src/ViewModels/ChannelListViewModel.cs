@@ -350,7 +350,7 @@ namespace ValroVo.App.ViewModels
             threadPoolManager.AddAsyncWork(new Action(() =>
             {
                 MainViewModel.Instance.LoadingRise();
-                var list = ChannelList as IEnumerable<ChannelModel>;
+                IEnumerable<ChannelModel> list = ChannelList;
                 SortChannelList(ref list);
 
                 IsCached = true;
