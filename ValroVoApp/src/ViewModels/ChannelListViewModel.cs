@@ -705,7 +705,7 @@ namespace ValroVo.App.ViewModels
         private bool MessageDialogForExceptions(IvyCoreException ex)
         {
             logger.Error(ex.Message);
-            bool isNeededRepeatTry=true;
+            bool isMessageShown=true;
             switch (ex.Category)
             {
                 case ExceptionCategory.No_Device_Error:
@@ -742,13 +742,13 @@ namespace ValroVo.App.ViewModels
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.NoCapacityRecordingChannel);
                     break;
                 case ExceptionCategory.Record_Error:
-                    isNeededRepeatTry = false;
+                    isMessageShown = false;
                     break;
                 default:
                     ErrorMessages.ShowErrorMessage(ExceptionMessageCategory.UnknownError);
                     break;
             }
-            return isNeededRepeatTry;
+            return isMessageShown;
         }
 
         /// <summary>
