@@ -281,14 +281,14 @@ namespace ValroVo.App.ViewModels
 
         private void OnDesignatorChangeHandler(object obj)
         {
-            DesignatorValues dir;
+            DesignatorValues designator;
 
-            if (Enum.TryParse<DesignatorValues>((String)obj, out dir))
+            if (Enum.TryParse<DesignatorValues>((String)obj, out designator))
             {
                 // Only AM or PM change the state; None is parsed and then ignored.
-                if (dir != DesignatorValues.Undefined)
+                if (designator != DesignatorValues.Undefined)
                 {
-                    SetDestignator(dir);
+                    SetDestignator(designator);
                     // Calling SetDisplayView again moves the hour into the half of the day that
                     // was just chosen, for example 15:00 becomes 3:00 after choosing AM.
                     SetDisplayView();
@@ -384,14 +384,14 @@ namespace ValroVo.App.ViewModels
             }
         }
 
-        private void SetDestignator(DesignatorValues param)
+        private void SetDestignator(DesignatorValues designator)
         {
-            if (param == DesignatorValues.AM)
+            if (designator == DesignatorValues.AM)
             {
                 IsAMChecked = true;
                 IsPMChecked = false;
             }
-            if (param == DesignatorValues.PM)
+            if (designator == DesignatorValues.PM)
             {
                 IsAMChecked = false;
                 IsPMChecked = true;
