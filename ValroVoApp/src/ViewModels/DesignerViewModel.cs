@@ -93,9 +93,8 @@ namespace ValroVo.App.ViewModels
 
         private void OnSaveLayout(object param)
         {
-            string layout = RemoteControlButtonViewModel.SerializeLayout(workspace);
             // The setting saves itself when set; the custom remote reads it when it is next built.
-            Settings.Default.CustomRemoteLayout = layout;
+            Settings.Default.CustomRemoteLayout = RemoteControlButtonViewModel.SerializeLayout(workspace);
         }
 
         public override void Clear()
