@@ -428,8 +428,7 @@ namespace ValroVo.App.ViewModels
 
             // Only the HTS case sets htsService; for BDP, BD-PVR and BD_NOSupport it stays null and
             // audio settings skip the refresh.
-            BdType bdType = bdDevice.GetDeviceType();
-            switch (bdType)
+            switch (bdDevice.GetDeviceType())
             {
                 case IvyCore.Helpers.Enums.BdType.BDP:
                     InnerView = new BDPView();
