@@ -46,24 +46,24 @@ namespace ValroVo.App.ViewModels
             // the wireless warning instead of an empty list.
             if (NetworkInterface.GetIsNetworkAvailable())
             {
-                DeviceListControl _DeviceListControl = new DeviceListControl();
+                DeviceListControl deviceListControl = new DeviceListControl();
                 // SelectDeviceTextBlock is set only when the control's DataContext is a
                 // ConnectionViewModel.
-                if (((_DeviceListControl.DataContext) is ConnectionViewModel))
+                if (((deviceListControl.DataContext) is ConnectionViewModel))
                 {
-                    (_DeviceListControl.DataContext as ConnectionViewModel).SelectDeviceTextBlock = true;
+                    (deviceListControl.DataContext as ConnectionViewModel).SelectDeviceTextBlock = true;
                 }
-                (_DeviceListControl.DataContext as ConnectionViewModel).PopUpCloseCallBack = o =>
+                (deviceListControl.DataContext as ConnectionViewModel).PopUpCloseCallBack = o =>
                 {
                     // The close callback removes this same control instance from the popup host
                     // and resets the showing flag.
-                    MainViewModel.Instance.ClosePopup(_DeviceListControl);
+                    MainViewModel.Instance.ClosePopup(deviceListControl);
                     isShowingDeviceLidt = false;
                 };
 
                 // The popup is shown after the close callback is attached, so a close from the
                 // list always finds it set.
-                MainViewModel.Instance.ShowPopup(_DeviceListControl);
+                MainViewModel.Instance.ShowPopup(deviceListControl);
             }
             else
             {
