@@ -276,8 +276,7 @@ namespace ValroVo.App.ViewModels
 
         public ScheduleManagerViewModel()
         {
-            string language = Settings.Default.InterfaceLanguage;
-            this.threadPoolManager = new ThreadPoolManager(language, true);
+            this.threadPoolManager = new ThreadPoolManager(Settings.Default.InterfaceLanguage, true);
 
             this.scheduleManager = this.baseDevice.ScheduleManager;
 

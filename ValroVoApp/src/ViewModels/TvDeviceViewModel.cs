@@ -183,9 +183,7 @@ namespace ValroVo.App.ViewModels
             // touches flags.
             SelectedView = 1;
 
-            var interfaceLanguage = Settings.Default.InterfaceLanguage;
-
-            threadPoolManager = new ThreadPoolManager(interfaceLanguage, true);
+            threadPoolManager = new ThreadPoolManager(Settings.Default.InterfaceLanguage, true);
 
             SettingsCommand = new Command(OnSettings);
 
