@@ -362,14 +362,14 @@ namespace ValroVo.App.ViewModels
         /// Runs on the worker pool. Failures are caught, and only IvyCoreException shows an error
         /// dialog.
         /// </summary>
-        private void DeleteScheduleOrRecord(List<ScheduleModel> model)
+        private void DeleteScheduleOrRecord(List<ScheduleModel> scheduleModels)
         {
             this.threadPoolManager.AddAsyncWork(() =>
             {
                 MainViewModel.Instance.LoadingRise();
                 this.logger.Debug("Start DeleteScheduleOrRecord");
 
-                if (model == null)
+                if (scheduleModels == null)
                 {
                     this.logger.Debug("End DeleteScheduleOrRecord. List of Schedules is null");
                     return;
@@ -382,14 +382,14 @@ namespace ValroVo.App.ViewModels
                     // DeleteRecordedItem and every other type, ACTIVE included, goes to
                     // DeleteSchedule. Each call is made only when its part of the list is not
                     // empty.
-                    var records = model.Where(s => s.RecordType == RecordType.RECORDING_COMPLETE)
+                    var records = scheduleModels.Where(s => s.RecordType == RecordType.RECORDING_COMPLETE)
                         .Select(s => s.ScheduleInfo).ToList();
                     if (records.Count != 0)
                     {
                         this.scheduleManager.DeleteRecordedItem(records);
                     }
 
-                    var schedules = model.Where(s => s.RecordType != RecordType.RECORDING_COMPLETE)
+                    var schedules = scheduleModels.Where(s => s.RecordType != RecordType.RECORDING_COMPLETE)
                         .Select(s => s.ScheduleInfo).ToList();
                     if (schedules.Count != 0)
                     {
@@ -426,10 +426,10 @@ namespace ValroVo.App.ViewModels
             // passes an empty list, and neither delete call is made.
             if (this.isDeletingFromDetails && this.detailInfoScheduleModel != null)
             {
-                List<ScheduleModel> model = new List<ScheduleModel>();
-                model.Add(this.detailInfoScheduleModel);
+                List<ScheduleModel> scheduleModels = new List<ScheduleModel>();
+                scheduleModels.Add(this.detailInfoScheduleModel);
 
-                this.DeleteScheduleOrRecord(model);
+                this.DeleteScheduleOrRecord(scheduleModels);
             }
             else
             {
