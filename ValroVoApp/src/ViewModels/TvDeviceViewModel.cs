@@ -289,7 +289,7 @@ namespace ValroVo.App.ViewModels
 
             // The work runs on a pool thread so the UI stays responsive. Any UI change inside must
             // go through MainDispatcher.
-            ThreadPool.QueueUserWorkItem((h) =>
+            ThreadPool.QueueUserWorkItem((state) =>
             {
                 MainViewModel.Instance.LoadingRise();
 
