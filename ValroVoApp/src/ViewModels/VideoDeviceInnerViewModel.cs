@@ -180,11 +180,11 @@ namespace ValroVo.App.ViewModels
 
             // Two handlers are attached to FrameChanged: the frame copier stays attached until
             // Clear, while timeout_handler detaches itself after the first frame.
-            playerService.FrameChanged += tvDevice_VideoFrameChanged;
+            playerService.FrameChanged += playerService_FrameChanged;
             playerService.FrameChanged += timeout_handler;
             playerService.VolumeChanged += PlayerManager_VolumeChanged;
             ViewControl.ViewStatusChanged += ViewControl_ViewStatusChanged;
-            playerService.MessageChanged += ViewControl_MessageChanged;
+            playerService.MessageChanged += playerService_MessageChanged;
             playerService.PlayerFailed += playerService_PlayerFailed;
             playerService.VideoStatusChanged += playerService_VideoStatusChanged;
             playerService.PlayerAudioOnly += playerService_PlayerAudioOnly;
@@ -294,7 +294,7 @@ namespace ValroVo.App.ViewModels
             logger.Debug("End set video messages");
         }
         //Message Change Listener
-        private void ViewControl_MessageChanged()
+        private void playerService_MessageChanged()
         {
             VideoMessage = playerService.ErrorMessage;
         }
@@ -394,7 +394,7 @@ namespace ValroVo.App.ViewModels
         #region UI event listeners
 
         //New Frame Change Listener
-        private void tvDevice_VideoFrameChanged()
+        private void playerService_FrameChanged()
         {
             try
             {
@@ -452,11 +452,11 @@ namespace ValroVo.App.ViewModels
         public override void Clear()
         {
             isCleared = true;
-            playerService.FrameChanged -= tvDevice_VideoFrameChanged;
+            playerService.FrameChanged -= playerService_FrameChanged;
             playerService.FrameChanged -= timeout_handler;
             playerService.VolumeChanged -= PlayerManager_VolumeChanged;
             ViewControl.ViewStatusChanged -= ViewControl_ViewStatusChanged;
-            playerService.MessageChanged -= ViewControl_MessageChanged;
+            playerService.MessageChanged -= playerService_MessageChanged;
             playerService.PlayerFailed -= playerService_PlayerFailed;
             playerService.VideoStatusChanged -= playerService_VideoStatusChanged;
             playerService.PlayerAudioOnly -= playerService_PlayerAudioOnly;
