@@ -25,8 +25,7 @@ namespace ValroVo.App.ViewModels.MovieNote
         /// <returns>The response from the server.</returns>
         public virtual string SendGetRequest(string url, IDictionary<string, string> parameters)
         {
-            WebRequest request = CreateRequest(url, parameters);
-            return GetResponse(request);
+            return GetResponse(CreateRequest(url, parameters));
         }
 
         /// <summary>
