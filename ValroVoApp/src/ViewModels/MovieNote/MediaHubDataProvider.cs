@@ -580,8 +580,7 @@ namespace ValroVo.App.ViewModels.MovieNote
             nsmgr.AddNamespace("ns", "http://openapi.quavilor.com/api/1.0");
             // The like state is read only from whether a timestamp element is present; its value
             // is ignored.
-            XmlNode result = xml.SelectSingleNode("//ns:timestamp", nsmgr);
-            movie.YouLiked = result != null;
+            movie.YouLiked = xml.SelectSingleNode("//ns:timestamp", nsmgr) != null;
         }
 
         /// <summary>
@@ -597,8 +596,7 @@ namespace ValroVo.App.ViewModels.MovieNote
             xml.LoadXml(response);
             var nsmgr = new XmlNamespaceManager(xml.NameTable);
             nsmgr.AddNamespace("ns", "http://openapi.quavilor.com/api/1.0");
-            XmlNode result = xml.SelectSingleNode("//ns:timestamp", nsmgr);
-            person.YouLiked = result != null;
+            person.YouLiked = xml.SelectSingleNode("//ns:timestamp", nsmgr) != null;
         }
 
         /// <summary>
