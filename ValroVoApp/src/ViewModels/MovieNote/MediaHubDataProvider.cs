@@ -318,7 +318,7 @@ namespace ValroVo.App.ViewModels.MovieNote
         public IEnumerable<PersonToMovieModel> GetDirectors(MovieModel movie)
         {
             // The image size is passed as a number the service understands; the mapping from
-            // number to pixel size is not shown in this code.
+            // number to pixel size is left to the service.
             string response = this.RequestUtility.RequestDirector(movie.Id, 1);
 
             var xml = new XmlDocument();
